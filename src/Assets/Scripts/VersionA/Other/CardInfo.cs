@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CardInfo : MonoBehaviour {
+
+    private int CardClass;
+    private bool CanPut = true;
+}

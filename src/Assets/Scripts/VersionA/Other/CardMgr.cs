@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CardMgr : MonoBehaviour {
+
+    void Start()
+    {
+    }
+    
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HK_ResLoader : MonoBehaviour
+{
+    public Transform[] Res;
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class GaungboType : MonoBehaviour 
+{
+    public TypeOFguangbo V;
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}
