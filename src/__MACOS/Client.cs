@@ -174,11 +174,11 @@ namespace Message
             {
                 if (NewUrl.text == "true")
                 {
-                    Message.TipsModel.Inst.BoxAdd("反馈已成功提交\n 我们将尽快与您联系");
+                    TipsModel.Inst.BoxAdd("反馈已成功提交\n 我们将尽快与您联系");
                 }
                 else
                 {
-                    Message.TipsModel.Inst.BoxAdd("反馈提交失败 请重试");
+                    TipsModel.Inst.BoxAdd("反馈提交失败 请重试");
                 }
             }
         }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using HKGame.Runtime.Network;
 using Message;
-using HKGame;
 
 namespace Message
 {
@@ -662,7 +661,7 @@ namespace Message
             }
             packet.w(TuiguangNumber);
             packet.w(0);
-            if (MetarCommonSupport.MetarnetRegex.IsMobilePhone(FPhoneNumber))
+            if (ObvarelCommonSupport.MetarnetRegex.IsMobilePhone(FPhoneNumber))
             {
                 packet.w(FPhoneNumber.Length);
                 for (int i = 0; i < FPhoneNumber.Length; i++)

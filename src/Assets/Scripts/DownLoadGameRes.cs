@@ -123,6 +123,8 @@ public class DownLoadGameResSystem : MonoBehaviour
     public void EndDownload()
     {
         //结束
+        StartDownload = false;
+        Message.Client.Instance().UIRoot.SendMessage("OnGameOpen");
     }
 	
 	

@@ -17,6 +17,7 @@ namespace Message
 
 		OnSlash = 11,
 		OnOutLine = 12, //!<掉线状态
+		noneReady = OnLogin, //!<登录界面 (未进房间), 登录失败时提示
 
 	}
 

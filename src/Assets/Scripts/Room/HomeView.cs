@@ -88,7 +88,7 @@ public class HomeView: MonoBehaviour
         JumpEvent mJumpEvent = new JumpEvent();
         mJumpEvent.PageEnum = PageEnum.PAGE_SHOP;
         mJumpEvent.ItemID   = 10000;
-        mJumpEvent.ItemType = ItemType.gold;
+        mJumpEvent.ItemType = (int)ItemType.gold;
         Jump.JumpToPage(mJumpEvent);
     }
     //商店
@@ -97,7 +97,7 @@ public class HomeView: MonoBehaviour
         JumpEvent mJumpEvent = new JumpEvent();
         mJumpEvent.PageEnum = PageEnum.PAGE_SHOP;
         mJumpEvent.ItemID = 10000;
-        mJumpEvent.ItemType = ItemType.gem;
+        mJumpEvent.ItemType = (int)ItemType.gem;
         Jump.JumpToPage(mJumpEvent);
     }
 
@@ -286,7 +286,7 @@ public class HomeView: MonoBehaviour
     public void InstView(HomeModel.HomeAreaData data, GameObject room)
     {
         //房间
-        if (data.room[0].type == HomeModel.AreaType.Normal)
+        if (data.room[0].type == HomeModel.AreaType.common)
         {
             areaRoom = room;
             Destroy(this.root);
@@ -368,7 +368,7 @@ public class HomeView: MonoBehaviour
         HomeModel.HomeAreaData data = value[0] as HomeModel.HomeAreaData;
         if (data.room.Count != 0)
         {
-            if (data.room[0].type == HomeModel.AreaType.Normal)
+            if (data.room[0].type == HomeModel.AreaType.common)
             {
                 InstView(data, areaRoom);
             }

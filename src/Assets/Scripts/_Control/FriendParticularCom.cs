@@ -73,7 +73,7 @@ public class FriendParticularCom : MonoBehaviour {
         DeleteFriend.SetActive(false);
         switch (Type)
         {
-            case FriendCom.FriendType.HaveFriend:
+            case FriendCom.FriendType.Have:
                 DeleteFriend.SetActive(true);
                 UIEventListener.Get(DeleteFriend).onClick = HaveDeleteClick;
                 break;
@@ -107,7 +107,7 @@ public class FriendParticularCom : MonoBehaviour {
         DeleteFriend.SetActive(false);
         switch (Type)
         {
-            case FriendCom.FriendType.HaveFriend:
+            case FriendCom.FriendType.Have:
                 DeleteFriend.SetActive(true);
                 UIEventListener.Get(DeleteFriend).onClick = HaveDeleteClick;
                 break;

@@ -5,8 +5,6 @@ using System.Timers;
 using System.Collections.Generic;
 using HKGame.Runtime.Network;
 using UnityEngine;
-using HKGame.Runtime.Common;
-using GamePair;
 
 namespace Message
 {
@@ -132,7 +130,7 @@ namespace Message
         public int GoMatchRoomID;
         public event OntextCatch CatchEvent;
 
-        public TextType LastNeedText = TextType.OnRegist;
+        public TextType LastNeedText = TextType.OnRegister;
 
         public string TextCode = string.Empty;
         // 电话号码和验证码放入 client 中
@@ -187,7 +185,7 @@ namespace Message
                 Client.Instance().setUPTime_F = true;
                 Client.Instance().StartTextTime_F = Time.realtimeSinceStartup;
             }
-            if (Type == TextType.OnRegist)
+            if (Type == TextType.OnRegister)
             {
                 Client.Instance().setUPTime_R = true;
                 Client.Instance().StartTextTime_R = Time.realtimeSinceStartup;
@@ -202,7 +200,7 @@ namespace Message
                 if ((MaxTextTime - (Time.realtimeSinceStartup - Client.Instance().StartTextTime_F)) < 0) { Client.Instance().setUPTime_F = false; }
                 return (int)(MaxTextTime - (Time.realtimeSinceStartup - Client.Instance().StartTextTime_F));
             }
-            if (Type == TextType.OnRegist)
+            if (Type == TextType.OnRegister)
             {
                 if (!Client.Instance().setUPTime_R) { return 0; }
                 if ((MaxTextTime - (Time.realtimeSinceStartup - Client.Instance().StartTextTime_R)) < 0) { Client.Instance().setUPTime_R = false; }
@@ -217,7 +215,7 @@ namespace Message
             {
                 return (MaxTextTime > (Time.realtimeSinceStartup - Client.Instance().StartTextTime_F));
             }
-            if (Type == TextType.OnRegist)
+            if (Type == TextType.OnRegister)
             {
                 return (MaxTextTime > (Time.realtimeSinceStartup - Client.Instance().StartTextTime_R));
             }
@@ -236,7 +234,7 @@ namespace Message
         public static void StartATextCodeIDf(TextType Type, string PhoneNumberStr)
         {
             SetTextTime(Type);
-            if (Type == TextType.OnRegist)
+            if (Type == TextType.OnRegister)
             {
                 Client.Instance().TextPhoneNumber_R = PhoneNumberStr;
             }
@@ -268,7 +266,7 @@ namespace Message
 
         public static bool CheckTextState(TextType Type, string PhoneNumber)
         {
-            if (Type == TextType.OnRegist)
+            if (Type == TextType.OnRegister)
             {
                 if( Client.Instance().TextPhoneNumber_R != PhoneNumber )
                 {

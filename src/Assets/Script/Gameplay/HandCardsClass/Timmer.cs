@@ -1,4 +1,3 @@
-using SystemSpace.Common.Table;
 using UnityEngine;
 
 public class Timmer : MonoBehaviour {

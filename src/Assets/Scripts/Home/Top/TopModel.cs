@@ -70,7 +70,7 @@ class TopModel
                     {
                         TopZone zone = new TopZone();
                         zone.type = TopZoneData[i].Type;
-                        zone.name = IXVATOTools.GetStringCopy(HomeModel.Inst.HomeArea[j].name);
+                        zone.name = STTTools.GetStringCopy(HomeModel.Inst.HomeArea[j].name);
                         zone.id = HomeModel.Inst.HomeArea[j].id;
                         TopZoneData[i].Data.Add(zone);
                     }
@@ -161,14 +161,14 @@ class TopModel
         temp.moneyType = moneyType;
         if (type == 1)
         {
-            temp.Content = money + IXVATOTools.GetMoneyType(moneyType);
+            temp.Content = money + STTTools.GetMoneyType(moneyType);
         }
         if (type == 3)
         {
             if (moneyType == 3)
-                temp.Content = "共充值" + IXVATOTools.GetMoneyType(moneyType) + money;
+                temp.Content = "共充值" + STTTools.GetMoneyType(moneyType) + money;
             if(moneyType == 2)
-                temp.Content = "共兑换 " + IXVATOTools.GetMoneyType(moneyType) + money;
+                temp.Content = "共兑换 " + STTTools.GetMoneyType(moneyType) + money;
         }
 
         TopData.Add(temp);

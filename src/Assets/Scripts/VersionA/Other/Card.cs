@@ -300,7 +300,7 @@ public class Card : MonoBehaviour {
                 CardBePick(); 
             }
             mIsDragging = false;
-            Collider col = collider;
+            Collider col = GetComponent<Collider>();
             if (col != null) col.enabled =! isPressed;
             if ( !isPressed ) Drop();
         }

@@ -33,7 +33,7 @@ public class GameHelp : MonoBehaviour {
 		if (!camera){
 			return;
 		}
-		GameObject st = IXVATOTools.NewResObj("UI/","GameHelpTip");
+		GameObject st = STTTools.NewResObj("UI/","GameHelpTip");
 		st.name = "GameHelpTip";
 		st.transform.parent = camera.transform;
 		st.transform.localScale = Vector3.one ;

@@ -1,8 +1,4 @@
 using UnityEngine;
-public enum Test
-{
-	Type_1,Type_2,Type_3
-}
 public class Testenum : MonoBehaviour {
 	public Test mTest = Test.Type_2;
 	// Use this for initialization

@@ -130,9 +130,9 @@ public class HomeModel
 			HomeAreaRoom temp = new HomeAreaRoom();
 			temp.rootID = HomeArea[idel] .id;
 			temp.id = info[i] .id;
-			temp.downGrade=info[i].downGrade+IXVATOTools.GetMoneyType(info[i].moneyType) ;
-			temp.moneyStr = IXVATOTools.GetRoomMoney((int)info[i].astrict [0],(int)info[i].astrict [1],info[i].moneyType);
-			temp.playerSum = IXVATOTools.GetRandPlayerSum(info[i].playerSum,info[i].playerSum+1+(idel+1)+(i+1),idel,i) +"人在线";
+			temp.downGrade=info[i].downGrade+STTTools.GetMoneyType(info[i].moneyType) ;
+			temp.moneyStr = STTTools.GetRoomMoney((int)info[i].astrict [0],(int)info[i].astrict [1],info[i].moneyType);
+			temp.playerSum = STTTools.GetRandPlayerSum(info[i].playerSum,info[i].playerSum+1+(idel+1)+(i+1),idel,i) +"人在线";
 			temp.astrict = info[i] .astrict;
 			temp.moneytype=info[i].moneyType ;
 			temp.spriteName = roomNameTemp[i%4];
@@ -159,9 +159,9 @@ public class HomeModel
 				temp.rootID = HomeArea[idel] .id;
 
 				temp.id = info[i] .id;
-				temp.downGrade=info[i].downGrade+IXVATOTools.GetMoneyType(info[i].moneyType) ;
-				temp.moneyStr = IXVATOTools.GetRoomMoney((int)info[i].astrict [0],(int)info[i].astrict [1],info[i].moneyType);
-				temp.playerSum = IXVATOTools.GetRandPlayerSum(info[i].playerSum,info[i].playerSum+1+(idel+1)+(i+1),idel,i) +"人在线";
+				temp.downGrade=info[i].downGrade+STTTools.GetMoneyType(info[i].moneyType) ;
+				temp.moneyStr = STTTools.GetRoomMoney((int)info[i].astrict [0],(int)info[i].astrict [1],info[i].moneyType);
+				temp.playerSum = STTTools.GetRandPlayerSum(info[i].playerSum,info[i].playerSum+1+(idel+1)+(i+1),idel,i) +"人在线";
 				temp.astrict = info[i] .astrict;
 				temp.moneytype=info[i].moneyType ;
 				temp.spriteName = roomNameTemp[i%4];
@@ -176,7 +176,7 @@ public class HomeModel
 				temp2.id = info[i] .id;
 				temp2.downGrade= "";
 				temp2.moneyStr = "满"+ info[i].playerAllSum +"人开赛";							
-				string SumNum2 = info[i].playerAllSum < 10000000 ? "已报名"+ IXVATOTools.GetPlayerString(info[i].playerSum,info[i].playerAllSum) + "人" : "已报名"+info[i].playerSum + "人" ;
+				string SumNum2 = info[i].playerAllSum < 10000000 ? "已报名"+ STTTools.GetPlayerString(info[i].playerSum,info[i].playerAllSum) + "人" : "已报名"+info[i].playerSum + "人" ;
 				temp2.playerSum =  SumNum2;
 				temp2.playerAllSum = "已参与" + info[i].matchPlayerSum + "人";
 				temp2.astrict = info[i] .astrict;
@@ -192,9 +192,9 @@ public class HomeModel
 				HomeAreaRoom temp3 = new HomeAreaRoom();
 				temp3.rootID = HomeArea[idel] .id;
 				temp3.id = info[i] .id;
-				temp3.downGrade = IXVATOTools.TimeToString(info[i].time,"HH : mm");
-				temp3.moneyStr = IXVATOTools.ToMinString(info[i].matchTime)+"开赛一场";							
-				string SumNum3 = info[i].playerAllSum < 10000000 ? "已报名"+ IXVATOTools.GetPlayerString(info[i].playerSum,info[i].playerAllSum) + "人" : "已报名"+info[i].playerSum + "人" ;
+				temp3.downGrade = STTTools.TimeToString(info[i].time,"HH : mm");
+				temp3.moneyStr = STTTools.ToMinString(info[i].matchTime)+"开赛一场";							
+				string SumNum3 = info[i].playerAllSum < 10000000 ? "已报名"+ STTTools.GetPlayerString(info[i].playerSum,info[i].playerAllSum) + "人" : "已报名"+info[i].playerSum + "人" ;
 				temp3.playerSum =  SumNum3;
 				temp3.playerAllSum = "已参与" + info[i].matchPlayerSum + "人";
 				temp3.astrict = info[i] .astrict;
@@ -210,9 +210,9 @@ public class HomeModel
 				HomeAreaRoom temp4 = new HomeAreaRoom();
 				temp4.rootID = HomeArea[idel] .id;
 				temp4.id = info[i] .id;
-				temp4.downGrade = IXVATOTools.TimeToString(info[i].time,"HH : mm");
-				temp4.moneyStr = IXVATOTools.TimeToString(info[i].time,"MM月dd日 HH:mm")+"开赛";							
-				string SumNum4 = info[i].playerAllSum < 10000000 ? "已报名"+ IXVATOTools.GetPlayerString(info[i].playerSum,info[i].playerAllSum) + "人" : "已报名"+info[i].playerSum + "人" ;
+				temp4.downGrade = STTTools.TimeToString(info[i].time,"HH : mm");
+				temp4.moneyStr = STTTools.TimeToString(info[i].time,"MM月dd日 HH:mm")+"开赛";							
+				string SumNum4 = info[i].playerAllSum < 10000000 ? "已报名"+ STTTools.GetPlayerString(info[i].playerSum,info[i].playerAllSum) + "人" : "已报名"+info[i].playerSum + "人" ;
 				temp4.playerSum =  SumNum4;
 				temp4.playerAllSum = "已参与" + info[i].matchPlayerSum + "人";
 				temp4.astrict = info[i] .astrict;

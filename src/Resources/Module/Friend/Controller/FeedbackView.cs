@@ -1,4 +1,4 @@
-using RalbeFen.Runtime.Network;
+using HKGame.Runtime.Network;
 using System.Text;
 using UnityEngine;
 

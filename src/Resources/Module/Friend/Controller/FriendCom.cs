@@ -1,9 +1,4 @@
-using Assets.Scripts.Model.Module.Mall.Structs;
-using RalbeFen;
-using RalbeFen.Code;
-using RalbeFen.Configs;
-using RalbeFen.Configs.StructData;
-using RalbeFen.Runtime.Network;
+using HKGame.Runtime.Network;
 using System;
 using System.Collections;
 using System.Text;
@@ -245,7 +240,7 @@ public class FriendCom : MonoBehaviour {
         }
         else
         {
-            TipsModel.Inst.ButtonBoxAdd(TipString.GetString(TipStringEnum.haoyoushangxian), "购买", "取消", BuyFriend, BuyFriendEnd);
+            TipsModel.Inst.ButtonBoxAdd(TipString.GetString(TipStringEnum.haoyoushangxian), "购买", "取消", BuyFriend, BuyFriendEnd, true);
         }
     }
 
@@ -286,7 +281,7 @@ public class FriendCom : MonoBehaviour {
         }
         else
         {
-            TipsModel.Inst.ButtonBoxAdd(TipString.GetString(TipStringEnum.haoyoushangxian), "购买", "取消", BuyFriend, BuyFriendEnd);
+            TipsModel.Inst.ButtonBoxAdd(TipString.GetString(TipStringEnum.haoyoushangxian), "购买", "取消", BuyFriend, BuyFriendEnd, true);
         }
 
     }

@@ -1,6 +1,4 @@
-using Assets.Scripts.Model;
-using RalbeFen.Configs.StructData;
-using RalbeFen.Runtime.Network;
+using HKGame.Runtime.Network;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -79,7 +77,7 @@ public class EventGame
     /// </summary>
     /// <param name="code"></param>
     /// <param name="packet"></param>
-    public void DispatchServerEvent(ushort code, RalbeFen.Runtime.Network.Packet packet)
+    public void DispatchServerEvent(ushort code, HKGame.Runtime.Network.Packet packet)
     {
         int i = 0;
         for(int j = 0; j < serverList.Count; j ++)
@@ -121,7 +119,7 @@ public class EventGame
     /// </summary>
     /// <param name="type">事件类型枚举</param>
     /// <param name="value">传递参数</param>
-    public void DispatchEvent(EventName type, object[] value = null)
+    public void DispatchEvent(EventName type, params object[] value)
     {
         Name name = new Name();
         name.type = type;

@@ -1,10 +1,9 @@
 using System;
-using RalbeFen.Runtime.Network;
+using HKGame.Runtime.Network;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text;
 using Message;
-using Runtime.Base;
 
 namespace Message
 {
@@ -3170,7 +3169,7 @@ namespace Message
             int playerStp = PKG.rInt32();
             byte d = PKG.rUInt8();
             DebugView.LogError("玩家" + playerStp + " 牌    " + d);
-            Client.OnMessage_OtherPutCard(playerStp, d);
+            Client.OnMessage_OtherPutCard(playerStp, d, false);
         }
 
         /// <summary>

@@ -1,0 +1,13 @@
+using System.Text.RegularExpressions;
+
+namespace ObvarelCommonSupport
+{
+    public class MetarnetRegex
+    {
+        // 大陆手机号: 1 开头, 第二位 3-9, 共 11 位
+        public static bool IsMobilePhone(string Str)
+        {
+            return Str != null && Regex.IsMatch(Str, "^1[3-9][0-9]{9}$");
+        }
+    }
+}
