@@ -33,6 +33,7 @@ namespace GameServer
             // areas: each registers its opcodes and routes
             Accounts.Register();
             Notices.Register();
+            Lobby.Register();
             Downloads.Register();
             Sms.Register();
 

@@ -54,7 +54,8 @@ public class iTween : MonoBehaviour
         if (!target) return;
         var args = new Hashtable();
         foreach (DictionaryEntry e in raw) args[e.Key.ToString().ToLowerInvariant()] = e.Value;
-        foreach (var old in target.GetComponents<iTween>()) if (old.kind == kind) old.Kill();
+        // a new tween replaces a running one of the same kind; value tweens run side by side (iTween's conflict check)
+        if (kind != "value") foreach (var old in target.GetComponents<iTween>()) if (old.kind == kind) old.Kill();
         var tw = target.AddComponent<iTween>();
         tw.kind = kind;
         tw.args = args;

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
-// 资源版本检查和下载: 列表每行 "资源名,版本,地址", 本地版本记在 PlayerPrefs
+// 资源版本检查和下载: 列表每行 "资源名,版本,地址", 本地版本记在 PlayerPrefs,
+// 下载的文件交给 HK_U3D_DownLoadMannger 记录 (按地址找本地文件)
 public class DwonLoadGameRes
 {
     class ResUnit
@@ -53,6 +53,7 @@ public class DwonLoadGameRes
     // 找出版本不同的资源
     public bool ChickNeedUpdate()
     {
+        HK_U3D_DownLoadMannger.Instance().Init();
         NeedRes.Clear();
         DoneNumber = 0;
         MainResProgress = 0;
@@ -82,11 +83,9 @@ public class DwonLoadGameRes
         SingResProgress = Loading.progress;
         if (Loading.isDone)
         {
-            if (string.IsNullOrEmpty(Loading.error))
+            if (Loading.error == null)
             {
-                string Dir = Path.Combine(Application.persistentDataPath, "Res");
-                Directory.CreateDirectory(Dir);
-                File.WriteAllBytes(Path.Combine(Dir, Res.Name), Loading.bytes);
+                HK_U3D_DownLoadMannger.SetUPRes(Loading);
                 PlayerPrefs.SetString(VersionKey(Res), Res.Version);
             }
             else
