@@ -41,6 +41,7 @@ namespace Message
 
             NetCom.m_TcpAPI.close(false);
             Client.changeState(ClientState.OnLogin);
+            NetCom.ReLink();
         }
 
         public void Netinit()

@@ -1,6 +1,8 @@
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests;
@@ -45,6 +47,8 @@ public sealed class ServerFixture : IDisposable
 
     // Runs the player with one command a line; returns what it printed. A fresh data dir
     // (PlayerPrefs) unless one is given, so a test can start the program twice on the same phone.
+    // "{sms 13900000000}" in a command is the SMS code the phone receives: it is read from the
+    // HTTP stand-in once the player has taken the commands before it (the number's next new code).
     public string Play(string commands, string dataDir = null)
     {
         var psi = Start("Player.dll");
@@ -53,11 +57,47 @@ public sealed class ServerFixture : IDisposable
         psi.Environment["GAME_DATA_DIR"] = dataDir ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid());
         using var p = Process.Start(psi);
         var err = p.StandardError.ReadToEndAsync();
-        p.StandardInput.Write(commands.Replace("; ", "\n") + "\nquit\n");
+        var output = new StringBuilder();
+        int taken = 0;
+        var reader = Task.Run(() =>
+        {
+            string l;
+            while ((l = p.StandardOutput.ReadLine()) != null)
+                lock (output) { output.AppendLine(l); if (l.StartsWith("> ")) taken++; }
+        });
+        string[] lines = (commands.Replace("; ", "\n") + "\nquit").Split('\n');
+        for (int i = 0; i < lines.Length; i++)
+        {
+            var sms = Regex.Match(lines[i], @"\{sms (\d+)\}");
+            if (sms.Success)
+            {
+                Assert.True(SpinWait.SpinUntil(() => { lock (output) return taken >= i; }, 60_000), "player did not take the commands");
+                lines[i] = lines[i].Replace(sms.Value, NextSmsCode(sms.Groups[1].Value));
+            }
+            p.StandardInput.WriteLine(lines[i]);
+        }
         p.StandardInput.Close();
-        string output = p.StandardOutput.ReadToEnd();
         Assert.True(p.WaitForExit(120_000), "player did not quit");
-        return output;
+        reader.Wait();
+        return output.ToString();
+    }
+
+    readonly Dictionary<string, string> smsRead = new();
+
+    // The phone: the last code the SMS stand-in sent to the number, waiting for one not read before.
+    string NextSmsCode(string mobile)
+    {
+        using var http = new HttpClient();
+        var until = DateTime.Now.AddSeconds(10);
+        while (DateTime.Now < until)
+        {
+            var r = http.GetAsync("http://127.0.0.1:" + HttpPort + "/sms/last?mobile=" + mobile).Result;
+            string code = r.Content.ReadAsStringAsync().Result;
+            if (r.IsSuccessStatusCode && (!smsRead.TryGetValue(mobile, out var seen) || seen != code))
+                return smsRead[mobile] = code;
+            Thread.Sleep(100);
+        }
+        throw new TimeoutException("no SMS code sent to " + mobile);
     }
 
     public void Dispose()

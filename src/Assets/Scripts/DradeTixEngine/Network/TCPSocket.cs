@@ -155,9 +155,10 @@ namespace HKGame.Runtime.Network
         private void Shut()
         {
             mState = SocketState.Closed;
-            if (mClient != null) { mClient.Close(); }
+            TcpClient client = mClient;
             mClient = null;
             mStream = null;
+            if (client != null) { client.Close(); }
             lock (mRecvQueue) { mRecvQueue.Clear(); }
         }
 

@@ -3854,6 +3854,7 @@ namespace Message
             {
                 Client.RAcc();
                 UnityEngine.Object.Destroy(x);
+                Client.Instance().State = ClientState.OnLogin;
             }
             return;
         }
