@@ -28,6 +28,8 @@ namespace GameServer
         public const byte GOLD = 2;
         public const byte DIAMOND = 3;
 
+        public static event Action<Session> LoggedIn;   // areas push what follows a login (ranking types, subsidy offer, ...)
+
         public static void Register()
         {
             Server.On(CP_REGIST, OnRegist);
@@ -80,6 +82,7 @@ namespace GameServer
             s.Account = a;
             WriteLoginEx(r, a);
             s.Send(r);
+            if (LoggedIn != null) { LoggedIn(s); }
         }
 
         // ClientHandle.Handle_SP_LOGIN_EX, after the result
@@ -113,7 +116,7 @@ namespace GameServer
                 r.w(f.Sex);
                 r.wBytes(f.AvatarRaw);
                 r.wStr(f.Phone);
-                r.w((byte)0);                     // 1 = wealth already given to this friend today (friends area)
+                r.w((byte)(Friends.Donated(a, f) ? 0 : 1));   // 1 = a gift can still be given to this friend today (FriendModel: iszhengsong)
             }
 
             // daily check-in: shown when the seed has a check-in table and the player has not checked in today
@@ -128,7 +131,7 @@ namespace GameServer
             }
             else { r.w((byte)0); }
 
-            r.w((short)State.Config.FriendLimit);    // FriendSum
+            r.w((short)Friends.Limit(a));            // FriendSum
             r.w((byte)State.Config.BroadcastMoneyType);
             r.w(State.Config.BroadcastMoney);
         }

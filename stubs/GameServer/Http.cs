@@ -2,9 +2,10 @@
 // take proxy-style absolute request targets). It answers both `GET /path?q HTTP/1.1` and, as
 // the client's HTTP_PROXY, `GET http://any.host/path?q HTTP/1.1`: routing is by path only.
 // One request per connection (Connection: close). Routes are registered by the areas:
-//   now:   /tst/DownlaodList.txt, /tst/res/*, resource paths (Downloads.cs); /sms/* (Sms.cs)
+//   now:   /tst/DownlaodList.txt, /tst/res/*, resource paths (Downloads.cs; the emoticon config and
+//          its frames are resources of the list); /sms/* (Sms.cs); /notice/* (Notices.cs)
 //   later: /suggestion/insertSuggestion (feedback), /servlet/UploadFile (avatar upload),
-//          expression config, shop pictures, order record.
+//          shop pictures, order record.
 using System;
 using System.Collections.Generic;
 using System.IO;

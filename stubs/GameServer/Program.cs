@@ -12,6 +12,8 @@
 //   GAME_SERVER_PORT  TCP port of the game server       (default 8889)
 //   GAME_HTTP_PORT    port of the HTTP stand-in          (default 8890)
 //   GAME_SEED         seed file                          (default seed.json beside the program)
+//   GAME_TABLE_SEED   same deals every run (Table.cs)    (default: shuffled anew)
+//   GAME_BOT_DELAY_MS how long a bot thinks (Table.cs)   (default 400)
 using System;
 using System.IO;
 using System.Threading;
@@ -36,6 +38,15 @@ namespace GameServer
             Lobby.Register();
             Downloads.Register();
             Sms.Register();
+            Tables.Register();
+            Friends.Register();
+            Mail.Register();
+            Feedback.Register();
+            Ranking.Register();
+            Shop.Register();
+            CheckIn.Register();
+            Subsidy.Register();
+            Profile.Register();
 
             try { Server.Start(tcpPort); Http.Start(httpPort); }
             catch (Exception e) { Console.WriteLine("[START] cannot listen: " + e.Message); return 1; }

@@ -43,7 +43,7 @@ namespace UnityEngine
             return default;
         }
 
-        public void Call(string methodName, params object[] args) => Print(label + ".Call " + methodName + "(" + Args(args) + ")");
+        public void Call(string methodName, params object[] args) { Print(label + ".Call " + methodName + "(" + Args(args) + ")"); Phone.Answer(methodName, args); }
         public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return Result<T>(methodName + "()"); }
         public void CallStatic(string methodName, params object[] args) => Print(label + ".CallStatic " + methodName + "(" + Args(args) + ")");
         public T CallStatic<T>(string methodName, params object[] args) { CallStatic(methodName, args); return Result<T>(methodName + "()"); }

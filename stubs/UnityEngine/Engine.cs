@@ -542,7 +542,8 @@ namespace UnityEngine
         /// <summary>
         /// Prints the active tree under root, indented two spaces a level: name, then the components
         /// (Transform left out) with their values: UILabel "text", UISprite:spriteName, UIInput "value",
-        /// UITexture:texture, UIProgressBar/UIScrollBar value; "(off)" marks a disabled behaviour.
+        /// UITexture:texture, UIProgressBar/UIScrollBar value, AudioSource:clip ("playing");
+        /// "alpha 0.5" a widget or panel drawn faded (0: not seen); "(off)" marks a disabled behaviour.
         /// </summary>
         public static void Dump(GameObject root, TextWriter w)
         {
@@ -576,8 +577,11 @@ namespace UnityEngine
                 case UITexture tx: s += ":" + (tx.mainTexture ? tx.mainTexture.name : "none"); break;
                 case UIProgressBar pb: s += " " + pb.value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture); break;
                 case UIInput inp: s += " " + Quote(inp.value); break;
+                case AudioSource au when au.clip != null: s += ":" + au.clip.name + (au.isPlaying ? " playing" : ""); break;
                 case UIButton btn when !btn.isEnabled: s += "(disabled)"; break;
             }
+            float alpha = c is UIWidget wa ? wa.alpha : c is UIPanel pa ? pa.alpha : 1f;   // faded/hidden widgets and panels
+            if (alpha < 1f) s += " alpha " + alpha.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
             return s;
         }
 

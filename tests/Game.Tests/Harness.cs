@@ -19,6 +19,7 @@ public sealed class ServerFixture : IDisposable
         var psi = Start("GameServer.dll");
         psi.Environment["GAME_SERVER_PORT"] = TcpPort.ToString();
         psi.Environment["GAME_HTTP_PORT"] = HttpPort.ToString();
+        psi.Environment["GAME_TABLE_SEED"] = "1"; psi.Environment["GAME_BOT_DELAY_MS"] = "100";   // the same deals each run (TableTests)
         server = Process.Start(psi);
         string line;
         while ((line = server.StandardOutput.ReadLine()) != null && !line.StartsWith("[START]")) { }
@@ -81,6 +82,9 @@ public sealed class ServerFixture : IDisposable
         reader.Wait();
         return output.ToString();
     }
+
+    // Several players at once, each on its own phone (jobs between two players); their outputs in order.
+    public string[] PlayTogether(params string[] commands) => commands.Select(c => Task.Run(() => Play(c))).ToArray().Select(t => t.Result).ToArray();
 
     readonly Dictionary<string, string> smsRead = new();
 

@@ -132,7 +132,7 @@ public class Avatar : MonoBehaviour {
             }
             Obj.GetComponent<UISprite>().enabled = false;
             Obj.GetComponent<UITexture>().enabled = true;
-                if (!AvatarName.Contains("http://gm.example"))
+                if (!AvatarName.Contains("http://"))
                 {
                     AvatarName = "http://gm.example" + AvatarName;
              }

@@ -67,6 +67,8 @@ public class HomeView: MonoBehaviour
         UIEventListener.Get(GameHelpButton).onClick = GameHelpButtonClick;
 
         UIEventListener.Get(TopViewButton).onClick = OnTopViewClick;
+        UIEventListener.Get(LeftButton.gameObject).onClick = go => EventGame.Inst.DispatchEvent(EventName.HomeRoomLeftDown);
+        UIEventListener.Get(RightButton.gameObject).onClick = go => EventGame.Inst.DispatchEvent(EventName.HomeRoomRightDown);
 
         AreaText = new UILabel[4];
         AreaText[0] = GameArea[0].gameObject.GetComponentInChildren<UILabel>();

@@ -100,14 +100,19 @@ public class STTTools
         return GetMoneyStr(Min) + "-" + GetMoneyStr(Max) + GetMoneyType(MoneyType);
     }
 
-    // 在线人数显示: 在 [Min, Max) 里取一个随区域和房间固定的数
+    // 在线人数显示: 配置的人数 (rand.txt: 每区一行, 每房间一个数) 加上 [Min, Max) 里随区域和房间固定的数
     public static int GetRandPlayerSum(int Min, int Max, int Zone, int Room)
     {
+        int Add = 0;
+        if (Zone < ConfigToString.RoomPlayerSum.Count && Room < ConfigToString.RoomPlayerSum[Zone].Length)
+        {
+            Add = ConfigToString.RoomPlayerSum[Zone][Room];
+        }
         if (Max <= Min)
         {
-            return Min;
+            return Add + Min;
         }
-        return new System.Random(Zone * 1000 + Room).Next(Min, Max);
+        return Add + new System.Random(Zone * 1000 + Room).Next(Min, Max);
     }
 
     public static string GetStringCopy(string Str)

@@ -123,7 +123,7 @@ public class ChatView : MonoBehaviour {
 				if(byDirectionID[i] == ID){
 					for(int j=0;j<chatComArray.Length;j++){
 						if( i == chatComArray[j].idel){
-							chatComArray[i].SetInfo(contentArray[0]);
+							chatComArray[j].SetInfo(contentArray[0]);
 						}
 					}
 				}
@@ -151,7 +151,7 @@ public class ChatView : MonoBehaviour {
 					for(int j=0;j<chatComArray.Length;j++){
 						if( i == chatComArray[j].idel){
 							int idel = Convert.ToInt32(content[1]);
-							chatComArray[i].SetBiaoQing(idel);
+							chatComArray[j].SetBiaoQing(idel);
 						}
 					}
 				}

@@ -138,6 +138,14 @@ public class MyAcatarView : MonoBehaviour
         Avatar.SetAvatar(tempAcatar.gameObject, _name);
     }
 
+    // 拍照/相册 (Client.OpenCarma / OpenPhotoData) 后安卓插件的回调: UnitySendMessage("AcatarView", "OnPhoto", 图片路径)
+    void OnPhoto(string _path)
+    {
+        Message.Client.Instance().AveterFilePath = _path;
+        Message.Client.Instance().AveterFileName = System.IO.Path.GetFileName(_path);
+        SetShowAvatar(_path);
+    }
+
     public static void StartUpload(float _progress)
     {
     }

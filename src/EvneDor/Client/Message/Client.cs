@@ -334,6 +334,7 @@ namespace Message
                     break;
                 case ClientState.OnRegister: Client.Instance().OnRegisterState();
                     break;
+                case ClientState.OnMainUI:
                 case ClientState.OnGameMainManue: Client.Instance().OnGameMainManue();
                     break;
                 case ClientState.OnGameSecene_Reconect: Client.Instance().OnGetInGameRoom_Reconcet();
@@ -371,7 +372,6 @@ namespace Message
             {
                 if (Anchor.transform.GetChild(i).gameObject.name == "TipsView")
                 {
-                    childs.Add(Anchor.transform.GetChild(i).gameObject);
                     continue;
                 }
                 Debug.Log("删除" + Anchor.transform.GetChild(i).gameObject.name);

@@ -128,7 +128,7 @@ public class ImageUpLode
     public void BegineSend(string url, FileStream _fileStream, string fileName)
     { 
        UpdateFun=new UploadRequestDelegate(UploadRequest);
-       Resyult= UpdateFun.BeginInvoke(url,_fileStream,fileName, new AsyncCallback(EndSending), null);
+       Resyult = System.Threading.Tasks.Task.FromResult(UpdateFun(url, _fileStream, fileName)); EndSending(Resyult);
        ISbegine = true;
        Message.Client.Instance().AveterFileName = string.Empty;
 
@@ -139,7 +139,7 @@ public class ImageUpLode
 
     public void EndSending(IAsyncResult result)
     {
-        string url=UpdateFun.EndInvoke(result);
+        string url = ((System.Threading.Tasks.Task<string>)result).Result;
         for (int i = 0; i < 10000000;i++ )
         {
             if (string.IsNullOrEmpty(url) || url[0] != '/')

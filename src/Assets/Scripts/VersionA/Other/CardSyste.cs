@@ -537,6 +537,10 @@ public class CardSyste : MonoBehaviour
             mSelfPutShown = false;
             return;
         }
+        if (PlayerID == SelfID && !ISfloop)
+        {
+            DeleteCard(CardID);     //托管时服务器替自己打的牌
+        }
         ShowWhenCard(PlayerID, CardID, ISfloop);
     }
 

@@ -140,7 +140,7 @@ public class HK_U3D_Downloader : MonoBehaviour
 
     private void _DownloadResForLocal(Behavior_Download Behavior, GameObject DisObj,string Path,string FileName,HK_GameData DataUint)
     {
-        if (Behavior == Behavior_Download.NOACT)
+        if (Behavior == Behavior_Download.NOACT || Behavior == Behavior_Download.ADDPIC_NGUI)
         {
             SetUpImage(DisObj,FileName);
         }

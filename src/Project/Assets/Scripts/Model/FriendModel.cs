@@ -508,6 +508,7 @@ public class FriendModel
                     temp.tie_sum = tempSum[4];
                     FriendData friend = SetDataTemp(temp, HaveFriendData[i]);
                     HaveFriendData[i] = temp;
+                    EventGame.Inst.DispatchEvent(EventName.FriendComUpdate, temp);
                     EventGame.Inst.DispatchEvent(EventName.FriendDataUpdate, friend);
                     break;
                 }
@@ -534,6 +535,7 @@ public class FriendModel
                     tempa.tie_sum = tempSum[4];
                     FriendData friend = SetDataTemp(tempa, FriendAddData[j]);
                     FriendAddData[j] = tempa;
+                    EventGame.Inst.DispatchEvent(EventName.FriendComUpdate, tempa);
                     EventGame.Inst.DispatchEvent(EventName.FriendDataUpdate, friend);
                     break;
                 }
@@ -630,6 +632,7 @@ public class FriendModel
         t.temp_Money = temp.temp_Money; ;
         t.temp_Gem = temp.temp_Gem;
         temp.iszhengsong = data.iszhengsong;
+        temp.temp_Type = data.temp_Type;
         temp.IsMail = data.IsMail;
         temp.IsRead = data.IsRead;
         temp.MailID = data.MailID ;

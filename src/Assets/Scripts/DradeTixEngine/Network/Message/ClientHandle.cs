@@ -1932,6 +1932,7 @@ namespace Message
             int UP = PKG.rInt32();
             if (UP > 0)
             {
+                Error_H.GetErrorString(UP);
                 Client.CloseCheckIn();
             }
             else
