@@ -25,7 +25,6 @@ namespace GameServer
         // server -> client
         public const ushort SP_DEL_USR_FRIEND = 2316;
         public const ushort SP_USR_STATUS = 2320;            // (id, status): ClientHandle reads nothing of it
-        public const ushort SP_WEALTH_CHANGE = 2328;
         public const ushort SP_FRIEND_WALTE_DONATE = 2334;
         public const ushort SP_OTHER_WEALTH_DONATE = 2336;
         public const ushort SP_WEALTH_DONATE_CONFIRM = 2338;
@@ -125,17 +124,6 @@ namespace GameServer
                 Stat st = a.StatOf(z.Id);
                 r.w(z.Id); r.w(st.Games); r.w(st.Wins); r.w(st.Ties); r.w(st.Losses); r.w(st.Flees);
             }
-        }
-
-        // SP_WEALTH_CHANGE: the player's totals (count, (type sbyte, amount)); ClientHandle sets them as they are
-        public static void SendWealth(Account a)
-        {
-            if (!Online(a)) { return; }
-            Packet r = Packet.create(SP_WEALTH_CHANGE);
-            r.w(2);
-            r.w((sbyte)Accounts.GOLD); r.w(a.Gold);
-            r.w((sbyte)Accounts.DIAMOND); r.w(a.Diamond);
-            a.Session.Send(r);
         }
 
         static void Log(Session s, string what, int err)
@@ -304,11 +292,10 @@ namespace GameServer
             if (g != null)
             {
                 gifts.Remove(g);
-                if (g.Type == Accounts.DIAMOND) { a.Diamond += g.Amount; } else { a.Gold += g.Amount; }
                 r.w(fromId);
             }
             s.Send(r);
-            if (g != null) { SendWealth(a); }
+            if (g != null) { Lobby.SetWealth(a, g.Type, Lobby.Wealth(a, g.Type) + g.Amount); }
         }
     }
 }

@@ -93,7 +93,7 @@ namespace GameServer
             if (err != Err.OK) { return; }
             Letter l = new Letter { Id = nextId++, From = a.Id, To = to.Id, Gold = gold, Head = head, Text = text, Time = (uint)DateTimeOffset.Now.ToUnixTimeSeconds() };
             letters.Add(l);
-            if (gold > 0) { a.Gold -= gold; Friends.SendWealth(a); }
+            if (gold > 0) { Lobby.SetWealth(a, Accounts.GOLD, a.Gold - gold); }
             if (Friends.Online(to)) { to.Session.Send(Summary(l)); }
         }
 
@@ -121,9 +121,9 @@ namespace GameServer
             Letter l = Mine(s, id);
             int err = l == null || l.Gold == 0 || l.Taken ? Err.NOT_FOUND : Err.OK;
             Log(s, "takes the gold of mail " + id, err);
-            if (err == Err.OK) { l.Taken = l.Read = true; s.Account.Gold += l.Gold; }
+            if (err == Err.OK) { l.Taken = l.Read = true; }
             s.Send(Result(SP_RECV_FM_WEALTH_RESULT, err, id));
-            if (err == Err.OK) { Friends.SendWealth(s.Account); }
+            if (err == Err.OK) { Lobby.SetWealth(s.Account, Accounts.GOLD, s.Account.Gold + l.Gold); }
         }
 
         // CP_DEL_FRIEND_MSG: refused while gold is left in it

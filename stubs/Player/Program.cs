@@ -6,7 +6,8 @@
 //   wait <seconds>      lets frames run
 //   show [path]         prints the active tree under the path (labels, sprites, inputs)
 //   quit
-// A path is "Name" or "Name/Child/..."; the first name is searched anywhere in the active tree.
+// A path is "Name" or "Name/Child/..."; the first name is searched anywhere in the active tree;
+// "Name#2" picks the second child of that name.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -63,6 +64,7 @@ public static class Player
     {
         string[] parts = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         if (parts.Length == 0) return 0;
+        string rest = line.Substring(parts[0].Length).Trim();   // click and show: the whole path, spaces and all
         try
         {
             switch (parts[0])
@@ -70,11 +72,11 @@ public static class Player
                 case "quit": return -1;
                 case "wait": return double.Parse(parts[1]);
                 case "show":
-                    if (parts.Length > 1) Dump(Resolve(parts[1]));
+                    if (parts.Length > 1) Dump(Resolve(rest));
                     else foreach (GameObject root in Engine.SceneRoots) Dump(root);
                     return 0;
                 case "click":
-                    Engine.Click(Resolve(parts[1]));
+                    Engine.Click(Resolve(rest));
                     return Frame;
                 case "type":
                     Resolve(parts[1]).GetComponent<UIInput>().value = parts.Length > 2 ? parts[2] : string.Empty;
@@ -95,22 +97,33 @@ public static class Player
         Engine.Dump(go, Console.Out);
     }
 
-    // First path segment anywhere in the active tree (breadth first), the rest below it.
+    // First path segment anywhere in the active tree (breadth first), the rest below it;
+    // "Name#2" is the second child of that name (rooms in the carousel are all "areaRoom(Clone)").
     public static GameObject Resolve(string path)
     {
-        string[] names = path.Split('/', 2);
+        string[] names = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
         var queue = new System.Collections.Generic.Queue<Transform>(Engine.SceneRoots.Where(r => r.activeInHierarchy).Select(r => r.transform));
         while (queue.Count > 0)
         {
             Transform t = queue.Dequeue();
             if (t.name == names[0])
             {
-                Transform found = names.Length > 1 ? t.Find(names[1]) : t;
+                Transform found = t;
+                for (int i = 1; i < names.Length && found != null; i++) found = Child(found, names[i]);
                 if (found != null) return found.gameObject;
             }
             for (int i = 0; i < t.childCount; i++)
                 if (t.GetChild(i).gameObject.activeSelf) queue.Enqueue(t.GetChild(i));
         }
         throw new ArgumentException("no active object at " + path);
+    }
+
+    static Transform Child(Transform t, string name)
+    {
+        int n = 1, hash = name.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
+        for (int i = 0; i < t.childCount; i++)
+            if (t.GetChild(i).name == name && --n == 0) return t.GetChild(i);
+        return null;
     }
 }
