@@ -21,6 +21,7 @@ namespace GameServer
         public int Base;                 // 底注 (downGrade)
         public int Time, MatchTime, MatchPlayers, PlayersToStart;
         public List<Session> Players = new List<Session>();   // who sits in it now
+        public MatchRule Match;          // types 2-4: fee, rounds, prizes (Match.cs)
     }
 
     static class Lobby
@@ -67,7 +68,7 @@ namespace GameServer
                     r.w(room.Max);
                     r.w(room.Base);
                     r.w(room.PlayersToStart);
-                    r.w(room.Players.Count);
+                    r.w(room.Match != null ? Matches.Signed(room) : room.Players.Count);
                 }
                 s.Send(r);
             });

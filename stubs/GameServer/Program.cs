@@ -14,6 +14,8 @@
 //   GAME_SEED         seed file                          (default seed.json beside the program)
 //   GAME_TABLE_SEED   same deals every run (Table.cs)    (default: shuffled anew)
 //   GAME_BOT_DELAY_MS how long a bot thinks (Table.cs)   (default 400)
+//   GAME_DROP_WAIT    seconds a dropped player is waited for (Table.cs) (default 30)
+//   GAME_MATCH_COUNTDOWN_S, GAME_MATCH_PAUSE_MS  match timings (Match.cs)
 using System;
 using System.IO;
 using System.Threading;
@@ -47,6 +49,7 @@ namespace GameServer
             CheckIn.Register();
             Subsidy.Register();
             Profile.Register();
+            Matches.Register();
 
             try { Server.Start(tcpPort); Http.Start(httpPort); }
             catch (Exception e) { Console.WriteLine("[START] cannot listen: " + e.Message); return 1; }
@@ -55,7 +58,7 @@ namespace GameServer
             return 0;
         }
 
-        static int EnvInt(string name, int def)
+        internal static int EnvInt(string name, int def)
         {
             int v;
             return int.TryParse(Environment.GetEnvironmentVariable(name), out v) ? v : def;

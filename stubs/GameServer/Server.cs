@@ -16,6 +16,7 @@ namespace GameServer
         public int Id;
         public Account Account;          // logged-in account, or null
         public int LastHeartBeat = -1;
+        public DateTime LastSeen = DateTime.Now;   // when it last sent anything (Tables: a silent player's link is closed)
 
         TcpClient tcp;
         NetworkStream stream;
@@ -123,6 +124,7 @@ namespace GameServer
         internal static void Dispatch(Session s, Packet p)
         {
             ushort op = p.OPCode;
+            s.LastSeen = DateTime.Now;
             lock (Lock)
             {
                 Action<Session, Packet> h;

@@ -15,10 +15,18 @@
 // the server once the player lets Wait seconds pass), take every hu, pair and chi and put the card
 // least tied to the rest of the hand. Scores: see DoWin.
 //
+// Two players: one who joins a room where a table waits for its hand takes a bot's seat there (the bot
+// comes back when a player leaves). A player whose link closes in a hand (or stays silent Silent
+// seconds: the client sends a heartbeat every 2 s at the table) is dropped: the others get
+// SP_USR_DISCONNECT and wait GAME_DROP_WAIT seconds for it, then SP_GAME_INTERRUPT; its seat gets its
+// Wait seconds to act, then the server plays it. When it logs in again, CP_CHECK_NEED_TO_REC brings it
+// back: SP_RECONNECT_DATA (Client.ReStartGame), the others SP_USR_RECONNECT, and its turn or offer again.
+//
 // Every answer is written in the order and widths ClientHandle's Handle_SP_... reads it.
 // Environment: GAME_TABLE_SEED (the same deals every run: a table's seats, banker and shuffles come
 // from this number plus the player's account id),
-// GAME_BOT_DELAY_MS (pause before a bot or the server acts, default 400).
+// GAME_BOT_DELAY_MS (pause before a bot or the server acts, default 400),
+// GAME_DROP_WAIT (seconds the others wait for a dropped player, default 30).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -40,6 +48,10 @@ namespace GameServer
         public List<int> Hand = new List<int>();
         public List<List<int>> Shown = new List<List<int>>();   // pairs, chis, kais laid out
         public List<int> Limit = new List<int>();               // not to be put this turn (after a chi)
+        public List<int> Out = new List<int>();                 // cards it put or flipped that nobody took
+        public bool Dropped;                                    // its link closed in a hand: waited for until Back
+        public DateTime Back;
+        public DateTime Since = DateTime.Now;                   // sat down or came back (the silent-link watch counts from then)
         public bool Auto { get { return Session == null || Trustee; } }
     }
 
@@ -68,6 +80,7 @@ namespace GameServer
         public Offer Asked;                  // must answer about Card
         public Seat KaiSeat;
         public Queue<Offer> Offers = new Queue<Offer>();
+        public Season Season;                // a match table (Match.cs); null in a common room
         public string Tag { get { return "[TABLE " + Id + "]"; } }
         public IEnumerable<Seat> Players { get { return Seats.Where(x => x != null && x.Session != null); } }
         public Seat Next(Seat s) { return Seats[(s.Stp + 1) % 3]; }
@@ -84,13 +97,17 @@ namespace GameServer
         public const ushort SP_ALLCARD = 0x1062, SP_NO_WIN = 0x1064, SP_PUT = 0x1066, SP_WAIT = 0x1068, SP_ILLEGAL = 0x106A;
         public const ushort SP_TRUSTEESHIP = 0x106C, SP_QUIT_TRUSTEESHIP = 0x106E, SP_DESK_MESSAGE = 0x1078;
         public const ushort SP_PUT_RESPONSE = 0x108E, SP_OTHER_PASS = 0x1091, SP_TRIGEMINY_RESPONSE = 0x1093, SP_PAIR_RESPONSE = 0x1095;
+        public const ushort SP_QUIT = 0x1004, SP_USR_DISCONNECT = 0x1070, SP_USR_RECONNECT = 0x1072, SP_RECONNECT_DATA = 0x1074, SP_GAME_INTERRUPT = 0x1076;
 
         public const int Wait = 20;          // seconds a player has to act (SP_INIT_DATA: the client's timer)
         public const int MinHu = 10;
         static readonly string[] botNames = { "赵六", "钱七", "孙八", "周九" };
-        static readonly List<Table> tables = new List<Table>();
+        internal static readonly List<Table> tables = new List<Table>();
         static readonly int? seed = Env("GAME_TABLE_SEED");
         static readonly int botDelay = Env("GAME_BOT_DELAY_MS") ?? 400;
+        static readonly int dropWait = Env("GAME_DROP_WAIT") ?? 30;   // seconds the others wait for a dropped player
+        const int Silent = 10;
+        static System.Threading.Timer watch;
 
         static int? Env(string name)
         {
@@ -115,7 +132,20 @@ namespace GameServer
                 Table t = Find(s);
                 if (t != null) { Packet r = Pk(SP_DESK_MESSAGE, s.Account.Id); r.wBytes(p.rBytes()); ToAll(t, r); }
             });
-            Server.SessionClosed += Leave;
+            Server.SessionClosed += s => Leave(s, true);
+            Server.On(Accounts.CP_CHECK_NEED_TO_REC, (s, p) => Rejoin(s));
+            // at the table the client sends a heartbeat every 2 s (Net.HeartBeatFun): a link silent for Silent s is closed, a drop
+            watch = new System.Threading.Timer(_ =>
+            {
+                lock (Server.Lock)
+                {
+                    foreach (Seat x in tables.SelectMany(t => t.Seats).Where(x => x != null && x.Session != null && (DateTime.Now - (x.Session.LastSeen > x.Since ? x.Session.LastSeen : x.Since)).TotalSeconds > Silent).ToList())
+                    {
+                        Console.WriteLine(x.Session.Tag + " silent for " + Silent + " s: closed");
+                        x.Session.Close();
+                    }
+                }
+            }, null, 1000, 1000);
         }
 
         static Table Find(Session s) { return tables.Find(t => t.Seats.Any(x => x != null && x.Session == s)); }
@@ -132,12 +162,16 @@ namespace GameServer
             Account a = s.Account;
             Zone zone = State.Seed.Zones.Find(z => z.Id == zoneId);
             Room room = zone != null ? zone.Rooms.Find(r => r.Id == roomId) : null;
+            if (room != null && room.Match != null) { Matches.Enter(s, room); return; }
             int wealth = a == null || room == null ? 0 : Lobby.Wealth(a, room.MoneyType);
             int err = a == null || room == null || room.Type != 1 ? Err.NOT_FOUND
                 : wealth < room.Min || (room.Max > 0 && wealth > room.Max) ? Err.TST_LACK_WEALTH : Err.OK;
             Console.WriteLine("[TABLE] " + (a != null ? a.Name : "?") + " joins zone " + zoneId + " room " + roomId + (err == 0 ? "" : ": error 0x" + err.ToString("x")));
             if (err != Err.OK) { s.Send(Pk(SP_JOIN, err)); return; }
             Leave(s);
+            // a table of the room waiting for its hand, with a bot or a free seat: the player sits there instead
+            Table w = tables.Find(x => x.Room == room && !x.Playing && x.Players.Any() && x.Seats.Any(y => y == null || y.Account == null));
+            if (w != null) { SitInstead(w, s); return; }
 
             Table t = new Table { Zone = zone, Room = room, Rng = seed.HasValue ? new Random(seed.Value + a.Id) : new Random() };
             t.Banker = t.Rng.Next(3);
@@ -155,6 +189,7 @@ namespace GameServer
                 int stp = (me.Stp + i) % 3, k = (a.Id + stp) % botNames.Length;
                 Later(t, botDelay * i, () =>
                 {
+                    if (t.Seats[stp] != null) { return; }
                     Seat bot = new Seat { Stp = stp, Id = 30000 + stp, Nick = botNames[k], Sex = (byte)(k % 2), Ready = true };
                     bot.Avatar = State.AvatarBytes(bot.Sex == 1 ? "Avatar_Male_2" : "Avatar_Female_1");
                     t.Seats[stp] = bot;
@@ -168,7 +203,7 @@ namespace GameServer
         }
 
         // seat, id, name, sex, avatar as SP_JOIN / SP_OTHER_USER / SP_INIT_DATA read a player
-        static void WritePlayer(Packet r, Seat x)
+        internal static void WritePlayer(Packet r, Seat x)
         {
             r.w((byte)x.Stp);
             r.w(x.Id);
@@ -184,6 +219,7 @@ namespace GameServer
             Seat me = SeatOf(t, s);
             me.Ready = true;
             ToAll(t, Pk(SP_READY, me.Id));
+            foreach (Seat x in t.Seats.Where(x => x != null && x.Account != null && x.Session == null).ToList()) { Refill(t, x); }   // gone in the last hand
             foreach (Seat bot in t.Seats.Where(x => x != null && x.Account == null && !x.Ready))
             {
                 bot.Ready = true;
@@ -192,13 +228,14 @@ namespace GameServer
             StartWhenReady(t);
         }
 
-        static void StartWhenReady(Table t)
+        internal static void StartWhenReady(Table t)
         {
             if (!t.Playing && t.Seats.All(x => x != null && x.Ready)) { Later(t, 1000, () => Deal(t)); }
         }
 
-        // CP_QUIT, or the connection closed: out of the room; a running hand is played on for the seat
-        static void Leave(Session s)
+        // CP_QUIT, or the connection closed (drop): out of the room; a running hand is played on for the seat,
+        // and after a drop the others wait dropWait seconds for the player to log in again (Rejoin)
+        internal static void Leave(Session s, bool drop = false)
         {
             Table t = Find(s);
             if (t == null) { return; }
@@ -209,9 +246,10 @@ namespace GameServer
             if (t.Playing)
             {
                 me.Fled = true;
+                if (drop) { Dropped(t, me); }
                 if (t.Turn == me || (t.Asked != null && t.Asked.Seat == me)) { t.Step++; Prompt(t); }
             }
-            else { Close(t); }
+            else { Refill(t, me); Close(t); }
         }
 
         static void Close(Table t)
@@ -219,6 +257,113 @@ namespace GameServer
             if (t.Players.Any()) { return; }
             t.Gone = true;
             tables.Remove(t);
+        }
+
+        // a second player in the room takes the seat of a bot (or a free seat) at a table waiting for its hand
+        static void SitInstead(Table t, Session s)
+        {
+            Account a = s.Account;
+            Seat old = t.Seats.First(x => x == null || x.Account == null);
+            Seat me = new Seat { Stp = old != null ? old.Stp : Array.IndexOf(t.Seats, null), Id = a.Id, Nick = a.Nick, Sex = a.Sex, Avatar = a.AvatarRaw, Account = a, Session = s };
+            if (old != null) { ToAll(t, Pk(SP_QUIT, old.Id)); }
+            t.Seats[me.Stp] = me;
+            t.Room.Players.Add(s);
+            Console.WriteLine(t.Tag + " " + me.Nick + " sits down" + (old != null ? " instead of " + old.Nick : ""));
+            Packet o = Packet.create(SP_OTHER_USER);
+            WritePlayer(o, me);
+            ToAll(t, o, me);
+            Packet r = Pk(SP_JOIN, Err.OK, a.Id, t.Zone.Id, t.Room.Id, (byte)t.Seats.Count(x => x != null));
+            foreach (Seat x in t.Seats.Where(x => x != null)) { r.w((byte)(x.Ready ? 1 : 0)); WritePlayer(r, x); }
+            s.Send(r);
+        }
+
+        // a player's seat is given up: the others see it go, and a bot sits down while somebody stays
+        static void Refill(Table t, Seat gone)
+        {
+            t.Seats[gone.Stp] = null;
+            ToAll(t, Pk(SP_QUIT, gone.Id));
+            if (!t.Players.Any()) { return; }
+            int k = (t.Players.First().Id + gone.Stp) % botNames.Length;
+            Seat bot = new Seat { Stp = gone.Stp, Id = 30000 + gone.Stp, Nick = botNames[k], Sex = (byte)(k % 2), Ready = true };
+            bot.Avatar = State.AvatarBytes(bot.Sex == 1 ? "Avatar_Male_2" : "Avatar_Female_1");
+            t.Seats[gone.Stp] = bot;
+            Packet o = Packet.create(SP_OTHER_USER);
+            WritePlayer(o, bot);
+            ToAll(t, o);
+            ToAll(t, Pk(SP_READY, bot.Id));
+            StartWhenReady(t);
+        }
+
+        // the link of a player closed in a hand: the others are told how long it is waited for; when that
+        // time is over and it is not back, the game is interrupted for them (the server plays the seat on)
+        static void Dropped(Table t, Seat me)
+        {
+            DateTime back = me.Back = DateTime.Now.AddSeconds(dropWait);
+            me.Dropped = true;
+            ToAll(t, Pk(SP_USR_DISCONNECT, me.Id, (short)dropWait));
+            Later(t, dropWait * 1000, () =>
+            {
+                if (!t.Playing || !t.Seats.Contains(me) || !me.Dropped || me.Back != back) { return; }
+                Console.WriteLine(t.Tag + " " + me.Nick + " did not come back: game interrupted");
+                ToAll(t, Pk(SP_GAME_INTERRUPT, (byte)1, (byte)0));   // reason 1: a player did not come back; its account offline
+            }, false);
+        }
+
+        // CP_CHECK_NEED_TO_REC after a login: a player dropped from a running hand comes back to its seat
+        static void Rejoin(Session s)
+        {
+            Table t = tables.Find(x => x.Playing && x.Seats.Any(y => y != null && y.Dropped && y.Account == s.Account));
+            if (t == null) { return; }
+            Seat me = t.Seats.First(y => y != null && y.Dropped && y.Account == s.Account);
+            me.Session = s;
+            me.Since = DateTime.Now;
+            me.Dropped = me.Fled = false;
+            t.Room.Players.Add(s);
+            Console.WriteLine(t.Tag + " " + me.Nick + " is back");
+            s.Send(ReconnectData(t, me));
+            if (me.Trustee) { s.Send(Pk(SP_TRUSTEESHIP, me.Id)); }
+            ToAll(t, Pk(SP_USR_RECONNECT, me.Id, (byte)(t.Seats.Any(x => x.Dropped) ? 0 : 1)), me);   // 1: nobody is waited for any more
+            if (t.Turn == me || (t.Asked != null && t.Asked.Seat == me)) { t.Step++; Prompt(t); }
+            else if (t.Turn != null) { s.Send(Pk(SP_WAIT, t.Turn.Id, (byte)Wait)); }
+        }
+
+        // SP_RECONNECT_DATA as Client.ReStartGame reads it: the two other seats, then the player's own; per seat
+        // stp, id, name, sex, avatar, the cards it put that nobody took, its groups laid out (kind, hu, cards),
+        // seconds it is still waited for (dropped); then the hand, seats' count, seconds to act, money type,
+        // 底注, fee, zone, room, banker, the card on the table, whose turn, rounds, cards left to flip
+        static Packet ReconnectData(Table t, Seat me)
+        {
+            Packet r = Packet.create(SP_RECONNECT_DATA);
+            foreach (Seat x in new[] { t.Next(me), t.Next(t.Next(me)), me })
+            {
+                WritePlayer(r, x);
+                r.w((byte)x.Out.Count);
+                foreach (int c in x.Out) { r.w((byte)c); }
+                r.w((byte)x.Shown.Count);
+                foreach (List<int> g in x.Shown)
+                {
+                    int[] cards = g.OrderBy(c => c).ToArray();
+                    r.w((byte)Rules.Kind(cards));
+                    r.w((ushort)Rules.GroupHu(cards));
+                    for (int i = 0; i < 3; i++) { r.w((byte)(cards[0] == cards[2] ? (i == 0 ? cards[0] : 0) : cards[i])); }   // AAA(A) as A 0 0
+                }
+                r.w((short)(x.Dropped ? Math.Max(1, (int)(x.Back - DateTime.Now).TotalSeconds) : 0));
+            }
+            r.w((byte)me.Hand.Count);
+            foreach (int c in me.Hand) { r.w((byte)c); }
+            r.w((byte)3);
+            r.w((byte)Wait);
+            r.w(t.Room.MoneyType);
+            r.w(t.Room.Base);
+            r.w(0);                          // table fee
+            r.w(t.Zone.Id);
+            r.w(t.Room.Id);
+            r.w(t.Seats[t.Banker].Id);
+            r.w((byte)(t.Asked != null ? t.Card : 0));
+            r.w(t.Turn != null ? t.Turn.Id : t.Asked != null ? t.Asked.Seat.Id : 0);
+            r.w((byte)0);                    // rounds (圈): none
+            r.w((byte)t.Deck.Count);
+            return r;
         }
 
         static void SetTrustee(Session s, bool on)
@@ -243,7 +388,7 @@ namespace GameServer
             for (int i = t.Deck.Count - 1; i > 0; i--) { int j = t.Rng.Next(i + 1); int c = t.Deck[i]; t.Deck[i] = t.Deck[j]; t.Deck[j] = c; }
             foreach (Seat x in t.Seats)
             {
-                x.Hand.Clear(); x.Shown.Clear(); x.Limit.Clear();
+                x.Hand.Clear(); x.Shown.Clear(); x.Limit.Clear(); x.Out.Clear();
                 x.Kai = 0; x.Trustee = false; x.Fled = false;
             }
             Seat banker = t.Seats[t.Banker];
@@ -306,6 +451,11 @@ namespace GameServer
         static void Prompt(Table t)
         {
             Seat x = t.Turn ?? t.Asked.Seat;
+            if (x.Dropped && !x.Trustee)      // a dropped player has its time to act too, then the server plays for it
+            {
+                Later(t, Wait * 1000, () => { Console.WriteLine(t.Tag + " " + x.Nick + " did not act in time"); x.Trustee = true; ToAll(t, Pk(SP_TRUSTEESHIP, x.Id)); t.Step++; Prompt(t); });
+                return;
+            }
             if (x.Auto) { Later(t, botDelay, () => AutoAct(t)); return; }
             if (t.Turn != null) { x.Session.Send(Packet.create(SP_PUT)); }
             else
@@ -441,6 +591,7 @@ namespace GameServer
                 return;
             }
             if (t.KaiSeat != null) { DoKai(t); return; }
+            t.From.Out.Add(t.Card);
             Flip(t, t.Next(t.From));
         }
 
@@ -535,11 +686,11 @@ namespace GameServer
             int[] grade = new int[3];
             foreach (Seat x in t.Seats.Where(x => x != w))
             {
-                grade[x.Stp] = -Math.Min(x.Account != null ? Lobby.Wealth(x.Account, t.Room.MoneyType) : int.MaxValue, he * t.Room.Base);
+                grade[x.Stp] = -Math.Min(t.Season != null ? Matches.Points(t, x) : x.Account != null ? Lobby.Wealth(x.Account, t.Room.MoneyType) : int.MaxValue, he * t.Room.Base);
                 grade[w.Stp] -= grade[x.Stp];
             }
             Console.WriteLine(t.Tag + " " + w.Nick + " hu with " + t.Card + ": " + win.Hu + " hu, fan " + fan + ", grades " + string.Join(",", grade));
-            Packet r = Pk(SP_OTHER_WIN, w.Id);
+            Packet r = Pk(t.Season != null ? Matches.SP_COMPETITION_WIN : SP_OTHER_WIN, w.Id);
             r.w((ushort)(he * t.Room.Base));
             r.w((ushort)fan);
             r.w((byte)he);
@@ -549,13 +700,14 @@ namespace GameServer
             r.w((byte)Rules.Kind(g));
             r.w((ushort)Rules.GroupHu(g));
             for (int i = 0; i < 3; i++) { r.w((byte)(g.Length == 3 && g[0] != g[2] ? g[i] : i == 0 ? g[0] : 0)); }   // AA.. as A 0 0
+            if (t.Season != null) { r.w((byte)0); }      // SP_COMPETITION_WIN: VID
             EndHand(t, r, grade, w);
         }
 
         static void NoWin(Table t)
         {
             Console.WriteLine(t.Tag + " no cards left: no winner");
-            Packet r = Packet.create(SP_NO_WIN);
+            Packet r = Packet.create(t.Season != null ? Matches.SP_COMPETION_NO_WIN : SP_NO_WIN);
             WriteHands(t, r, new int[3], false);
             EndHand(t, r, new int[3], null);
         }
@@ -568,7 +720,8 @@ namespace GameServer
             {
                 r.w(x.Id);
                 if (withGrade) { r.w(grade[x.Stp]); }
-                bool goOn = x.Account == null || Lobby.Wealth(x.Account, t.Room.MoneyType) + grade[x.Stp] >= t.Room.Min;
+                if (withGrade && t.Season != null) { r.w(Matches.Points(t, x) + grade[x.Stp]); }   // SP_COMPETITION_WIN: points after the hand
+                bool goOn = t.Season == null && (x.Account == null || Lobby.Wealth(x.Account, t.Room.MoneyType) + grade[x.Stp] >= t.Room.Min);   // a match table plays one hand
                 r.w((byte)(goOn ? 0 : 1));
                 r.w((byte)x.Hand.Count);
                 foreach (int c in x.Hand) { r.w((byte)c); }
@@ -584,6 +737,7 @@ namespace GameServer
             t.Turn = null;
             t.Asked = null;
             t.Banker = winner != null ? winner.Stp : (t.Banker + 1) % 3;
+            if (t.Season != null) { Matches.HandEnded(t, grade); return; }
             foreach (Seat x in t.Seats)
             {
                 x.Ready = x.Trustee = false;
@@ -596,13 +750,12 @@ namespace GameServer
                 if (winner == null) { st.Ties++; } else if (winner == x) { st.Wins++; } else { st.Losses++; }
                 if (x.Fled) { st.Flees++; }
             }
-            foreach (Seat x in t.Seats.Where(x => x.Account != null && x.Session == null).ToList()) { t.Seats[x.Stp] = null; }
             Close(t);
         }
 
         // ------------------------------------------------------------------ sending, timers
 
-        static Packet Pk(ushort op, params object[] values)
+        internal static Packet Pk(ushort op, params object[] values)
         {
             Packet r = Packet.create(op);
             foreach (object v in values)

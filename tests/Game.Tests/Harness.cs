@@ -12,20 +12,27 @@ namespace Game.Tests;
 public sealed class ServerFixture : IDisposable
 {
     public readonly int TcpPort = FreePort(), HttpPort = FreePort();
-    readonly Process server;
+    Process server;
 
-    public ServerFixture()
+    public ServerFixture() => StartServer();
+
+    // Starts the server on the fixture's ports (again after StopServer: the ReconnectTests' own server).
+    public void StartServer()
     {
         var psi = Start("GameServer.dll");
         psi.Environment["GAME_SERVER_PORT"] = TcpPort.ToString();
         psi.Environment["GAME_HTTP_PORT"] = HttpPort.ToString();
         psi.Environment["GAME_TABLE_SEED"] = "1"; psi.Environment["GAME_BOT_DELAY_MS"] = "100";   // the same deals each run (TableTests)
+        psi.Environment["GAME_DROP_WAIT"] = "20";       // a dropped player is waited for 20 s (ReconnectTests)
+        psi.Environment["GAME_MATCH_COUNTDOWN_S"] = "3";   // a full match starts 3 s after its last sign-up (MatchTests)
         server = Process.Start(psi);
         string line;
         while ((line = server.StandardOutput.ReadLine()) != null && !line.StartsWith("[START]")) { }
         Assert.NotNull(line);
         Task.Run(() => { while (server.StandardOutput.ReadLine() != null) { } });
     }
+
+    public void StopServer() { server.Kill(); server.WaitForExit(); }
 
     static int FreePort()
     {
@@ -50,6 +57,8 @@ public sealed class ServerFixture : IDisposable
     // (PlayerPrefs) unless one is given, so a test can start the program twice on the same phone.
     // "{sms 13900000000}" in a command is the SMS code the phone receives: it is read from the
     // HTTP stand-in once the player has taken the commands before it (the number's next new code).
+    // "{stop}" / "{start}" stop and start the server, "{freeze 12}" stops the player's process for 12 s (the
+    // phone hangs, its link goes silent), each once the player has taken the commands before it.
     public string Play(string commands, string dataDir = null)
     {
         var psi = Start("Player.dll");
@@ -59,7 +68,7 @@ public sealed class ServerFixture : IDisposable
         using var p = Process.Start(psi);
         var err = p.StandardError.ReadToEndAsync();
         var output = new StringBuilder();
-        int taken = 0;
+        int taken = 0, sent = 0;
         var reader = Task.Run(() =>
         {
             string l;
@@ -69,6 +78,15 @@ public sealed class ServerFixture : IDisposable
         string[] lines = (commands.Replace("; ", "\n") + "\nquit").Split('\n');
         for (int i = 0; i < lines.Length; i++)
         {
+            var step = Regex.Match(lines[i], @"^\{(stop|start|freeze) ?(\d*)\}$");
+            if (step.Success)
+            {
+                Assert.True(SpinWait.SpinUntil(() => { lock (output) return taken >= sent; }, 60_000), "player did not take the commands");
+                if (step.Groups[1].Value == "stop") StopServer();
+                else if (step.Groups[1].Value == "start") StartServer();
+                else { Process.Start("kill", "-STOP " + p.Id).WaitForExit(); Thread.Sleep(int.Parse(step.Groups[2].Value) * 1000); Process.Start("kill", "-CONT " + p.Id).WaitForExit(); }
+                continue;
+            }
             var sms = Regex.Match(lines[i], @"\{sms (\d+)\}");
             if (sms.Success)
             {
@@ -76,6 +94,7 @@ public sealed class ServerFixture : IDisposable
                 lines[i] = lines[i].Replace(sms.Value, NextSmsCode(sms.Groups[1].Value));
             }
             p.StandardInput.WriteLine(lines[i]);
+            sent++;
         }
         p.StandardInput.Close();
         Assert.True(p.WaitForExit(120_000), "player did not quit");

@@ -110,7 +110,7 @@ public class ButtonAnswer : MonoBehaviour
 
         Object.Destroy(mUIObj);
         Message.Client.changeState(Message.ClientState.OnGameMainManue);
-        if (!mCom.mHavePrize)
+        if (mCom.ISNeedPhoneNumber)
         {
             TipsModel.Inst.BoxAdd("您的获奖信息已成功发送");
         }

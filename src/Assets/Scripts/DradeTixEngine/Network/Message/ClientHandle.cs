@@ -749,7 +749,7 @@ namespace Message
             Int32 Times = PKG.rInt32();
             Int32 SeasonID = PKG.rInt32();
             Int32 RoomID = PKG.rInt32();
-            Client.GotoMatchGame(Times, SeasonID, RoomID);
+            Client.GotoMatchGame(SeasonID, RoomID, Times);
         }
         //比赛房间 信息
         public static void Handle_SP_COMPETITION_ROOM_INFO(Packet PKG)
