@@ -9,6 +9,13 @@ public class GameOverView : MonoBehaviour
 
     private const string SmallNumber = "一二三四五六七八九十";
 
+    private int WinGrade;
+
+    void Start()
+    {
+        UIEventListener.Get(transform.FindChild("Share").gameObject).onClick = OnShareClick;
+    }
+
     public void SetInfo(GameOverData Data)
     {
         Show(Data);
@@ -21,6 +28,16 @@ public class GameOverView : MonoBehaviour
         {
             Continue.GetComponent<UIButton>().isEnabled = Client.Instance().IsCanGoon;
         }
+        //赢了可以炫耀
+        WinGrade = GetGrade(Data, Client.Instance().SelfInfo.gameID);
+        SetVisible("Share", WinGrade > 0);
+    }
+
+    //炫耀战绩: 分享赢得的钱
+    void OnShareClick(GameObject go)
+    {
+        ShareView.contentMoney = STTTools.GetMoneyStr(WinGrade) + STTTools.GetMoneyType(Client.Instance().RoomCastType);
+        ShareView.OpenShare();
     }
 
     //比赛: 显示赛券分, 稍后自动进下一局

@@ -126,15 +126,17 @@ public class FriendTests(ServerFixture server)
         Assert.Contains("PlayerName [UILabel \"何小平\"]", shown);
     }
 
-    // Inviting from the friends page hands the text to the phone: QQ, WeChat, and the contact list for SMS.
+    // Inviting from the friends page hands the text to the phone: QQ, WeChat, and an SMS to a contact of the phone's.
     [Fact]
     public void InvitingFriendsHandsTheTextToThePhone()
     {
+        string phone = Directory.CreateTempSubdirectory("game-test-").FullName;
+        File.WriteAllText(Path.Combine(phone, "contacts.txt"), "王五,13900000001\n赵敏,13900000002\n");
         string shown = server.Play(LogIn("13811000013") + Open + $"click {F}button/FriendAdd; click {F}FriendADD/InviteFriend; wait 0.5; "
-            + "click InviteFriendView/QQ; wait 2.2; click InviteFriendView/WeiXin; click InviteFriendView/SMS");
+            + "click InviteFriendView/QQ; wait 2.2; click InviteFriendView/WeiXin; click InviteFriendView/SMS; wait 0.3; click InviteFriendView/SMSView/Data/1/Invite", phone);
         Assert.Contains("currentActivity.Call ShareTextToQQ(\"贰柒拾，好玩、刺激，乐山人永恒的经典，快来一起玩吧！http://game.example/android/game.apk\")", shown);
         Assert.Contains("currentActivity.Call ShareTextToWX(\"贰柒拾，好玩、刺激，乐山人永恒的经典，快来一起玩吧！http://gm.example/download/index.html\", 2)", shown);
-        Assert.Contains("currentActivity.Call GetContactStr()", shown);
+        Assert.Contains("currentActivity.Call SendSMSWithBody(\"13900000002\", \"我正在玩乐山贰柒拾，", shown);
     }
 
     // Feedback from the settings: an empty text is refused on the phone, a text is kept by the web

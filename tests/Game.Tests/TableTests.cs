@@ -187,5 +187,32 @@ public class TableTests(ServerFixture server)
         Assert.Matches("Player_3\\n    name \\[UILabel \"牌友乙\"\\]\\n    score \\[UILabel \"-240\"\\]", shown);
         Assert.Equal(1, Count(shown, "^    win "));
         Assert.Matches("Continue \\[.*UIButton\\(disabled\\)", shown);
+        Assert.DoesNotContain("Share", shown);
+    }
+
+    // After a won hand 炫耀 opens the share view; 微信朋友圈 hands the phone the money won, in the room's money.
+    [Fact]
+    public void AWonHandIsSharedWithTheMoneyWon()
+    {
+        Engine.Reset();
+        new GameObject("HK_ResManager").AddComponent<HK_ResLoader>().Res = Resources.LoadAll<GameObject>("UI").Select(p => p.transform).ToArray();
+        HK_ResManager.Instance().Init();
+        new GameObject("Camera");
+        Client.Instance().SelfInfo.gameID = 7;
+        Client.Instance().RoomCastType = 2;
+        GameObject root = STTTools.NewResObj("UI/", "AccountUIRoot");
+        root.GetComponent<GameOverView>().SetInfo(new GameOverData { id = 7, ID = new[] { 7, 5, 6 }, grade = new[] { 24000, -12000, -12000 } });
+        Engine.Step(0.1f);
+        var phone = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(phone);
+        try
+        {
+            Engine.Click(root.transform.FindChild("Share").gameObject);
+            Engine.Step(0.1f);
+            Engine.Click(GameObject.Find("ShareView").transform.FindChild("WeiXin").gameObject);
+        }
+        finally { Console.SetOut(console); }
+        Assert.Contains("currentActivity.Call ShareTextToWX(\"我正在进行贰柒拾游戏，赢得了2.4万金币，", phone.ToString());
     }
 }

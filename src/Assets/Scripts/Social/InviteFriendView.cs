@@ -99,6 +99,17 @@ public class InviteFriendView : MonoBehaviour
         mSMSInviteView.GetComponent<SMSInviteView>().SetInfo(_sms);
     }
 
+    // 手机联系人 (Client.AskContactList) 后安卓插件的回调: UnitySendMessage("InviteFriendView", "OnContactStr", "名字,号码;名字,号码")
+    void OnContactStr(string _str)
+    {
+        List<string[]> sms = new List<string[]>();
+        foreach (string contact in _str.Split(new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries))
+        {
+            sms.Add(contact.Split(','));
+        }
+        SetSMSAll(sms);
+    }
+
     public static void OpenInviteFriend()
     {
         GameObject Camera = GameObject.Find("Camera");
