@@ -191,6 +191,7 @@ public class TableTests(ServerFixture server)
     }
 
     // After a won hand 炫耀 opens the share view; 微信朋友圈 hands the phone the money won, in the room's money.
+    // QQ空间 moves the view off the screen for the screenshot, then back.
     [Fact]
     public void AWonHandIsSharedWithTheMoneyWon()
     {
@@ -211,8 +212,13 @@ public class TableTests(ServerFixture server)
             Engine.Click(root.transform.FindChild("Share").gameObject);
             Engine.Step(0.1f);
             Engine.Click(GameObject.Find("ShareView").transform.FindChild("WeiXin").gameObject);
+            for (int i = 0; i < 52; i++) Engine.Step(0.1f);     // 5 s: the next share may go
+            Engine.Click(GameObject.Find("ShareView").transform.FindChild("QQ").gameObject);
+            for (int i = 0; i < 12; i++) Engine.Step(0.1f);
         }
         finally { Console.SetOut(console); }
         Assert.Contains("currentActivity.Call ShareTextToWX(\"我正在进行贰柒拾游戏，赢得了2.4万金币，", phone.ToString());
+        Assert.Contains("currentActivity.Call ShareImgToQQ(", phone.ToString());
+        Assert.Equal(Vector3.zero, GameObject.Find("ShareView").transform.localPosition);    // back on the screen after the screenshot
     }
 }

@@ -54,6 +54,7 @@ public class ShareView : MonoBehaviour
     IEnumerator OnXinLangClickTime()
     {
         yield return new WaitForSeconds(1);
+        this.gameObject.transform.localPosition = Vector3.zero;
         content = "我正在进行贰柒拾游戏，赢得了" + contentMoney + "，好玩、刺激，你们也来试试吧！http://game.example/android/game.apk";
         DebugView.Log(Application.persistentDataPath+"/"+path);
         TSTShare.instance.ShareToWBWithImg(content, Application.persistentDataPath + "/" + path);
@@ -102,6 +103,7 @@ public class ShareView : MonoBehaviour
     IEnumerator OnQQClickTime()
     {
         yield return new WaitForSeconds(1);
+        this.gameObject.transform.localPosition = Vector3.zero;
         isDown = false;
         DebugView.Log("调用 OnQQClick");
         TSTShare.instance.ShareImgToQQ(Application.persistentDataPath + "/" + path);
