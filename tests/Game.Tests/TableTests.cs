@@ -190,6 +190,22 @@ public class TableTests(ServerFixture server)
         Assert.DoesNotContain("Share", shown);
     }
 
+    // UIEffect's poker mode deals each line of cards in from 200 to the left, in the effect's time (1 s).
+    [Fact]
+    public void PokerEffectDealsTheCardsWithinItsTime()
+    {
+        Engine.Reset();
+        UIEffect effect = new GameObject("Effect").AddComponent<UIEffect>();
+        GameObject card = new GameObject("Card_1");
+        card.transform.localPosition = new Vector3(50, 10, 0);
+        effect.m_Type = EffectType.poker;
+        effect.AddLineLists(new List<List<GameObject>> { new List<GameObject> { card } });
+        effect.InitUIPage();
+        effect.SendMessage("OnUIstart");
+        for (int i = 0; i < 12; i++) Engine.Step(0.1f);
+        Assert.Equal(new Vector3(50, 10, 0), card.transform.localPosition);
+    }
+
     // After a won hand 炫耀 opens the share view; 微信朋友圈 hands the phone the money won, in the room's money.
     // QQ空间 moves the view off the screen for the screenshot, then back.
     [Fact]

@@ -168,7 +168,7 @@ public class UIEffect : MonoBehaviour
             {
                 Hashtable t = new Hashtable();
                 t.Add("position", _Vlist[j]);
-                t.Add("speed", EffectTime);
+                t.Add("Time", EffectTime);
                 t.Add("easetype", itweentype);
                 t.Add("islocal", true);
                 t=MakeItweenCallFuntionHash(t, Way);
