@@ -277,18 +277,18 @@ public class UIEffect : MonoBehaviour
                 switch (way)
                 {
                     case CallFWay.begine:
-                        Pram.Add(ItweenHash_callFuntion_start, ItweenHash_CallFuntionName_start);
-                        Pram.Add(ItweenHash_callFuntion_StartParams, FuntioniName);
+                        Pram[ItweenHash_callFuntion_start] = ItweenHash_CallFuntionName_start;
+                        Pram[ItweenHash_callFuntion_StartParams] = FuntioniName;
                         break;
 
                     case CallFWay.end:
-                        Pram.Add(ItweenHash_callFuntion_Over, ItweenHash_CallFuntionName_Over);
-                        Pram.Add(ItweenHash_callFuntion_OverParams, FuntioniName);
+                        Pram[ItweenHash_callFuntion_Over] = ItweenHash_CallFuntionName_Over;
+                        Pram[ItweenHash_callFuntion_OverParams] = FuntioniName;
                         break;
 
                     case CallFWay.upDate:
-                        Pram.Add(ItweenHash_callFuntion_Update, ItweenHash_CallFuntionName_Update);
-                        Pram.Add(ItweenHash_callFuntion_UpdateParams, FuntioniName);
+                        Pram[ItweenHash_callFuntion_Update] = ItweenHash_CallFuntionName_Update;
+                        Pram[ItweenHash_callFuntion_UpdateParams] = FuntioniName;
                         break;
                 }
 
