@@ -51,7 +51,8 @@ public class SendMailView : MonoBehaviour {
 		string headline = Headline.value;
 		string moneySum = MoneySum.value;
 		if (Headline.value != string.Empty) {
-				int mon = MoneySum.value == string.Empty ? 0 : int.Parse (MoneySum.value);
+				int mon = 0;
+				if (MoneySum.value != string.Empty && !int.TryParse (MoneySum.value, out mon)) mon = -1;
 				if (mon == 0 || mon>=10 ) {
 						Message.SeverSend.Send_CP_SEND_FRIEND_MSG (ID, headline, content, mon);
 						this.Off ();
