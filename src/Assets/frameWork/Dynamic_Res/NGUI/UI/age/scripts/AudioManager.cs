@@ -133,7 +133,7 @@ public class AudioManager : MonoBehaviour
             return;
         }
         AudioClip ac = STTTools.Load(fileName) as AudioClip;
-        s.soundEffectMgr.PlayOneShot(ac, 1f);
+        PlayEffect(ac, 1f, shot);
     }
 
     public static void PlayEffectClip(AudioClip clip)
