@@ -826,6 +826,8 @@ public class FriendModel
         {
             if (lift.MailID < right.MailID)
                 return -1;
+            else if (lift.MailID == right.MailID)
+                return 0;
             else
                 return 1;
         });
