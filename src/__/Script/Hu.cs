@@ -20,7 +20,8 @@ public class HushuSystem : MonoBehaviour {
 		int HuNumber = 0;
 		for(int i=0;i<6;i++)
 		{
-			GameObject tmpO = transform.FindChild("Panel "+(i+1)).gameObject;
+			Transform tmpT = transform.FindChild("Panel "+(i+1));
+			GameObject tmpO = tmpT != null ? tmpT.gameObject : null;
 			if(tmpO != null){
 				List<int> TmpC = new List<int>();
 				for(int j=0;j<4;j++)
