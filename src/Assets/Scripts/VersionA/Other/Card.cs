@@ -362,7 +362,7 @@ public class Card : MonoBehaviour {
         SpaceScript.AddCardToThisSpace( gameObject );
 
         iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(SpaceObj.transform.position.x, SpaceObj.transform.position.y, transform.position.z),
-        "Time", 0.3f, "easeType", iTween.EaseType.spring));
+        "Time", 0.3f, "delay", DelayTime, "easeType", iTween.EaseType.spring));
     }
     
     public void ChangeCardDepth()
