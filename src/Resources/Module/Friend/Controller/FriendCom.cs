@@ -235,6 +235,7 @@ public class FriendCom : MonoBehaviour {
             if (!isHave)
             {
                 Message.SeverSend.Send_CP_ADD_USR_FRIEND(info.temp_id);
+                isHave = true;
                 EventGame.Inst.DispatchEvent(EventName.FriendMessageStartPos, new object[] { FriendAddStartPos });
             }
         }
