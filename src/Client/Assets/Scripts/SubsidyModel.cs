@@ -40,6 +40,8 @@ public class SubsidyModel
         subsidyTime = time;
         this.moenyType = moneyType;
         DebugView.Log(time);
+        GameObject view = GameObject.Find("SubsidyView");
+        if (view != null) Object.DestroyImmediate(view);
         SubsidyView.OpenFriend();
     }
 }
