@@ -240,7 +240,7 @@ namespace Message
                     // 发送账号春
                     string Acc = PlayerPrefs.GetString("PlayerAcc");
                     string PassWords = PlayerPrefs.GetString("PlayerPassWord");
-                    SeverSend.Login(Acc, MD5Mod.ChangeToMD5(PassWords));
+                    SeverSend.Login(Acc, PassWords);
                     RlinkState = false;
                 }
             }

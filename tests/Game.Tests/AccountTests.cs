@@ -14,17 +14,20 @@ public class AccountTests(ServerFixture server)
     static string LogIn(string acc, string pwd) =>
         $"type LogIn/InputAcc {acc}; type LogIn/InputPassWorld {pwd}; click LogIn/LoginButton; wait 2; ";
 
-    // Log in, then at the next start the account and password are filled in from PlayerPrefs.
+    // Log in, then at the next start the account and password are filled in from PlayerPrefs: the
+    // password as the MD5 the client sends (PlayerPrefs never holds it in plain text), and it logs in.
     [Fact]
     public void LogsInAndTheNextStartFillsInTheAccount()
     {
         string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid());
         string shown = server.Play(Boot + LogIn("13800000001", "123456") + "show MainManueUI/PlayerName", dir);
         Assert.Contains("PlayerName [UILabel \"张三\"]", shown);
+        Assert.DoesNotContain("123456", File.ReadAllText(Path.Combine(dir, "PlayerPrefs.json")));
 
-        shown = server.Play(Boot + "show LogIn", dir);
+        shown = server.Play(Boot + "show LogIn; click LogIn/LoginButton; wait 2; show MainManueUI/PlayerName", dir);
         Assert.Contains("InputAcc [UIInput \"13800000001\"]", shown);
-        Assert.Contains("InputPassWorld [UIInput \"123456\"]", shown);
+        Assert.Contains("InputPassWorld [UIInput \"e10adc3949ba59abbe56e057f20f883e\"]", shown);
+        Assert.Contains("PlayerName [UILabel \"张三\"]", shown);
     }
 
     // The server's error codes become Error_H's texts: a box for a wrong password, a tip for an unknown account.

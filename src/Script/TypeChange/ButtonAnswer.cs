@@ -749,8 +749,10 @@ public class ButtonAnswer : MonoBehaviour
             {
 
                 Message.Client.Instance().Account = mAcc;
+                // 记住的密码存的是 MD5, 不再算一次
+                if (mPassword.Length != 32 || mPassword != PlayerPrefs.GetString("PlayerPassWord")) { mPassword = MD5Mod.ChangeToMD5(mPassword); }
                 Message.Client.Instance().PassWorld = mPassword;
-                Message.SeverSend.Login(mAcc, MD5Mod.ChangeToMD5(mPassword));
+                Message.SeverSend.Login(mAcc, mPassword);
             }
         }
 
