@@ -163,7 +163,7 @@ public class ChatView : MonoBehaviour {
 	void Update () {
 		if(!isSend){
 			NowTime += Time.deltaTime;
-			if( (int)SendTime - (int)NowTime == 1){
+			if( NowTime >= SendTime){
 				isSend = true;
 				NowTime = 0;
 			}
@@ -207,7 +207,7 @@ public class ChatView : MonoBehaviour {
 	void SendButtonClick(GameObject go){
 		if(isSend){
 			if(sendInput.value != string.Empty){
-				String content = Keyword.CheckKeyword(sendInput.value);
+				String content = Keyword.CheckKeyword(sendInput.value).Replace('&', '＆').Replace('^', '＾');
 				SeverSend.Send_CP_DESK_MESSAGE(content);
 				sendInput.value = string.Empty;
 				Off();
