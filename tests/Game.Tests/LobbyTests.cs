@@ -131,6 +131,20 @@ public class LobbyTests(ServerFixture server)
         Assert.Contains("Label(Clone) [UILabel \"请等待4秒后发送\", TipsLabel]", parts[3]);
         Assert.Contains("PlayerName [UILabel \"话痨\"]", parts[4]);
     }
+
+    // The table takes the place of all the main menu's windows (the check-in too); typed chat with the marks of a
+    // phrase's sound (&) or of an emoticon (^) shows as typed.
+    [Fact]
+    public void TheTableClearsTheMenuAndChatWithMarksShowsAsTyped()
+    {
+        string shown = server.Play(Boot + LogIn("13812000003") + "show Sign/tips; click areaRoom(Clone); wait 1; show Sign; click GamePlayMgr/ChatButton; "
+            + $"type {Chat}Input1 a&b; click {Chat}Send; wait 0.5; show GamePlayMgr/ChatCom_3; wait 5; type {Chat}Input1 ^1; click {Chat}Send; wait 0.5; show GamePlayMgr/ChatCom_3");
+        string[] parts = shown.Split("> show ");
+        Assert.Contains("tips [UILabel", parts[1]);
+        Assert.Contains("error: no active object", parts[2]);
+        Assert.Contains("Label [UILabel \"a＆b\"]", parts[3]);
+        Assert.Contains("Label [UILabel \"＾1\"]", parts[4]);
+    }
 }
 
 // The rules the lobby's screens rest on.

@@ -667,7 +667,7 @@ namespace Message
 
             if (Anchor)
             {
-                for (int i = 0; i < Anchor.transform.childCount; i++)
+                for (int i = Anchor.transform.childCount - 1; i >= 0; i--)
                 {
                     if (Anchor.transform.GetChild(i).gameObject.name == "MatchCountDown") { continue; }
                     GameObject.DestroyImmediate(Anchor.transform.GetChild(i).gameObject);
