@@ -62,6 +62,17 @@ public class AccountTests(ServerFixture server)
         Assert.Contains("JB [UILabel \"2000\"]", shown);
     }
 
+    // An inviter code that is no number is sent as none (0): the account is still made.
+    [Fact]
+    public void RegistersWithAnInviterCodeThatIsNoNumber()
+    {
+        const string phone = "13911110003";
+        string shown = server.Play(Boot + "click LogIn/RegisterButton; wait 0.5; "
+            + $"type {Reg}InputAcc {phone}; click {Reg}GetCode; wait 1.5; type {Reg}inputbox_Text {{sms {phone}}}; wait 1; type {Reg}InputName 新玩家三; "
+            + $"type {Reg}InputPassWorld abc123; type {Reg}inputbox_confirm_password abc123; type {Reg}inputbox_Tuiguang abc; click {Reg}RegisterButton; wait 2; show Camera");
+        Assert.Contains("Content [UILabel \"注册成功\"]", shown);
+    }
+
     // What the register screen refuses before sending CP_REGIST: a number MetarnetRegex rejects
     // (no SMS, no countdown), a code the SMS service does not confirm, two different passwords.
     [Fact]

@@ -855,7 +855,9 @@ public class ButtonAnswer : MonoBehaviour
                     {
                         mInputCodeup = "0";
                     }
-                    Message.SeverSend.Register(mAcc, MD5Mod.ChangeToMD5(mPassword), mnichengInput.value, 0, null, "user@mail.example", mAcc, int.Parse(mInputCodeup), inputstr);
+                    int mTuiguang;
+                    int.TryParse(mInputCodeup, out mTuiguang);
+                    Message.SeverSend.Register(mAcc, MD5Mod.ChangeToMD5(mPassword), mnichengInput.value, 0, null, "user@mail.example", mAcc, mTuiguang, inputstr);
 
 
         }
