@@ -126,6 +126,16 @@ public class AccountTests(ServerFixture server)
         Assert.Contains("PlayerName [UILabel \"测试员\"]", shown);
     }
 
+    // The line list opened again after a choice lists the other lines, each with one messager.
+    [Fact]
+    public void TheServerLineListOpensAgainAfterAChoice()
+    {
+        string shown = server.Play(Boot + "click LogIn/IPchoose; wait 0.2; click IPchoose/OtherChoose/Name1; wait 1; "
+            + "click LogIn/IPchoose; wait 0.2; show IPchoose/OtherChoose");
+        Assert.Contains("Name0 [UILabel \"电信\", BaseButtonMessager]\n", shown);
+        Assert.Contains("Name1 [UILabel \"联通\", BaseButtonMessager]\n", shown);
+    }
+
     // Settings -> 切换账号 (QuitAccountClick): back on the login screen with the account filled in,
     // on a new connection, and logging in again works.
     [Fact]

@@ -470,7 +470,8 @@ public class ButtonAnswer : MonoBehaviour
 				    UILabel mLable = objAcc.GetComponent<UILabel>();
 					mLable.text = NetInit.FindNetChooseName(mType[mWhile]);
 
-					BaseButtonMessager mCom = objAcc.gameObject.AddComponent<BaseButtonMessager>();
+					BaseButtonMessager mCom = objAcc.GetComponent<BaseButtonMessager>();
+					if (mCom == null) { mCom = objAcc.gameObject.AddComponent<BaseButtonMessager>(); }
 					mCom.SendFunName = "OnChooseButton";
 					mCom.interVaule = (int)(mType[mWhile])+1;
 						
