@@ -80,6 +80,27 @@ public class ReconnectTests(ServerFixture server)
         Assert.Contains("error: no active object", Shown(After(shown, "click TipsView"), "show TipsView"));
     }
 
+    // A drop notice with neither a table nor the UI root makes no window of its own; a button box of three
+    // lines shows (the first line, then the rest) and its button answers.
+    [Fact]
+    public void ADropNoticeWithoutAScreenMakesNoWindowAndAThreeLineBoxShows()
+    {
+        Engine.Reset();
+        new GameObject("HK_ResManager").AddComponent<HK_ResLoader>().Res = Resources.LoadAll<GameObject>("UI").Select(p => p.transform).ToArray();
+        HK_ResManager.Instance().Init();
+        DXView.show(502, 20);
+        Assert.DoesNotContain(Engine.SceneRoots, g => g.name.StartsWith("DXView"));
+
+        new GameObject(Client.MainAnchor);
+        int sure = 0;
+        TipsModel.Inst.ButtonBoxAdd("链接丢失\n或服务器重启\n请尝试重启游戏", "重新连接", "退出游戏", () => sure++, () => { }, false);
+        var text = new StringWriter();
+        Engine.Dump(GameObject.Find("TipsView"), text);
+        Assert.Contains("Content0 [UILabel \"链接丢失\"]\n    Content1 [UILabel \"或服务器重启", text.ToString());
+        Engine.Click(GameObject.Find("TipsView").transform.FindChild("ButtonBox2").FindChild("Sure").gameObject);
+        Assert.Equal(1, sure);
+    }
+
     // ------------------------------------------------------------------ another player
 
     // 牌友戊 sits down, 牌友己 takes the seat of a bot at the same table; the hand is dealt, 牌友戊 lets the server

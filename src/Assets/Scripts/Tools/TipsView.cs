@@ -71,7 +71,7 @@ public class TipsView : MonoBehaviour {
     public void BoxAdd(string str)
     {
         off();
-        string[] temp = str.Split('\n');
+        string[] temp = str.Split(new char[] { '\n' }, 2);
         if (temp.Length == 1)
         {
             BoxObject1.SetActive(true);
@@ -98,7 +98,7 @@ public class TipsView : MonoBehaviour {
         TipsModel.TipEventButton endEvent, bool CloseByCilek)
     {
         off();
-        string[] temp = str.Split('\n');
+        string[] temp = str.Split(new char[] { '\n' }, 2);
         if (temp.Length == 1)
         {
             UIEventListener.Get(SureButton[0]).onClick = SureButtonClick;

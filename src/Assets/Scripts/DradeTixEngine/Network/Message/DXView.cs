@@ -21,7 +21,7 @@ public class DXView : MonoBehaviour
             {
                 Parent = GameObject.Find(Client.MainAnchor);
             }
-            Obj = STTTools.NewResObj("UI/", UIName);
+            Obj = Parent ? STTTools.NewResObj("UI/", UIName) : null;
             if (Obj == null || !Parent)
             {
                 return null;
