@@ -368,7 +368,7 @@ namespace Message
         List<GameOverHand> Player_1_GameOverHand, List<GameOverHand> Player_2_GameOverHand
         , int[] PlayedCardNumber_1, int[] PlayedCardNumber_2, int[] PlayedCardNumber_3, byte PutCard, int WaitPeople, int SystemWaitTime, int LastCardNumer)
         {
-            yield return 0.3F;
+            yield return new WaitForSeconds(0.3F);
             // 获取开始信息
             Client.Instance().Racting = false;
             Client.OnMessage_GameBegin(3, PlayersStep, PlayerIDs, PlayerName, Sex, Icon, 1, true);

@@ -660,7 +660,7 @@ public class ButtonAnswer : MonoBehaviour
 
     void OnForgetPassworld()
     {
-        Message.Client.InitTextCodeVaule(TextType.OnRegister);
+        Message.Client.InitTextCodeVaule(TextType.OnForgetPassword);
         Message.Client.changeState(Message.ClientState.Onforget);
     }
 

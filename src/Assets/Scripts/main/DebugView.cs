@@ -46,7 +46,7 @@ public class DebugView : MonoBehaviour {
 		}
 	}
 	public static void Log(string str){
-		debugData.Add("<color> = #ff00ff"+str +"</color>");
+		debugData.Add("<color=#ff00ff>"+str +"</color>");
 		Debug.Log(str);
 	}
 	public static void Log(int value){

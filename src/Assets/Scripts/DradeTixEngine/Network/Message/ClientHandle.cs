@@ -459,6 +459,7 @@ namespace Message
             Sound.Type = SoundType.type_1;
             Sound.State = ACTSoundType.Pass;
             Sound.IsMonopolize = true;
+            SoundEffect.PlaySoundEffect(Sound);
         }
 
 
