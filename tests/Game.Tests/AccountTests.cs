@@ -14,17 +14,20 @@ public class AccountTests(ServerFixture server)
     static string LogIn(string acc, string pwd) =>
         $"type LogIn/InputAcc {acc}; type LogIn/InputPassWorld {pwd}; click LogIn/LoginButton; wait 2; ";
 
-    // Log in, then at the next start the account and password are filled in from PlayerPrefs.
+    // Log in, then at the next start the account and password are filled in from PlayerPrefs: the
+    // password as the MD5 the client sends (PlayerPrefs never holds it in plain text), and it logs in.
     [Fact]
     public void LogsInAndTheNextStartFillsInTheAccount()
     {
         string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid());
         string shown = server.Play(Boot + LogIn("13800000001", "123456") + "show MainManueUI/PlayerName", dir);
         Assert.Contains("PlayerName [UILabel \"张三\"]", shown);
+        Assert.DoesNotContain("123456", File.ReadAllText(Path.Combine(dir, "PlayerPrefs.json")));
 
-        shown = server.Play(Boot + "show LogIn", dir);
+        shown = server.Play(Boot + "show LogIn; click LogIn/LoginButton; wait 2; show MainManueUI/PlayerName", dir);
         Assert.Contains("InputAcc [UIInput \"13800000001\"]", shown);
-        Assert.Contains("InputPassWorld [UIInput \"123456\"]", shown);
+        Assert.Contains("InputPassWorld [UIInput \"e10adc3949ba59abbe56e057f20f883e\"]", shown);
+        Assert.Contains("PlayerName [UILabel \"张三\"]", shown);
     }
 
     // The server's error codes become Error_H's texts: a box for a wrong password, a tip for an unknown account.
@@ -57,6 +60,17 @@ public class AccountTests(ServerFixture server)
         Assert.Contains("Content [UILabel \"帐号密码错误\"]", shown);
         Assert.Contains("PlayerName [UILabel \"新玩家\"]", shown);
         Assert.Contains("JB [UILabel \"2000\"]", shown);
+    }
+
+    // An inviter code that is no number is sent as none (0): the account is still made.
+    [Fact]
+    public void RegistersWithAnInviterCodeThatIsNoNumber()
+    {
+        const string phone = "13911110003";
+        string shown = server.Play(Boot + "click LogIn/RegisterButton; wait 0.5; "
+            + $"type {Reg}InputAcc {phone}; click {Reg}GetCode; wait 1.5; type {Reg}inputbox_Text {{sms {phone}}}; wait 1; type {Reg}InputName 新玩家三; "
+            + $"type {Reg}InputPassWorld abc123; type {Reg}inputbox_confirm_password abc123; type {Reg}inputbox_Tuiguang abc; click {Reg}RegisterButton; wait 2; show Camera");
+        Assert.Contains("Content [UILabel \"注册成功\"]", shown);
     }
 
     // What the register screen refuses before sending CP_REGIST: a number MetarnetRegex rejects
@@ -110,6 +124,16 @@ public class AccountTests(ServerFixture server)
         Assert.Contains("Name2 [UILabel \"测试\", BaseButtonMessager]", shown);
         Assert.Contains("  Name [UILabel \"移动\"]", shown.Split("> show LogIn/IPchoose")[1]);
         Assert.Contains("PlayerName [UILabel \"测试员\"]", shown);
+    }
+
+    // The line list opened again after a choice lists the other lines, each with one messager.
+    [Fact]
+    public void TheServerLineListOpensAgainAfterAChoice()
+    {
+        string shown = server.Play(Boot + "click LogIn/IPchoose; wait 0.2; click IPchoose/OtherChoose/Name1; wait 1; "
+            + "click LogIn/IPchoose; wait 0.2; show IPchoose/OtherChoose");
+        Assert.Contains("Name0 [UILabel \"电信\", BaseButtonMessager]\n", shown);
+        Assert.Contains("Name1 [UILabel \"联通\", BaseButtonMessager]\n", shown);
     }
 
     // Settings -> 切换账号 (QuitAccountClick): back on the login screen with the account filled in,

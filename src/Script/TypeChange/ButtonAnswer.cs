@@ -470,7 +470,8 @@ public class ButtonAnswer : MonoBehaviour
 				    UILabel mLable = objAcc.GetComponent<UILabel>();
 					mLable.text = NetInit.FindNetChooseName(mType[mWhile]);
 
-					BaseButtonMessager mCom = objAcc.gameObject.AddComponent<BaseButtonMessager>();
+					BaseButtonMessager mCom = objAcc.GetComponent<BaseButtonMessager>();
+					if (mCom == null) { mCom = objAcc.gameObject.AddComponent<BaseButtonMessager>(); }
 					mCom.SendFunName = "OnChooseButton";
 					mCom.interVaule = (int)(mType[mWhile])+1;
 						
@@ -659,7 +660,7 @@ public class ButtonAnswer : MonoBehaviour
 
     void OnForgetPassworld()
     {
-        Message.Client.InitTextCodeVaule(TextType.OnRegister);
+        Message.Client.InitTextCodeVaule(TextType.OnForgetPassword);
         Message.Client.changeState(Message.ClientState.Onforget);
     }
 
@@ -749,8 +750,10 @@ public class ButtonAnswer : MonoBehaviour
             {
 
                 Message.Client.Instance().Account = mAcc;
+                // 记住的密码存的是 MD5, 不再算一次
+                if (mPassword.Length != 32 || mPassword != PlayerPrefs.GetString("PlayerPassWord")) { mPassword = MD5Mod.ChangeToMD5(mPassword); }
                 Message.Client.Instance().PassWorld = mPassword;
-                Message.SeverSend.Login(mAcc, MD5Mod.ChangeToMD5(mPassword));
+                Message.SeverSend.Login(mAcc, mPassword);
             }
         }
 
@@ -853,7 +856,9 @@ public class ButtonAnswer : MonoBehaviour
                     {
                         mInputCodeup = "0";
                     }
-                    Message.SeverSend.Register(mAcc, MD5Mod.ChangeToMD5(mPassword), mnichengInput.value, 0, null, "user@mail.example", mAcc, int.Parse(mInputCodeup), inputstr);
+                    int mTuiguang;
+                    int.TryParse(mInputCodeup, out mTuiguang);
+                    Message.SeverSend.Register(mAcc, MD5Mod.ChangeToMD5(mPassword), mnichengInput.value, 0, null, "user@mail.example", mAcc, mTuiguang, inputstr);
 
 
         }
