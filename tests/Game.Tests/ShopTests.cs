@@ -1,4 +1,5 @@
 using System.Text;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests;
@@ -111,6 +112,31 @@ public class ShopTests(ServerFixture server)
 
         string friend = server.Play(LogIn("13800000008") + "click TopViewButton; wait 1.5; show TopView/data");
         Assert.Matches("Name \\[UILabel \"138\\*\\*\\*\\*0007\"\\]\\s+avatar\\s+Sprite \\[UISprite\\(off\\):, UITexture:\\d+_photo_\\d+\\.png\\]", friend);
+    }
+
+    // Pictures (shop items, HK_U3D_DownLoadMannger.DownloadRes): a failed download is not kept, the next
+    // request downloads the picture again; two items asking for it at once both show it.
+    [Fact]
+    public void PicturesAfterAFailedDownloadOrAskedTwiceAtOnceAreShown()
+    {
+        Engine.Reset();
+        new GameObject(HK_U3D_DownLoadMannger.U3D_OBJECT_ROOT_Name);
+        HK_U3D_DownLoadMannger.Instance().Init();
+        string file = Path.Combine(Path.GetTempPath(), "pic-" + Guid.NewGuid() + ".png"), url = "file://" + file;
+        UITexture Item() => new GameObject("Tex").AddComponent<UITexture>();
+        string Shown(UITexture t) => t.mainTexture == null ? null : Encoding.UTF8.GetString(((Texture2D)t.mainTexture).EncodeToPNG());
+        void Frames() { for (int i = 0; i < 30; i++) { Engine.Step(0.03f); Thread.Sleep(10); } }
+        HK_U3D_DownLoadMannger.DownloadRes(Behavior_Download.ADDPIC_NGUI, Item().gameObject, url);   // not there yet
+        Frames();
+        File.WriteAllText(file, "pic");
+        UITexture again = Item(), twice = Item();
+        HK_U3D_DownLoadMannger.DownloadRes(Behavior_Download.ADDPIC_NGUI, again.gameObject, url);
+        HK_U3D_DownLoadMannger.DownloadRes(Behavior_Download.ADDPIC_NGUI, twice.gameObject, url);
+        Frames();
+        Assert.Equal("pic", Shown(again));
+        Assert.Equal("pic", Shown(twice));
+        HK_U3D_DownLoadMannger.HashRemoveData(url);
+        File.Delete(file);
     }
 
     // The help text: [..] is a picture (its url), the rest text; "\n" written out becomes a new line.

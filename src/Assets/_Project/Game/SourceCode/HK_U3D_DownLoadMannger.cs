@@ -110,7 +110,7 @@ public class HK_U3D_DownLoadMannger
     public static void DownloadRes(Behavior_Download Behavior, GameObject UsingObject,string Url)
     {
         HK_GameData Data = FindHashDataByUrl(Url);
-        if (Data != null)
+        if (Data != null && Data.CanWarehousing())//还在下载中的单元没有本地文件, 也从网上下载
             Data.LoadRes(Behavior, UsingObject, Url, Instance().MountDownloader());//load Res Use Unit Data
         else
             Instance().MountDownloader().DownloadForInterNet(Behavior, UsingObject, Url);//load_Internet
@@ -182,6 +182,7 @@ public class HK_U3D_DownLoadMannger
             HK_GameData Data = new HK_GameData();
             Data.mDataUrl = Url;
             Data.mDataLocalPath = LocalPath;
+            Enum.TryParse(Line[2], out Data.mType);
             mData.Add(Data);
         }
     }

@@ -64,6 +64,8 @@ public class HK_U3D_Downloader : MonoBehaviour
         if (File.error != null)
         {
             Debug.LogError(File.error);
+            HK_U3D_DownLoadMannger.HashRemoveData(URL);//下载失败: 不存盘不记录, 下次重新下载
+            yield break;
         }
         HK_GameData Data = HK_U3D_DownLoadMannger.FindHashDataByUrl(URL);
         if (Data != null)
@@ -200,7 +202,7 @@ public class HK_U3D_Downloader : MonoBehaviour
         while ((Line = SRtexter.ReadLine()) != null)
         {
             Lines.Add(Line);
-            AllString += Line;
+            AllString += (Lines.Count > 1 ? "\n" : "") + Line;//保留换行
         }
         //销毁流
         SRtexter.Close();
