@@ -86,7 +86,7 @@ public class DownLoadGameResSystem : MonoBehaviour
 		
 		if(DownloadList.isDone)
 		{
-			string VerFile = DownloadList.text;
+			string VerFile = DownloadList.error == null ? DownloadList.text : string.Empty;//列表下载失败: 不更新, 用本地已有的资源
 			VerFile = VerFile.Replace("\"\"\"","\"");
 			VerFile = VerFile.Replace("\"(","(");
 			VerFile = VerFile.Replace(")\"",")");
@@ -96,7 +96,7 @@ public class DownLoadGameResSystem : MonoBehaviour
 			//开始检测
 			StartSystem();
 		}
-		
+		DownloadList.Dispose();
 	}
 	
 	

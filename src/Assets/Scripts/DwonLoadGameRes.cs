@@ -91,6 +91,8 @@ public class DwonLoadGameRes
             else
             {
                 Debug.LogError("下载失败 " + Res.Url + " " + Loading.error);
+                Loading = null;//不算完成, 重新下载
+                return false;
             }
             Loading = null;
             DoneNumber++;
