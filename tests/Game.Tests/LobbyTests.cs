@@ -182,4 +182,15 @@ public class LobbyRuleTests
         Assert.Equal(3, cry.FileUrl.Count);
         Assert.Equal(1, cry.ShowPic);
     }
+
+    // The emoticon config's file gone: the table opens without emoticons and does not wait for it forever.
+    [Fact]
+    public void ExpressionConfigWithoutItsFileLoadsNoEmoticons()
+    {
+        string gone = Path.Combine(Path.GetTempPath(), "gone-" + Guid.NewGuid());
+        HK_U3D_DownLoadMannger.HashData(new HK_GameData { mDataUrl = ExpressionConfig.DataPath, mDataLocalPath = gone }, ExpressionConfig.DataPath);
+        try { Assert.True(Task.Run(ExpressionConfig.InitExpressinConfig).Wait(5000), "InitExpressinConfig did not return"); }
+        finally { HK_U3D_DownLoadMannger.HashRemoveData(ExpressionConfig.DataPath); }
+        Assert.Equal(0, ExpressionConfig.Instance().MaxExpressNumber);
+    }
 }

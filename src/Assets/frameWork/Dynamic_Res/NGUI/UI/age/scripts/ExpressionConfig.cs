@@ -38,7 +38,7 @@ public class ExpressionConfig
     static public void InitExpressinConfig()
     {
         string Filestr = HK_U3D_DownLoadMannger.GetStringRes(ExpressionConfig.DataPath);
-        while (Filestr == string.Empty)
+        if (Filestr == string.Empty)//没有配置文件: 再读一次, 仍没有就不加载表情
         {
             Filestr = HK_U3D_DownLoadMannger.GetStringRes(ExpressionConfig.DataPath);
         }
