@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop. Not part of Unity's API: the console player and the tests
-// drive it. Engine.Step(dt) runs one frame: Start, Update, coroutines, LateUpdate, end-of-frame
+// drive it. Engine.Step(dt) runs one frame: what was posted to the main thread, Start, Update, coroutines, LateUpdate, end-of-frame
 // coroutines, then pending Destroy calls. Engine.Click(go) does what NGUI does on a tap;
 // Engine.Dump prints the active tree; Engine.Reset clears everything for a fresh test.
 // MonoBehaviour messages (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy and
@@ -36,9 +36,20 @@ namespace UnityEngine
 
         // ------------------------------------------------------------------ frame loop
 
+        // Unity's main-thread SynchronizationContext: what is posted to it (e.g. a task continuation on
+        // TaskScheduler.FromCurrentSynchronizationContext()) runs in a frame, on the thread that runs the frames.
+        sealed class FrameContext : System.Threading.SynchronizationContext
+        {
+            internal readonly System.Collections.Concurrent.ConcurrentQueue<(System.Threading.SendOrPostCallback, object)> Posted = new();
+            public override void Post(System.Threading.SendOrPostCallback d, object state) => Posted.Enqueue((d, state));
+        }
+        static readonly FrameContext frameContext = new FrameContext();
+
         /// <summary>Runs one frame of deltaTime (unscaled) seconds.</summary>
         public static void Step(float deltaTime)
         {
+            if (System.Threading.SynchronizationContext.Current == null) System.Threading.SynchronizationContext.SetSynchronizationContext(frameContext);
+            while (frameContext.Posted.TryDequeue(out var posted)) posted.Item1(posted.Item2);
             Time.Advance(Math.Max(0f, deltaTime));
             for (int pass = 0; pass < 8; pass++)
             {

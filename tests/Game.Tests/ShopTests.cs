@@ -1,3 +1,6 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using UnityEngine;
 using Xunit;
@@ -112,6 +115,22 @@ public class ShopTests(ServerFixture server)
 
         string friend = server.Play(LogIn("13800000008") + "click TopViewButton; wait 1.5; show TopView/data");
         Assert.Matches("Name \\[UILabel \"138\\*\\*\\*\\*0007\"\\]\\s+avatar\\s+Sprite \\[UISprite\\(off\\):, UITexture:\\d+_photo_\\d+\\.png\\]", friend);
+    }
+
+    // The upload runs beside the game: BegineSend returns at once, not done while the server has not answered.
+    [Fact]
+    public void AvatarUploadDoesNotHoldTheGame()
+    {
+        var server = new TcpListener(IPAddress.Loopback, 0);
+        server.Start();
+        string photo = Path.GetTempFileName();
+        File.WriteAllText(photo, "png");
+        var upload = new ImageUpLode();
+        var clock = Stopwatch.StartNew();
+        upload.BegineSend("http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/servlet/UploadFile", File.OpenRead(photo), "photo.png");
+        Assert.True(clock.ElapsedMilliseconds < 5000, "BegineSend took " + clock.ElapsedMilliseconds + " ms");
+        Assert.False(upload.IsDone());
+        server.Stop();
     }
 
     // Pictures (shop items, HK_U3D_DownLoadMannger.DownloadRes): a failed download is not kept, the next

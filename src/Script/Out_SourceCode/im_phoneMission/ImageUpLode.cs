@@ -89,7 +89,7 @@ public class ImageUpLode
             postStream.Write(postHeaderBytes, 0, postHeaderBytes.Length);  
             while (size > 0)
             {
-                progress = (float)total/(float)length;
+                progress = (float)(total + size)/(float)fileLength;
                  total += size;  
              //将buffer写入httpwebrequest  
                 postStream.Write(bufferbyte, 0, size);  
@@ -103,14 +103,17 @@ public class ImageUpLode
 
                       
             postStream.Write(endBoundary, 0, endBoundary.Length);  
+            postStream.Close();
             //发送完毕，获得响应  
-            WebResponse wr = httpReq.GetResponse();  
-            //获得响应流  
-            Stream s = wr.GetResponseStream();  
-            StreamReader sr = new StreamReader(s);  
-            returnStr = sr.ReadLine();      
-            s.Close();  
-            sr.Close();  
+            using (WebResponse wr = httpReq.GetResponse())
+            {
+                //获得响应流  
+                Stream s = wr.GetResponseStream();  
+                StreamReader sr = new StreamReader(s);  
+                returnStr = sr.ReadLine();      
+                s.Close();  
+                sr.Close();  
+            }
         }  
         catch (Exception ex)  
         {  
@@ -128,7 +131,8 @@ public class ImageUpLode
     public void BegineSend(string url, FileStream _fileStream, string fileName)
     { 
        UpdateFun=new UploadRequestDelegate(UploadRequest);
-       Resyult = System.Threading.Tasks.Task.FromResult(UpdateFun(url, _fileStream, fileName)); EndSending(Resyult);
+       Resyult = System.Threading.Tasks.Task.Run(() => UpdateFun(url, _fileStream, fileName));//在后台上传, 完成后在主线程 EndSending
+       ((System.Threading.Tasks.Task<string>)Resyult).ContinueWith(t => EndSending(t), System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
        ISbegine = true;
        Message.Client.Instance().AveterFileName = string.Empty;
 
