@@ -55,12 +55,13 @@ public class Avatar : MonoBehaviour {
     }
     public static byte[] GetAvaterByte(string AvatarEnum)
     {
-        byte[] bytes = new byte[AvatarEnum.Length+1];
+        byte[] Name = System.Text.Encoding.UTF8.GetBytes(AvatarEnum);//与读取时的 UTF8 一致
+        byte[] bytes = new byte[Name.Length+1];
 
         bytes[0] = 1;
-        for (int i = 0; i < AvatarEnum.Length; i++)
+        for (int i = 0; i < Name.Length; i++)
         {
-            bytes[i+1] = (byte)AvatarEnum[i];
+            bytes[i+1] = Name[i];
         }
         return bytes;
     }
@@ -132,7 +133,7 @@ public class Avatar : MonoBehaviour {
             }
             Obj.GetComponent<UISprite>().enabled = false;
             Obj.GetComponent<UITexture>().enabled = true;
-                if (!AvatarName.Contains("http://"))
+                if (!AvatarName.Contains("http://") && !AvatarName.Contains("https://"))
                 {
                     AvatarName = "http://gm.example" + AvatarName;
              }

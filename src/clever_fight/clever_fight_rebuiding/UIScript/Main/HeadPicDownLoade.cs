@@ -65,7 +65,7 @@ public class PicDownLoade : MonoBehaviour {
 	public void DownloadAndSetPic(GameObject DisObj,string URL)
 	{
 		WWW table=FindPic(URL);
-		if(table !=null)
+		if(table !=null&&table.error==null)
 		{
 			ReAddRes(DisObj,table);
 			return;
@@ -99,8 +99,11 @@ public class PicDownLoade : MonoBehaviour {
 		{
 			Debug.Log(File.error);
 		}
-		UITexture TextureCom = DisObj.GetComponent<UITexture>();
-		TextureCom.mainTexture = File.texture;
+		if(DisObj)//下载中物体已销毁
+		{
+			UITexture TextureCom = DisObj.GetComponent<UITexture>();
+			TextureCom.mainTexture = File.texture;
+		}
 		HashPic(File, URL);
 	}
 }
