@@ -199,7 +199,9 @@ public class HK_U3D_DownLoadMannger
         if (Data.CanWarehousing())
         {
             string Line = Data.mDataUrl + "," + Data.mDataLocalPath + ","+ Data.mType;
-            WriteDBFileLine(ProgramPath, HK_U3D_DownLoadManngerExcelName, Line);
+            string DBFile = ProgramPath + "//" + HK_U3D_DownLoadManngerExcelName;
+            if (!File.Exists(DBFile) || Array.IndexOf(File.ReadAllLines(DBFile), Line) < 0)//已记录的不再追加
+                WriteDBFileLine(ProgramPath, HK_U3D_DownLoadManngerExcelName, Line);
 
         }
     }
