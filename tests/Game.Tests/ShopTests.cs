@@ -144,14 +144,14 @@ public class ShopTests(ServerFixture server)
         string file = Path.Combine(Path.GetTempPath(), "pic-" + Guid.NewGuid() + ".png"), url = "file://" + file;
         UITexture Item() => new GameObject("Tex").AddComponent<UITexture>();
         string Shown(UITexture t) => t.mainTexture == null ? null : Encoding.UTF8.GetString(((Texture2D)t.mainTexture).EncodeToPNG());
-        void Frames() { for (int i = 0; i < 30; i++) { Engine.Step(0.03f); Thread.Sleep(10); } }
+        void Frames(Func<bool> done) { for (int i = 0; i < 300 && !done(); i++) { Engine.Step(0.03f); Thread.Sleep(10); } }
         HK_U3D_DownLoadMannger.DownloadRes(Behavior_Download.ADDPIC_NGUI, Item().gameObject, url);   // not there yet
-        Frames();
+        Frames(() => HK_U3D_DownLoadMannger.FindHashDataByUrl(url)?.CanWarehousing() != false);     // the download has ended
         File.WriteAllText(file, "pic");
         UITexture again = Item(), twice = Item();
         HK_U3D_DownLoadMannger.DownloadRes(Behavior_Download.ADDPIC_NGUI, again.gameObject, url);
         HK_U3D_DownLoadMannger.DownloadRes(Behavior_Download.ADDPIC_NGUI, twice.gameObject, url);
-        Frames();
+        Frames(() => Shown(again) != null && Shown(twice) != null);
         Assert.Equal("pic", Shown(again));
         Assert.Equal("pic", Shown(twice));
         HK_U3D_DownLoadMannger.HashRemoveData(url);
