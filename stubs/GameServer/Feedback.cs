@@ -1,4 +1,4 @@
-// Feedback (FeedbackView -> Net.PostFeedBack in src/__MACOS/Client.cs):
+// Feedback (FeedbackView -> Net.PostFeedBack in src/Message/Net.cs):
 //   GET /suggestion/insertSuggestion?uid=<id>&content=<UTF-8 bytes as decimals, each followed by ",">
 // answers "true" when the text is kept, "false" when it is refused (no text, an unknown player, or
 // longer than MaxLength characters); the client shows 反馈已成功提交 / 反馈提交失败 for them.

@@ -1,6 +1,6 @@
 // Stand-in for the game's server and its web services (贰柒拾 client, not part of the game).
 //
-// TCP on 127.0.0.1 speaks the client's opcodes (src/0/98_Message/SeverSend.cs -> server,
+// TCP on 127.0.0.1 speaks the client's opcodes (src/Message/SeverSend.cs -> server,
 // server -> ClientHandle.cs) in the project's own framing (the linked Packet.cs). Each area of
 // the game has its own file that registers its opcodes (Account.cs, later Lobby.cs, Table.cs, ...).
 // HTTP on 127.0.0.1 stands in for the web hosts the client calls (gm.game-service.example,

@@ -1,4 +1,4 @@
-// The SMS code service (Net.SendAskPhoneText / Net.SendRPhoneText in src/__MACOS/Client.cs).
+// The SMS code service (Net.SendAskPhoneText / Net.SendRPhoneText in src/Message/Net.cs).
 // The stand-in is also the phone: each code it "sends" is printed as
 //   [SMS] 13800000000 -> 123456
 // and can be read back with GET /sms/last?mobile=... (for tests and the console player only).
