@@ -661,7 +661,7 @@ namespace Message
             }
             packet.w(TuiguangNumber);
             packet.w(0);
-            if (ObvarelCommonSupport.MetarnetRegex.IsMobilePhone(FPhoneNumber))
+            if (CommonSupport.PhoneRegex.IsMobilePhone(FPhoneNumber))
             {
                 packet.w(FPhoneNumber.Length);
                 for (int i = 0; i < FPhoneNumber.Length; i++)

@@ -73,7 +73,7 @@ public class AccountTests(ServerFixture server)
         Assert.Contains("Content [UILabel \"注册成功\"]", shown);
     }
 
-    // What the register screen refuses before sending CP_REGIST: a number MetarnetRegex rejects
+    // What the register screen refuses before sending CP_REGIST: a number PhoneRegex rejects
     // (no SMS, no countdown), a code the SMS service does not confirm, two different passwords.
     [Fact]
     public void RegisterRefusesABadNumberAWrongCodeAndMismatchedPasswords()

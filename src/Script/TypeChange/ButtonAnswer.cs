@@ -30,7 +30,7 @@ public class ButtonAnswer : MonoBehaviour
         UIInput mInputAcc = objAcc.GetComponent<UIInput>();
         string mAcc = mInputAcc.value;
 
-        if (!ObvarelCommonSupport.MetarnetRegex.IsMobilePhone(mAcc))
+        if (!CommonSupport.PhoneRegex.IsMobilePhone(mAcc))
         {
             TipsModel.Inst.BoxAdd("请输入一个合法手机号\n 请重新输入");
             return;
@@ -56,7 +56,7 @@ public class ButtonAnswer : MonoBehaviour
             UIInput mInputAcc = objAcc.GetComponent<UIInput>();
             string mAcc = mInputAcc.value;
 
-            if (!ObvarelCommonSupport.MetarnetRegex.IsMobilePhone(mAcc))
+            if (!CommonSupport.PhoneRegex.IsMobilePhone(mAcc))
             {
                 TipsModel.Inst.BoxAdd("请输入一个合法手机号\n 请重新输入");
                 return;
@@ -91,7 +91,7 @@ public class ButtonAnswer : MonoBehaviour
                 string mPhoneEvlua = muiInput.value;
 
 
-                if (!ObvarelCommonSupport.MetarnetRegex.IsMobilePhone(mPhoneEvlua))
+                if (!CommonSupport.PhoneRegex.IsMobilePhone(mPhoneEvlua))
                 {
                     GameObject obja = mUIObj.transform.FindChild("PrizeLable").gameObject;
                     GameObject objb = obja.transform.FindChild("Tips").gameObject;
@@ -832,7 +832,7 @@ public class ButtonAnswer : MonoBehaviour
                     }
 
 
-                    if (!ObvarelCommonSupport.MetarnetRegex.IsMobilePhone(mAcc))
+                    if (!CommonSupport.PhoneRegex.IsMobilePhone(mAcc))
                     {
                         TipsModel.Inst.BoxAdd("请输入一个合法手机号\n 请重新输入");
                         return;
@@ -852,7 +852,7 @@ public class ButtonAnswer : MonoBehaviour
 
 
                     string inputstr = mInputCodeup;
-                    if (ObvarelCommonSupport.MetarnetRegex.IsMobilePhone(mInputCodeup))
+                    if (CommonSupport.PhoneRegex.IsMobilePhone(mInputCodeup))
                     {
                         mInputCodeup = "0";
                     }

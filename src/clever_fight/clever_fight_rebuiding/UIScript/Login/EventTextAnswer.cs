@@ -37,7 +37,7 @@ public class EventAnswer : MonoBehaviour {
 						UIInput	 Temp = Tshow.GetComponent<UIInput>();
 						
 						string MobilePhone = Temp.value;
-						if(!ObvarelCommonSupport.MetarnetRegex.IsMobilePhone(MobilePhone))
+						if(!CommonSupport.PhoneRegex.IsMobilePhone(MobilePhone))
 						{
 							return ;
 						}
@@ -60,7 +60,7 @@ public class EventAnswer : MonoBehaviour {
 					GameObject LoginPageFrame = LoginPage.transform.FindChild("forget_password_frame").gameObject;
 					UIInput	 ManAcc = LoginPageFrame.transform.FindChild("User_Name").gameObject.GetComponent<UIInput>();
 					string MobilePhone = ManAcc.value;
-					if(!ObvarelCommonSupport.MetarnetRegex.IsMobilePhone(MobilePhone))
+					if(!CommonSupport.PhoneRegex.IsMobilePhone(MobilePhone))
 						{
 							return ;
 						}

@@ -1,8 +1,8 @@
 using System.Text.RegularExpressions;
 
-namespace ObvarelCommonSupport
+namespace CommonSupport
 {
-    public class MetarnetRegex
+    public class PhoneRegex
     {
         // 大陆手机号: 1 开头, 第二位 3-9, 共 11 位
         public static bool IsMobilePhone(string Str)
