@@ -104,7 +104,7 @@ public class Avatar : MonoBehaviour {
         
         return System.Text.Encoding.UTF8.GetString(bytes);
     }
-    public static void AddAvterTuxter(GameObject Object_)
+    public static void AddAvatarTexture(GameObject Object_)
     {
         UISprite Sprie_ = Object_.GetComponent<UISprite>();
         Sprie_.enabled = false;
@@ -129,7 +129,7 @@ public class Avatar : MonoBehaviour {
 
             if (Obj.GetComponent<UITexture>() == null)
             {
-                AddAvterTuxter(Obj);
+                AddAvatarTexture(Obj);
             }
             Obj.GetComponent<UISprite>().enabled = false;
             Obj.GetComponent<UITexture>().enabled = true;
@@ -157,7 +157,7 @@ public class Avatar : MonoBehaviour {
         {
             if (Obj.GetComponent<UITexture>() == null)
             {
-                AddAvterTuxter(Obj);
+                AddAvatarTexture(Obj);
             }
             Obj.GetComponent<UISprite>().enabled = false;
             Obj.GetComponent<UITexture>().enabled = true;
