@@ -31,11 +31,11 @@ namespace Message
 
         public string PassWorld = string.Empty;
 
-        public GameObject WaitObj = null as GameObject;
+        public GameObject WaitObj = null;
 
         public string PlayMuisc = string.Empty;
 
-        public GameObject EffectObj = null as GameObject;
+        public GameObject EffectObj = null;
 
         public int[] ActButtonState = new int[4];
 
@@ -54,7 +54,7 @@ namespace Message
         //上一位出牌的玩家
         public int ListPutCardPlayerID = 0;
 
-        public ChiPaiUnit[] mChiPai_Data = null as ChiPaiUnit[];
+        public ChiPaiUnit[] mChiPai_Data = null;
 
         public int[] PlayerID = null;
 
@@ -70,11 +70,11 @@ namespace Message
 
         public GameObject UIRoot = null;
 
-        public int[] Stp_1Cards = null as int[];
+        public int[] Stp_1Cards = null;
 
-        public int[] Stp_2Cards = null as int[];
+        public int[] Stp_2Cards = null;
 
-        public int[] Stp_3Cards = null as int[];
+        public int[] Stp_3Cards = null;
 
         public int[] KillerCardGroup = null;
 

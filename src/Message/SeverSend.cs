@@ -56,8 +56,7 @@ namespace Message
 		
         public  HKGame.Runtime.Network.Packet GetPacketByCP_U16(ushort CP)
         {
-			Packet packet = Packet.create(CP);
-			return packet;
+			return Packet.create(CP);
 		}
 
         public  Packet GetPacketByCP(int CP)
