@@ -156,7 +156,7 @@ namespace Message
 
         public GameObject ChatSystem = null;
 
-        public bool Racting = false;
+        public bool Reconnecting = false;
 
         private static Client Self = null;
 

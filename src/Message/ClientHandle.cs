@@ -1068,7 +1068,7 @@ namespace Message
         public static void Handle_SP_RECONNECT_DATA(Packet PKG)
         {
             DebugView.Log("Handle_SP_RECONNECT_DATA");
-            Client.Instance().Racting = true;
+            Client.Instance().Reconnecting = true;
             Net.ReSetHeartBeat();
             Client.ReStartGame(PKG);
         }   //4212 返回重连数据 
@@ -2967,7 +2967,7 @@ namespace Message
         public static void Handle_SP_PAIR(Packet PKG)
         {
             DebugView.Log("OnMessage: Handle_SP_PAIR");
-            if (!Client.Instance().Racting)
+            if (!Client.Instance().Reconnecting)
             {
                 Client.Instance().ShowActButton();
                 Client.Instance().SetActButton(ActButtonState.dui);
@@ -2996,7 +2996,7 @@ namespace Message
             DebugView.Log("OnMessage: Handle_SP_TRIGEMINY");
             Timmer.TimeerOpen(Client.Instance().SystemWait, Client.Instance().SelfInfo.gameID);
             List<ChiPaiUnit> chi = new List<ChiPaiUnit>();
-            if (!Client.Instance().Racting)
+            if (!Client.Instance().Reconnecting)
             {
                 Client.Instance().ShowActButton();
                 Client.Instance().SetActButton(ActButtonState.Chi);
@@ -3064,7 +3064,7 @@ namespace Message
             DebugView.Log("OnMessage: Handle_SP_WIN");
             RoomReadySys.mIsReady = new bool[3];
             DebugView.LogError("ClientHandle 3394 == " + RoomReadySys.mIsReady[0] + " " + RoomReadySys.mIsReady[1] + " " + RoomReadySys.mIsReady[2]);
-            if (!Client.Instance().Racting)
+            if (!Client.Instance().Reconnecting)
             {
                 Client.Instance().ShowActButton();
                 Client.Instance().SetActButton(ActButtonState.hu);
@@ -3779,7 +3779,7 @@ namespace Message
         public static void Handle_SP_PUT(Packet PKG)
         {
             DebugView.Log("OnMessage: Handle_SP_PUT");
-            if (!Client.Instance().Racting)
+            if (!Client.Instance().Reconnecting)
             {
                 CardSyste temp = GameObject.Find("CardSystem").GetComponent<CardSyste>();
                 temp.bCanPutCard = true;

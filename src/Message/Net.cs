@@ -370,7 +370,7 @@ namespace Message
         {
             yield return new WaitForSeconds(0.3F);
             // 获取开始信息
-            Client.Instance().Racting = false;
+            Client.Instance().Reconnecting = false;
             Client.OnMessage_GameBegin(3, PlayersStep, PlayerIDs, PlayerName, Sex, Icon, 1, true);
 
             // 设置庄家
