@@ -1232,21 +1232,21 @@ namespace Message
             ShopVeiw sc = sv.GetComponent<ShopVeiw>();
 
 
-            ShopUnit[] xxxxx = ShopData.ToArray();
-            int n = xxxxx.Length;
+            ShopUnit[] ShopItems = ShopData.ToArray();
+            int n = ShopItems.Length;
             for (int j = 0; j < n; ++j)
             {
                 for (int i = 0; i < n - j - 1; ++i)
                 {
-                    if (xxxxx[i].mEffect_Vaule > xxxxx[i + 1].mEffect_Vaule)
+                    if (ShopItems[i].mEffect_Vaule > ShopItems[i + 1].mEffect_Vaule)
                     {
-                        ShopUnit temp3 = xxxxx[i];
-                        xxxxx[i] = xxxxx[i + 1];
-                        xxxxx[i + 1] = temp3;
+                        ShopUnit temp3 = ShopItems[i];
+                        ShopItems[i] = ShopItems[i + 1];
+                        ShopItems[i + 1] = temp3;
                     }
                 }
             }
-            sc.CreatShopList(xxxxx);
+            sc.CreatShopList(ShopItems);
         }
 
         public static void Handle_SP_MALL_INFO(Packet PKG)//2346商店
@@ -1323,21 +1323,21 @@ namespace Message
             ShopVeiw sc = sv.GetComponent<ShopVeiw>();
 
 
-            ShopUnit[] xxxxx = ShopData.ToArray();
-            int n = xxxxx.Length;
+            ShopUnit[] ShopItems = ShopData.ToArray();
+            int n = ShopItems.Length;
             for (int j = 0; j < n; ++j)
             {
                 for (int i = 0; i < n - j - 1; ++i)
                 {
-                    if (xxxxx[i].mEffect_Vaule > xxxxx[i + 1].mEffect_Vaule)
+                    if (ShopItems[i].mEffect_Vaule > ShopItems[i + 1].mEffect_Vaule)
                     {
-                        ShopUnit temp3 = xxxxx[i];
-                        xxxxx[i] = xxxxx[i + 1];
-                        xxxxx[i + 1] = temp3;
+                        ShopUnit temp3 = ShopItems[i];
+                        ShopItems[i] = ShopItems[i + 1];
+                        ShopItems[i + 1] = temp3;
                     }
                 }
             }
-            sc.CreatShopList(xxxxx);
+            sc.CreatShopList(ShopItems);
         }
 
         private static void Handle_SP_OTHERS_MESSAGE(Packet PKG)//2344收到公告
@@ -2749,20 +2749,20 @@ namespace Message
                 }
                 else
                 {
-                    int sapsd = 0;
+                    int Seat = 0;
                     for (int i = 0; i < 3; i++)
                     {
                         if (id == Client.Instance().mpositionID[i])
                         {
-                            sapsd = i;
+                            Seat = i;
                         }
                     }
 
-                    Client.Instance().HandIcon[sapsd] = string.Empty;
-                    Client.Instance().mPlayerName[sapsd] = string.Empty;
-                    Client.Instance().mSex[sapsd] = 0;
-                    Client.Instance().mpositionID[sapsd] = 0;
-                    Client.Instance().mGameStp[sapsd] = 0;
+                    Client.Instance().HandIcon[Seat] = string.Empty;
+                    Client.Instance().mPlayerName[Seat] = string.Empty;
+                    Client.Instance().mSex[Seat] = 0;
+                    Client.Instance().mpositionID[Seat] = 0;
+                    Client.Instance().mGameStp[Seat] = 0;
                 }
             }
             else if (Client.Instance().State == ClientState.OnAcc)
@@ -3018,12 +3018,12 @@ namespace Message
                 ChiPaiUnit temp;
                 temp = new ChiPaiUnit();
                 temp.ChiPaiID = i + 1;
-                byte[] abu = new byte[2];
-                abu[0] = PKG.rUInt8();
-                abu[1] = PKG.rUInt8();
-                temp.ChiPai = abu;
+                byte[] ChiPai = new byte[2];
+                ChiPai[0] = PKG.rUInt8();
+                ChiPai[1] = PKG.rUInt8();
+                temp.ChiPai = ChiPai;
 
-                DebugView.LogError("吃牌" + abu[0] + " , " + abu[1]);
+                DebugView.LogError("吃牌" + ChiPai[0] + " , " + ChiPai[1]);
                 byte BaiPaiNumber = PKG.rUInt8();
                 List<byte> PaiList = new List<byte>();
                 for (int j = 0; j < BaiPaiNumber; j++)
@@ -3345,10 +3345,10 @@ namespace Message
                     }
                     break;
             }
-            CardSyste carsy = GameObject.Find("CardSystem").GetComponent<CardSyste>();
+            CardSyste CardSys = GameObject.Find("CardSystem").GetComponent<CardSyste>();
 
             CardSending.AddRange(ReactionCard.ToArray());
-            CardSending.Remove(carsy.WhenCardID);
+            CardSending.Remove(CardSys.WhenCardID);
 
             if (PlayerID != Client.Instance().SelfInfo.accId)
             {
@@ -3359,7 +3359,7 @@ namespace Message
                 temp.OnReactionCard(PlayerID, ReactionCard.ToArray());
                 for (int i = 0; i < CardSending.Count; i++)
                 {
-                    carsy.DeleteCard(CardSending[i]);
+                    CardSys.DeleteCard(CardSending[i]);
                 }
             }
 
@@ -3563,10 +3563,10 @@ namespace Message
                     break;
             }
 
-            CardSyste carsy = GameObject.Find("CardSystem").GetComponent<CardSyste>();
+            CardSyste CardSys = GameObject.Find("CardSystem").GetComponent<CardSyste>();
 
             CardSending.AddRange(ReactionCard.ToArray());
-            CardSending.Remove(carsy.WhenCardID);
+            CardSending.Remove(CardSys.WhenCardID);
 
             if (PlayerID != Client.Instance().SelfInfo.accId)
             {
@@ -3577,7 +3577,7 @@ namespace Message
                 temp.OnReactionCard(PlayerID, ReactionCard.ToArray());
                 for (int i = 0; i < CardSending.Count; i++)
                 {
-                    carsy.DeleteCard(CardSending[i]);
+                    CardSys.DeleteCard(CardSending[i]);
                 }
             }
 
@@ -3889,13 +3889,13 @@ namespace Message
                 CardSyste.Handle_SP_PUT_RESPONSE(Sp_Put_card_i);
                 GameObject GamePlayMgr = GameObject.Find("GamePlayMgr");
                 HandMgr hand = GamePlayMgr.GetComponent<HandMgr>();
-                GameObject ccc = hand.getEmpListSys(Client.Instance().SelfInfo.gameID);
-                Transform rraa = ccc.transform.FindChild("ReactionCard_" + Sp_Put_card_i);
-                if (hand.CardArray.Count > 0 && rraa != null && hand.CardArray[hand.CardArray.Count - 1].name == "ReactionCard_" + Sp_Put_card_i)
+                GameObject PutList = hand.getEmpListSys(Client.Instance().SelfInfo.gameID);
+                Transform PutCard = PutList.transform.FindChild("ReactionCard_" + Sp_Put_card_i);
+                if (hand.CardArray.Count > 0 && PutCard != null && hand.CardArray[hand.CardArray.Count - 1].name == "ReactionCard_" + Sp_Put_card_i)
                 {
-                    UnityEngine.Object.Destroy(rraa.gameObject);
-                    int ss = hand.FindPlayerSpaceByID(Client.Instance().SelfInfo.gameID);
-                    hand.PlayedCard[ss] -= 1;
+                    UnityEngine.Object.Destroy(PutCard.gameObject);
+                    int Seat = hand.FindPlayerSpaceByID(Client.Instance().SelfInfo.gameID);
+                    hand.PlayedCard[Seat] -= 1;
                 }
             }
         }
