@@ -7,7 +7,7 @@ using System.Text;
 public class UDPclients : MonoBehaviour
 {
     public  string IP = string.Empty;
-    public  int Part = 5858;  
+    public  int Port = 5858;  
     public Socket _socket;                //客户端Socket
     public bool Opened;
     public int Time_ = 0;
@@ -31,9 +31,9 @@ public class UDPclients : MonoBehaviour
         {
                 Retrun = string.Empty;
             IP = "203.0.113.10";
-            Part = 5858;
+            Port = 5858;
           udpServer = new UdpClient(m_port +=1);//创建UDP服务器
-            TmpEP = new IPEndPoint(IPAddress.Parse(IP), Part);//创建终结点
+            TmpEP = new IPEndPoint(IPAddress.Parse(IP), Port);//创建终结点
            udpServer.Client.Blocking = false;
            udpServer.BeginReceive(RecvData, null);
 
