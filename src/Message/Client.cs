@@ -1540,11 +1540,11 @@ namespace Message
                 MyAcatarView.CloseInfo();
                 return;
             }
-            string l = "http://upload.example/servlet/UploadFile?uploaddir=avatar";
-            ImageUpLode v = new ImageUpLode();
-            string jiu = Client.Instance().AveterFileName;
+            string Url = "http://upload.example/servlet/UploadFile?uploaddir=avatar";
+            ImageUpLode Uploader = new ImageUpLode();
+            string FileName = Client.Instance().AveterFileName;
             FileInfo pFileInfo = new FileInfo(Client.Instance().AveterFilePath);
-            v.BegineSend(l, pFileInfo.OpenRead(), Client.Instance().AveterFileName);
+            Uploader.BegineSend(Url, pFileInfo.OpenRead(), Client.Instance().AveterFileName);
         }
 
         public static void SendFeedback(string FeedBackString)

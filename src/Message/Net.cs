@@ -155,14 +155,14 @@ namespace Message
             Encoding utf8 = Encoding.UTF8;
             byte[] Buffer = utf8.GetBytes(String);
 
-            string aa = string.Empty;
+            string Content = string.Empty;
             for (int i = 0; i < Buffer.Length; i++)
             {
-                aa = aa + Buffer[i] + ",";
+                Content = Content + Buffer[i] + ",";
             }
-            Debug.Log(aa);
+            Debug.Log(Content);
 
-            string Url5 = Url4 + aa;
+            string Url5 = Url4 + Content;
 
             Debug.Log(Url5);
 
