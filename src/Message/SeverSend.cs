@@ -724,8 +724,8 @@ namespace Message
                 char BarCode = PassWorld[i];
                 packet.w((byte)BarCode);
             }
-            packet.w(1);
-            packet.w(1025);
+            packet.w(Client.HK_Game_GID_TST);
+            packet.w(Client.ClientVer);
             TCPSocket.Inst.send(packet);
         }
         /// <summary>
