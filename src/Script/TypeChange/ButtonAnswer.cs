@@ -696,7 +696,7 @@ public class ButtonAnswer : MonoBehaviour
         string mTextCode = mInputText.value;
 
 
-        if (mTextCode.Length != 6)
+        if (mTextCode.Length != Message.Client.Textbit)
         {
             TipsModel.Inst.BoxAdd("未输入验证码\n如号码为本机会自动填写");
             return;
@@ -821,7 +821,7 @@ public class ButtonAnswer : MonoBehaviour
                         return;
                     }
 
-                    if (mTextInputVal.Length != 6)
+                    if (mTextInputVal.Length != Message.Client.Textbit)
                     {
                         TipsModel.Inst.BoxAdd("未输入验证码\n如号码为本机会自动填写");
                         return;

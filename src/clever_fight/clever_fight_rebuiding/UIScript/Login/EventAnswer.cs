@@ -17,7 +17,7 @@ public class EventAnswer : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(GetComponent<UIInput>().value.Length ==6)//默认验证码验证比数
+		if(GetComponent<UIInput>().value.Length ==Message.Client.Textbit)//默认验证码验证比数
 		{
 			if(OldString !=GetComponent<UIInput>().value)
 			{
