@@ -486,20 +486,20 @@ namespace Message
             packet.w(AccName.Length);
             for (int i = 0; i < AccName.Length; i++)
             {
-                char BarCode = AccName[i];
-                packet.w((byte)BarCode);
+                char Letter = AccName[i];
+                packet.w((byte)Letter);
             }
             packet.w(OldPassWorld.Length);
             for (int i = 0; i < OldPassWorld.Length; i++)
             {
-                char BarCode = OldPassWorld[i];
-                packet.w((byte)BarCode);
+                char Letter = OldPassWorld[i];
+                packet.w((byte)Letter);
             }
             packet.w(NewPassWorld.Length);
             for (int i = 0; i < NewPassWorld.Length; i++)
             {
-                char BarCode = NewPassWorld[i];
-                packet.w((byte)BarCode);
+                char Letter = NewPassWorld[i];
+                packet.w((byte)Letter);
             }
 
             TCPSocket.Inst.send(packet);
@@ -615,21 +615,21 @@ namespace Message
             packet.w(UserName.Length);
             for (int i = 0; i < UserName.Length; i++)
             {
-                char BarCode = UserName[i];
-                packet.w((byte)BarCode);
+                char Letter = UserName[i];
+                packet.w((byte)Letter);
             }
             packet.w(PassWorld.Length);
             for (int i = 0; i < PassWorld.Length; i++)
             {
-                char BarCode = PassWorld[i];
-                packet.w((byte)BarCode);
+                char Letter = PassWorld[i];
+                packet.w((byte)Letter);
             }
             byte[] tostr1 = System.Text.Encoding.UTF8.GetBytes(PetName);
             packet.w(tostr1.Length);
             for (int i = 0; i < tostr1.Length; i++)
             {
-                byte BarCode = tostr1[i];
-                packet.w(BarCode);
+                byte Letter = tostr1[i];
+                packet.w(Letter);
             }
            
             packet.w((byte)Sexual);
@@ -655,8 +655,8 @@ namespace Message
             packet.w(PhoneNumber.Length);
             for (int i = 0; i < PhoneNumber.Length; i++)
             {
-                char BarCode = PhoneNumber[i];
-                packet.w((byte)BarCode);
+                char Letter = PhoneNumber[i];
+                packet.w((byte)Letter);
             }
             packet.w(TuiguangNumber);
             packet.w(0);
@@ -665,8 +665,8 @@ namespace Message
                 packet.w(FPhoneNumber.Length);
                 for (int i = 0; i < FPhoneNumber.Length; i++)
                 {
-                    char BarCode = FPhoneNumber[i];
-                    packet.w((byte)BarCode);
+                    char Letter = FPhoneNumber[i];
+                    packet.w((byte)Letter);
                 }
             }
             TCPSocket.Inst.send(packet);
@@ -715,14 +715,14 @@ namespace Message
             packet.w(UserName.Length);
             for (int i = 0; i < UserName.Length; i++)
             {
-                char BarCode = UserName[i];
-                packet.w((byte)BarCode);
+                char Letter = UserName[i];
+                packet.w((byte)Letter);
             }
             packet.w(PassWorld.Length);
             for (int i = 0; i < PassWorld.Length; i++)
             {
-                char BarCode = PassWorld[i];
-                packet.w((byte)BarCode);
+                char Letter = PassWorld[i];
+                packet.w((byte)Letter);
             }
             packet.w(Client.HK_Game_GID_TST);
             packet.w(Client.ClientVer);
