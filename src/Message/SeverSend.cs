@@ -56,8 +56,7 @@ namespace Message
 		
         public  HKGame.Runtime.Network.Packet GetPacketByCP_U16(ushort CP)
         {
-			Packet packet = Packet.create(CP);
-			return packet;
+			return Packet.create(CP);
 		}
 
         public  Packet GetPacketByCP(int CP)
@@ -487,20 +486,20 @@ namespace Message
             packet.w(AccName.Length);
             for (int i = 0; i < AccName.Length; i++)
             {
-                char BarCode = AccName[i];
-                packet.w((byte)BarCode);
+                char Letter = AccName[i];
+                packet.w((byte)Letter);
             }
             packet.w(OldPassWorld.Length);
             for (int i = 0; i < OldPassWorld.Length; i++)
             {
-                char BarCode = OldPassWorld[i];
-                packet.w((byte)BarCode);
+                char Letter = OldPassWorld[i];
+                packet.w((byte)Letter);
             }
             packet.w(NewPassWorld.Length);
             for (int i = 0; i < NewPassWorld.Length; i++)
             {
-                char BarCode = NewPassWorld[i];
-                packet.w((byte)BarCode);
+                char Letter = NewPassWorld[i];
+                packet.w((byte)Letter);
             }
 
             TCPSocket.Inst.send(packet);
@@ -616,21 +615,21 @@ namespace Message
             packet.w(UserName.Length);
             for (int i = 0; i < UserName.Length; i++)
             {
-                char BarCode = UserName[i];
-                packet.w((byte)BarCode);
+                char Letter = UserName[i];
+                packet.w((byte)Letter);
             }
             packet.w(PassWorld.Length);
             for (int i = 0; i < PassWorld.Length; i++)
             {
-                char BarCode = PassWorld[i];
-                packet.w((byte)BarCode);
+                char Letter = PassWorld[i];
+                packet.w((byte)Letter);
             }
             byte[] tostr1 = System.Text.Encoding.UTF8.GetBytes(PetName);
             packet.w(tostr1.Length);
             for (int i = 0; i < tostr1.Length; i++)
             {
-                byte BarCode = tostr1[i];
-                packet.w(BarCode);
+                byte Letter = tostr1[i];
+                packet.w(Letter);
             }
            
             packet.w((byte)Sexual);
@@ -656,18 +655,18 @@ namespace Message
             packet.w(PhoneNumber.Length);
             for (int i = 0; i < PhoneNumber.Length; i++)
             {
-                char BarCode = PhoneNumber[i];
-                packet.w((byte)BarCode);
+                char Letter = PhoneNumber[i];
+                packet.w((byte)Letter);
             }
             packet.w(TuiguangNumber);
             packet.w(0);
-            if (ObvarelCommonSupport.MetarnetRegex.IsMobilePhone(FPhoneNumber))
+            if (CommonSupport.PhoneRegex.IsMobilePhone(FPhoneNumber))
             {
                 packet.w(FPhoneNumber.Length);
                 for (int i = 0; i < FPhoneNumber.Length; i++)
                 {
-                    char BarCode = FPhoneNumber[i];
-                    packet.w((byte)BarCode);
+                    char Letter = FPhoneNumber[i];
+                    packet.w((byte)Letter);
                 }
             }
             TCPSocket.Inst.send(packet);
@@ -716,17 +715,17 @@ namespace Message
             packet.w(UserName.Length);
             for (int i = 0; i < UserName.Length; i++)
             {
-                char BarCode = UserName[i];
-                packet.w((byte)BarCode);
+                char Letter = UserName[i];
+                packet.w((byte)Letter);
             }
             packet.w(PassWorld.Length);
             for (int i = 0; i < PassWorld.Length; i++)
             {
-                char BarCode = PassWorld[i];
-                packet.w((byte)BarCode);
+                char Letter = PassWorld[i];
+                packet.w((byte)Letter);
             }
-            packet.w(1);
-            packet.w(1025);
+            packet.w(Client.HK_Game_GID_TST);
+            packet.w(Client.ClientVer);
             TCPSocket.Inst.send(packet);
         }
         /// <summary>
