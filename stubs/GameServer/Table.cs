@@ -10,7 +10,7 @@
 // Rules the client shares: a kan (3 or 4 of a kind in the hand) is never put or split; after a chi,
 // the option's limit cards can't be put; a chi whose card is still held once more also lays that
 // copy out with two more cards (摆牌). A hand wins when it splits into AAAA, AAA, 2-7-10, ABC and
-// Aaa groups with at most one pair, and its hu (counted as HushuSystem counts them, Hu.cs) is at
+// Aaa groups with at most one pair, and its hu (counted as HushuSystem counts them, HushuSystem.cs) is at
 // least MinHu. Bots, and the server for a player in trusteeship (switched on by the player, or by
 // the server once the player lets Wait seconds pass), take every hu, pair and chi and put the card
 // least tied to the rest of the hand. Scores: see DoWin.
