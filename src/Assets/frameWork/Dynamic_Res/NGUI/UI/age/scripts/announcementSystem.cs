@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class announcementSystem : MonoBehaviour 
 {
-    public const string FENVOTOUrlTitle = "http://gm.game.example";
+    public const string PicUrlTitle = "http://gm.game.example";
 
     public const string LabelName = "Label";
 
@@ -201,7 +201,7 @@ public class announcementSystem : MonoBehaviour
             labelTile.text = Data.mTitleAddress; 
         }
 
-        HK_U3D_DownLoadMannger.DownloadRes(Behavior_Download.ADDPIC_NGUI, ScrollViewInfo.transform.FindChild("Child_Base").FindChild("Texture_New").gameObject, FENVOTOUrlTitle + Data.mBigPicAddress);
+        HK_U3D_DownLoadMannger.DownloadRes(Behavior_Download.ADDPIC_NGUI, ScrollViewInfo.transform.FindChild("Child_Base").FindChild("Texture_New").gameObject, PicUrlTitle + Data.mBigPicAddress);
         
     }
 
