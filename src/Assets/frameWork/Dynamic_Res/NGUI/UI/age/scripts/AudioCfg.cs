@@ -46,18 +46,18 @@ namespace Config
                     num = _St.Card;
                 }
 
-                int Sexurn = 0;
+                int SexIndex = 0;
                 if (_St.Sex > 0)
                 {
-                    Sexurn = 1;
+                    SexIndex = 1;
                 }
                 else
                 {
-                    Sexurn = 0;
+                    SexIndex = 0;
                 }
 
 
-                string Path = "" + SexNameStr[Sexurn] + Card + "_" + num + "_" + (int)_St.Type;
+                string Path = "" + SexNameStr[SexIndex] + Card + "_" + num + "_" + (int)_St.Type;
 
                 if (_St.IsRandom == true)
                 {
@@ -65,14 +65,14 @@ namespace Config
                     int ResourceNumber = 0;
                     for (int r = 0; r < 10; r++)
                     {
-                        AudioClip ac = STTTools.Load("audios/" + SexNameStr[Sexurn] + Card + "_" + num + "_" + (r + 1)) as AudioClip;
+                        AudioClip ac = STTTools.Load("audios/" + SexNameStr[SexIndex] + Card + "_" + num + "_" + (r + 1)) as AudioClip;
                         if (ac != null)
                         {
                             ResourceNumber++;
                         }
                     }
                     int Index = UnityEngine.Random.Range(1, ResourceNumber + 1);
-                    return "audios/" + SexNameStr[Sexurn]  + Card + "_" + num + "_" + Index;
+                    return "audios/" + SexNameStr[SexIndex]  + Card + "_" + num + "_" + Index;
                 }
                 else
                 {
@@ -81,25 +81,25 @@ namespace Config
             }
             else
             {
-                int Sexurn = 0;
+                int SexIndex = 0;
                 if (_St.Sex > 0)
                 {
-                    Sexurn = 1;
+                    SexIndex = 1;
                 }
                 else
                 {
-                    Sexurn = 0;
+                    SexIndex = 0;
                 }
 
 
-                if (Sexurn >= SexNameStr.Length || (int)_St.State >= ActName.Length)
+                if (SexIndex >= SexNameStr.Length || (int)_St.State >= ActName.Length)
                 {
-                    Debug.LogError("SexV+" + Sexurn);
+                    Debug.LogError("SexV+" + SexIndex);
                     Debug.LogError("ActName+" + (int)_St.State);
                     return string.Empty;
                 }
 
-                string Path = "" + SexNameStr[Sexurn] + ActName[(int)_St.State] + (int)_St.Type;
+                string Path = "" + SexNameStr[SexIndex] + ActName[(int)_St.State] + (int)_St.Type;
                 Debug.Log(Path);
 
                 if (_St.IsRandom == true)
@@ -108,14 +108,14 @@ namespace Config
                     int ResourceNumber = 0;
                     for (int r = 0; r < 10; r++)
                     {
-                        AudioClip ac = STTTools.Load("audios/" + SexNameStr[Sexurn] + ActName[(int)_St.State] + (r + 1)) as AudioClip;
+                        AudioClip ac = STTTools.Load("audios/" + SexNameStr[SexIndex] + ActName[(int)_St.State] + (r + 1)) as AudioClip;
                         if (ac != null)
                         {
                             ResourceNumber++;
                         }
                     }
                     int Index = UnityEngine.Random.Range(1, ResourceNumber + 1);
-                    return "audios/" + SexNameStr[Sexurn] + ActName[(int)_St.State] + Index;
+                    return "audios/" + SexNameStr[SexIndex] + ActName[(int)_St.State] + Index;
                 }
                 else
                 {
