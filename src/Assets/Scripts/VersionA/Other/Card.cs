@@ -58,8 +58,8 @@ public class Card : MonoBehaviour {
     void OnSpawned()
     {
         CradSystem = GameObject.Find("CardSystem").GetComponent<CardSyste>();
-        GameObject EXOFLR = GameObject.Find("RootofALLUI") ;
-        mRoot = EXOFLR.GetComponent<UIRoot>();
+        GameObject RootObj = GameObject.Find("RootofALLUI") ;
+        mRoot = RootObj.GetComponent<UIRoot>();
     }
 
     void UpdateTable()
