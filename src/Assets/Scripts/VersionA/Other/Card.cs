@@ -82,9 +82,9 @@ public class Card : MonoBehaviour {
     {
         int SourceStp   = mStp;  //卡的原始MST
 
-        Card[] TempCradArr = new Card[4];
+        Card[] TempCradArr = new Card[CardSyste.MaxLine];
 
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < CardSyste.MaxLine; i++)
         {
             GameObject SpaceObj = CradSystem.FindCardSpaceObj(i, mStp);
             Component_Stp Space = SpaceObj.GetComponent<Component_Stp>();
@@ -98,7 +98,7 @@ public class Card : MonoBehaviour {
                 }
             }
         }
-        for (int i = 0; i < 4; ++i)
+        for (int i = 0; i < CardSyste.MaxLine; ++i)
         {
             GameObject SpaceObj = CradSystem.FindCardSpaceObj(i, TargetStp);
             Component_Stp Space = SpaceObj.GetComponent<Component_Stp>();
@@ -164,9 +164,9 @@ public class Card : MonoBehaviour {
                 int SourceStep  = Space.mStep;  //当前可以放置卡牌的位置
                 int TargetStep  = mStp;         //卡的原始MST
 
-                Card[] TempCradArr = new Card[4];
+                Card[] TempCradArr = new Card[CardSyste.MaxLine];
 
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < CardSyste.MaxLine; i++)
                 {
                     GameObject StpObj   = CradSystem.FindCardSpaceObj(i, mStp);
                     Component_Stp Space1= StpObj.GetComponent<Component_Stp>();
@@ -182,7 +182,7 @@ public class Card : MonoBehaviour {
 
                 }
 
-                for (int i = 0; i < 4; ++i)
+                for (int i = 0; i < CardSyste.MaxLine; ++i)
                 {
                     GameObject SpaceObj1 = CradSystem.FindCardSpaceObj(i, SourceStep);
                     Component_Stp Space1 = SpaceObj1.GetComponent<Component_Stp>();
@@ -240,7 +240,7 @@ public class Card : MonoBehaviour {
                         }
                         else
                         {
-                            for (int i = 0; i < 4; i++)
+                            for (int i = 0; i < CardSyste.MaxLine; i++)
                             {
                                 GameObject T_SpaceObj   = CradSystem.FindCardSpaceObj(i, Space.mStep);
                                 Component_Stp T_Space   = T_SpaceObj.GetComponent<Component_Stp>();
