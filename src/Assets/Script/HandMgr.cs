@@ -365,7 +365,7 @@ public class HandMgr : MonoBehaviour
     /// <returns></returns>
     public int FindPlayerSpaceByID_Old(int ID)
     {
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < Maxplayer; i++)
         {
             if (positionID[i] == ID)
             {
