@@ -109,7 +109,7 @@ public class BaseEffectPlayer : MonoBehaviour {
             int CCount = 0;
             if ( WhenTimeEffect == 5 )
             {
-                CCount  = ( ( int )WhenTimeEffect );
+                CCount  = WhenTimeEffect;
                 Ens     = true;
             }
             else
