@@ -101,16 +101,16 @@ public class BaseEffectPlayer : MonoBehaviour {
 
     void Update()
     {
-        GameObject MainCamera = GameObject.Find("GamePlayMgr");
+        GameObject GamePlayMgr = GameObject.Find("GamePlayMgr");
 
-        bool Ens = false;
+        bool IsLastFrame = false;
         if ( Time.time - EffectWhentTime > EffectTime )
         {
             int CCount = 0;
             if ( WhenTimeEffect == 5 )
             {
-                CCount  = WhenTimeEffect;
-                Ens     = true;
+                CCount      = WhenTimeEffect;
+                IsLastFrame = true;
             }
             else
             {
@@ -125,7 +125,7 @@ public class BaseEffectPlayer : MonoBehaviour {
             EffectWhentTime = Time.time;
         }
 
-        if ( Ens )
+        if ( IsLastFrame )
         {
             GameObject EffectText   = gameObject.transform.FindChild(ChildName).gameObject;
             STTTools.SetIsVisible(EffectText, true);
