@@ -120,7 +120,7 @@ public class ExpressionUnit : MonoBehaviour
     /**
      *  停止表情动画
      */
-    public void onStart()
+    public void onStop()
     {
         mPlay = false;
     }
@@ -128,7 +128,7 @@ public class ExpressionUnit : MonoBehaviour
     /**
      *  播放表情动画
      */
-    public void onPuse()
+    public void onPlay()
     {
         mPlay = true;
     }
