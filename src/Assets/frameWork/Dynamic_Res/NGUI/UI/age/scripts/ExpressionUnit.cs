@@ -59,7 +59,7 @@ public class ExpressionUnit : MonoBehaviour
             mObjs[i].transform.localRotation = this.transform.localRotation;
             mObjs[i].GetComponent<UITexture>().depth = mSelfTextureCom.depth + 100;
             Debug.Log("Loade:" + Urls[i]);
-            mObjs[i].GetComponent<UITexture>().mainTexture = (Texture2D)HK_U3D_DownLoadMannger.Get2DTextureRes(Urls[SowPic-1], mSelfTextureCom.width, mSelfTextureCom.height);
+            mObjs[i].GetComponent<UITexture>().mainTexture = HK_U3D_DownLoadMannger.Get2DTextureRes(Urls[SowPic-1], mSelfTextureCom.width, mSelfTextureCom.height);
 
             STTTools.SetIsVisible(mObjs[i], false);
         }
@@ -104,7 +104,7 @@ public class ExpressionUnit : MonoBehaviour
             mObjs[i].transform.localRotation = this.transform.localRotation;
             mObjs[i].GetComponent<UITexture>().depth =mSelfTextureCom.depth + 100;
             Debug.Log("Loade:" + Urls[i]);
-            mObjs[i].GetComponent<UITexture>().mainTexture = (Texture2D)HK_U3D_DownLoadMannger.Get2DTextureRes(Urls[i], mSelfTextureCom.width, mSelfTextureCom.height);
+            mObjs[i].GetComponent<UITexture>().mainTexture = HK_U3D_DownLoadMannger.Get2DTextureRes(Urls[i], mSelfTextureCom.width, mSelfTextureCom.height);
 
             STTTools.SetIsVisible(mObjs[i],false);
         }
