@@ -308,7 +308,7 @@ public class HomeView: MonoBehaviour
             for (int i = 0; i < data.room.Count; i++)
             {
                 GameObject Prefab = null; 
-                Prefab = (GameObject)Instantiate(areaRoom) as GameObject ;
+                Prefab = Instantiate(areaRoom) as GameObject ;
                 Prefab.GetComponent<UISprite>().SetAnchor(null,0,0,0,0);
 
                 Prefab.transform.parent = root.transform;
@@ -343,7 +343,7 @@ public class HomeView: MonoBehaviour
             roomArray = new HomeAreaFangJianCom[data.room.Count];
             for (int i = 0; i < data.room.Count; i++)
             {
-                GameObject Prefab = (GameObject)Instantiate(matchRoom) as GameObject;
+                GameObject Prefab = Instantiate(matchRoom) as GameObject;
                 Prefab.GetComponent<UISprite>().SetAnchor(null, 0, 0, 0, 0);
 
                 Prefab.transform.parent = root.transform;
