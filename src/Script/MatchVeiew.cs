@@ -19,8 +19,7 @@ public class ContdownTime{
 		}
 	}
 	public int getSeconds(){
-		int Number = mSeconds+mMinutes*60+mHours*3600+mDay*86400;
-		return Number;
+		return mSeconds+mMinutes*60+mHours*3600+mDay*86400;
 	}
 }
 public class MatchGame
