@@ -114,7 +114,6 @@ public class announcementSystem : MonoBehaviour
     public float CountUnitY()
     {
         int allChildCount = ScrollView.transform.childCount - 1;
-        float value = DefAUYvalue - DefAUYSubValue * allChildCount;
         return DefAUYvalue - DefAUYSubValue * allChildCount;
     }
 
