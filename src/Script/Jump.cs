@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class JumpEvent{
 	public PageEnum PageEnum;
-	public int subprimePageID;
+	public int subPageID;
 	public int RoomID;
 	public int ZoonID;
 	public int ItemType;

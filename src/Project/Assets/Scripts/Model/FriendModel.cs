@@ -886,7 +886,7 @@ public class FriendModel
             string skipEntent = System.Text.Encoding.UTF8.GetString(skip);
             string[] enArry = skipEntent.Split(new char[] { ',' });
             temp.jump.PageEnum = (PageEnum)int.Parse(enArry[0]);
-            temp.jump.subprimePageID = int.Parse(enArry[1]);
+            temp.jump.subPageID = int.Parse(enArry[1]);
             temp.jump.ZoonID = int.Parse(enArry[2]);
             temp.jump.RoomID = int.Parse(enArry[3]);
             temp.jump.ItemType = int.Parse(enArry[4]);
