@@ -12,9 +12,9 @@ public class MatchPrize : MonoBehaviour {
 			TipsModel.Inst.BoxAdd("比赛冠亚季军已经产生 \n请再接再厉");
 			return;
 		}
-		GameObject couObj = GameObject.Find("Camera");
+		GameObject cameraObj = GameObject.Find("Camera");
 		GameObject root=GameObject.Find("RootofALLUI");
-		if(!couObj)
+		if(!cameraObj)
 			return;
 		GameObject obj=GameObject.Find("BSTK1");
 		if(obj)return;
@@ -23,19 +23,19 @@ public class MatchPrize : MonoBehaviour {
 		{
 			go = STTTools.NewResObj("UI/", "BSTK8");
 			go.name = "BSTK1";
-			go.transform.parent = couObj.transform;
+			go.transform.parent = cameraObj.transform;
 			go.transform.localScale = Vector3.one;
 			go.transform.localPosition = Vector3.zero;
 		}else if(NeedPhone){
 			go = STTTools.NewResObj("UI/", "BSTK1");
 			go.name = "BSTK1";
-			go.transform.parent = couObj.transform;
+			go.transform.parent = cameraObj.transform;
 			go.transform.localScale = Vector3.one;
 			go.transform.localPosition = Vector3.zero;
 		}else{
 			go = STTTools.NewResObj("UI/", "BSTK7");
 			go.name = "BSTK1";
-			go.transform.parent = couObj.transform;
+			go.transform.parent = cameraObj.transform;
 			go.transform.localScale = Vector3.one;
 			go.transform.localPosition = Vector3.zero;
 		}

@@ -72,9 +72,9 @@ public class MatchVeiew:MonoBehaviour{
 	public static void OpenUpRoom(MatchDataInfo Info)
 	{
 		
-		GameObject couObj = GameObject.Find("Camera");
+		GameObject cameraObj = GameObject.Find("Camera");
 		GameObject root=GameObject.Find("RootofALLUI");
-		if(!couObj)
+		if(!cameraObj)
 			return;
 		GameObject go = GameObject.Find("matchUI");
 		if(go){
@@ -83,7 +83,7 @@ public class MatchVeiew:MonoBehaviour{
 		}
 		GameObject obj = STTTools.NewResObj("UI/", "matchUI");
 		obj.name = "matchUI";
-		obj.transform.parent = couObj.transform;
+		obj.transform.parent = cameraObj.transform;
 		obj.transform.localScale = Vector3.one;
 		obj.transform.localPosition = Vector3.zero;
 
