@@ -7,15 +7,15 @@ public class MatchTips:MonoBehaviour {
 	public float startTime;
 	public GameObject TimeUI;
 	public static void Open(int Time_){
-		GameObject Canvas = GameObject.Find("Camera");
+		GameObject cameraObj = GameObject.Find("Camera");
 		GameObject root=GameObject.Find("RootofALLUI");
-		if(!Canvas)
+		if(!cameraObj)
 			return;
 		GameObject MatchCoutDown = GameObject.Find("MatchCountDown");
 		if(MatchCoutDown)return;
 		GameObject MatchCoutDownObj = STTTools.NewResObj("UI/", "MatchCountDown");
 		MatchCoutDownObj.name = "MatchCountDown";
-		MatchCoutDownObj.transform.parent = Canvas.transform;
+		MatchCoutDownObj.transform.parent = cameraObj.transform;
 		MatchCoutDownObj.transform.localScale = Vector3.one;
 		MatchCoutDownObj.transform.localPosition = Vector3.zero;
 		MatchTips mt = MatchCoutDownObj.GetComponent<MatchTips>();
@@ -35,10 +35,10 @@ public class MatchTips:MonoBehaviour {
 	}
 	public static void Close()
 	{
-		GameObject Canvas = GameObject.Find("MatchCountDown");
-		if(Canvas){
+		GameObject MatchCoutDown = GameObject.Find("MatchCountDown");
+		if(MatchCoutDown){
 			
-			DestroyObject(Canvas);
+			DestroyObject(MatchCoutDown);
 		}
 	}
 	void Update(){
