@@ -303,17 +303,17 @@ public class HandMgr : MonoBehaviour
     void Update()
     {
         GameObject GameMgr = GameObject.Find("GamePlayMgr");
-        GameObject WhitTime = GameMgr.transform.FindChild("other/notes").gameObject;
+        GameObject NotesObj = GameMgr.transform.FindChild("other/notes").gameObject;
 
         if (Message.Client.Instance().whenTimeQuan != 0)
         {
-            STTTools.SetIsVisible(WhitTime, true);
-            UILabel notes = WhitTime.GetComponent<UILabel>();
+            STTTools.SetIsVisible(NotesObj, true);
+            UILabel notes = NotesObj.GetComponent<UILabel>();
             notes.text = "圈" + Fstring.GetfantiByInt(Message.Client.Instance().whenTimeQuan);
         }
         else
         {
-            STTTools.SetIsVisible(WhitTime, false);
+            STTTools.SetIsVisible(NotesObj, false);
         }
     }
 
