@@ -22,12 +22,12 @@ public class DayAnime : MonoBehaviour
 	
 	}
 
-    public void ShowEffect(bool Playor)
+    public void ShowEffect(bool IsPlay)
     {
         UISprite sprite = GetComponent<UISprite>();
         sprite.spriteName = EffectNotShow;
 
-        if (Playor == true)
+        if (IsPlay == true)
         {
             sprite.spriteName = EffectFileName + 0;
             WhenTimeEffect = 0;
