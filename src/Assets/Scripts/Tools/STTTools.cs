@@ -53,7 +53,7 @@ public class STTTools
     }
 
     // 价格显示, 去掉多余的小数
-    public static string GetRalvirexString(float Number)
+    public static string GetPriceString(float Number)
     {
         return Number.ToString("0.##");
     }

@@ -168,7 +168,7 @@ public class ShopVeiw : MonoBehaviour
         {
             POST_RECORD mz = new POST_RECORD(
                 "" + Message.Client.Instance().SelfInfo.accId,
-                STTTools.GetRalvirexString(Temp.mItemCast),
+                STTTools.GetPriceString(Temp.mItemCast),
                 "" + ((int)Temp.mType),
                 "" + Temp.mItemID,
                 "null",
@@ -343,7 +343,7 @@ public class ShopVeiw : MonoBehaviour
         {
             return "" + (int)Number + "个好友卡";
         }
-        return STTTools.GetRalvirexString(Number) + " " + ShopData.Ch_LableText[Type - 1];
+        return STTTools.GetPriceString(Number) + " " + ShopData.Ch_LableText[Type - 1];
     }
 
 
