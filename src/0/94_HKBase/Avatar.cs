@@ -137,7 +137,7 @@ public class Avatar : MonoBehaviour {
                 {
                     AvatarName = "http://gm.example" + AvatarName;
              }
-            HK_U3D_DownLoadMannger.DownloadRes(Behavior_Download.ADDAVTER_TUXER, Obj, AvatarName);
+            HK_U3D_DownLoadMannger.DownloadRes(Behavior_Download.ADDAVATAR_TEXTURE, Obj, AvatarName);
          }
         else if(AvatarName[0] =='A')
         {

@@ -71,7 +71,7 @@ public class TopHelpCom : MonoBehaviour {
                     float newy = i == 0 ? 0 : -height + contentList[i - 1].transform.localPosition.y - dir;
                     res.transform.localPosition = i == 0 ? texture.transform.localPosition : new Vector3(texture.transform.localPosition.x, newy, texture.transform.localPosition.z);
                 }
-                HK_U3D_DownLoadMannger.DownloadRes(Behavior_Download.ADDAVTER_TUXER, res, TopModel.Inst.TopHelpData[i].content);
+                HK_U3D_DownLoadMannger.DownloadRes(Behavior_Download.ADDAVATAR_TEXTURE, res, TopModel.Inst.TopHelpData[i].content);
             }
             if (TopModel.Inst.TopHelpData[i].type == 0)
             {

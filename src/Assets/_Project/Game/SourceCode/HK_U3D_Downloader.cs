@@ -49,7 +49,7 @@ public class HK_U3D_Downloader : MonoBehaviour
         WWW File = new WWW(URL);
         HK_GameData NewData = new HK_GameData();
         NewData.mDataUrl = URL;
-        if(Behavior == Behavior_Download.NOACT || Behavior == Behavior_Download.ADDAVTER_TUXER)
+        if(Behavior == Behavior_Download.NOACT || Behavior == Behavior_Download.ADDAVATAR_TEXTURE)
         {
             NewData.mType = HK_GameDataType.DATA_PIC;
         }
@@ -146,7 +146,7 @@ public class HK_U3D_Downloader : MonoBehaviour
         {
             SetUpImage(DisObj,FileName);
         }
-        else if(Behavior==Behavior_Download.ADDAVTER_TUXER)
+        else if(Behavior==Behavior_Download.ADDAVATAR_TEXTURE)
         {
             SetUPMaskImage(DisObj, FileName);
         }
@@ -329,7 +329,7 @@ public class HK_U3D_Downloader : MonoBehaviour
                     TargetFlag1.text = Res.text;
                 }
                 break;
-            case Behavior_Download.ADDAVTER_TUXER:
+            case Behavior_Download.ADDAVATAR_TEXTURE:
                 SetUPMaskImage(HostObject,Res.texture);
                 break;
         }
