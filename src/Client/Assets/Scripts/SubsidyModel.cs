@@ -42,6 +42,6 @@ public class SubsidyModel
         DebugView.Log(time);
         GameObject view = GameObject.Find("SubsidyView");
         if (view != null) Object.DestroyImmediate(view);
-        SubsidyView.OpenFriend();
+        SubsidyView.OpenSubsidyView();
     }
 }

@@ -84,7 +84,7 @@ public class SubsidyView : MonoBehaviour
 
 
 
-    public static void OpenFriend()
+    public static void OpenSubsidyView()
     {
         GameObject Camera = GameObject.Find("Camera");
         GameObject RootofALLUI = GameObject.Find("RootofALLUI");
