@@ -67,18 +67,18 @@ public class FriendModel
         int[] b = new int[zoonlength];
         int[] c = new int[zoonlength];
         int[] d = new int[zoonlength];
-        int[] DestroyZoonID = new int[zoonlength];
+        int[] AreaZoonID = new int[zoonlength];
         for (int i = 0; i < HomeModel.Inst.HomeArea.Count; i++)
         {
-            DestroyZoonID[i] = HomeModel.Inst.HomeArea[i].id;
+            AreaZoonID[i] = HomeModel.Inst.HomeArea[i].id;
         }
-        for (int i = 0; i < DestroyZoonID.Length; i++)
+        for (int i = 0; i < AreaZoonID.Length; i++)
         {
             for (int j = 0; j < GameWinZoonID.Length; j++)
 			{
-                if (DestroyZoonID[i] == GameWinZoonID[j])
+                if (AreaZoonID[i] == GameWinZoonID[j])
 			    {
-                    DestroyZoonID[i] = GameWinZoonID[j];
+                    AreaZoonID[i] = GameWinZoonID[j];
                     a[i] = gameSum[j];
                     b[i] = winSum[j];
                     c[i] = loseSum[j];
@@ -87,7 +87,7 @@ public class FriendModel
 			}
         }
 
-        temp[0] = DestroyZoonID;
+        temp[0] = AreaZoonID;
         temp[1] = a;
         temp[2] = b;
         temp[3] = c;
@@ -801,17 +801,17 @@ public class FriendModel
         {
             temp.IsRead = true;            
         }
-        bool IsPanda = false;
+        bool IsListed = false;
 
         for (int i = 0; i < FriendMessageData.Count; i++)
         {
             if (FriendMessageData[i].MailID == ID)
             {
-                IsPanda = true;
+                IsListed = true;
                 break;
             }
         }
-        if (!IsPanda)
+        if (!IsListed)
         {
             FriendMessageData.Add(temp);
             FriendMessageSort();
