@@ -84,8 +84,8 @@ public class HK_U3D_DownLoadMannger
         if (Data != null)
         {
             string TestName = Data.GetFileName();
-            FileInfo TestSlist = new FileInfo(Instance().ProgramPath + "/" + TestName);
-            if(!TestSlist.Exists)
+            FileInfo LocalFile = new FileInfo(Instance().ProgramPath + "/" + TestName);
+            if(!LocalFile.Exists)
             {
                 return false;
             }
@@ -215,19 +215,19 @@ public class HK_U3D_DownLoadMannger
     {
       
         string LocalName = Path + "//" + FileName;
-        FileInfo TestSlist = new FileInfo(LocalName);
+        FileInfo LocalFile = new FileInfo(LocalName);
         Stream sw;
-        if (TestSlist.Exists==false)
+        if (LocalFile.Exists==false)
         {
             //如果此文件不存在则创建
-            sw = TestSlist.Create();
+            sw = LocalFile.Create();
 
         }
         else
         {
-            TestSlist.Delete();
-            FileInfo TestSlist1 = new FileInfo(LocalName);
-            sw = TestSlist1.Create();
+            LocalFile.Delete();
+            FileInfo NewFile = new FileInfo(LocalName);
+            sw = NewFile.Create();
             //否则直接写入
             sw.Write(Buffer, 0, Length);
             sw.Close();
@@ -245,17 +245,17 @@ public class HK_U3D_DownLoadMannger
      public static void stWriteDBFileLine(string Path, string Name, string Line)
      {
          StreamWriter SWtexter;
-         FileInfo TestSlist = new FileInfo( Path + "//" + Name);
-         if (TestSlist.Exists == false)
+         FileInfo LocalFile = new FileInfo( Path + "//" + Name);
+         if (LocalFile.Exists == false)
          {
              //如果此文件不存在则创建
-             SWtexter = TestSlist.CreateText();
+             SWtexter = LocalFile.CreateText();
 
          }
          else
          {
              //如果存在则打开以继续写入
-             SWtexter = TestSlist.AppendText();
+             SWtexter = LocalFile.AppendText();
          }
          //以行的形式写入信息
          SWtexter.WriteLine(Line);
@@ -267,17 +267,17 @@ public class HK_U3D_DownLoadMannger
      public void WriteDBFileLine(string Path, string Name, string Line)
     {
          StreamWriter SWtexter;
-         FileInfo TestSlist = new FileInfo(Path + "//" + Name);
-        if(TestSlist.Exists==false)
+         FileInfo LocalFile = new FileInfo(Path + "//" + Name);
+        if(LocalFile.Exists==false)
         {
                   //如果此文件不存在则创建
-            SWtexter = TestSlist.CreateText();
+            SWtexter = LocalFile.CreateText();
                
         }
         else
         {
                 //如果存在则打开以继续写入
-           SWtexter=TestSlist.AppendText();
+           SWtexter=LocalFile.AppendText();
         }
             //以行的形式写入信息
             SWtexter.WriteLine(Line);

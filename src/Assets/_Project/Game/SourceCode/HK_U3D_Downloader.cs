@@ -94,17 +94,17 @@ public class HK_U3D_Downloader : MonoBehaviour
     public Texture2D GetLocalPicFile(string FileName, int width, int height)
     {
         string LocalName =FileName;
-        FileInfo TestSlist = new FileInfo(LocalName);
-        if(!TestSlist.Exists)
+        FileInfo LocalFile = new FileInfo(LocalName);
+        if(!LocalFile.Exists)
         {
             return null;
             
         }
         Stream ms;
         //下载文件到内存
-        ms = TestSlist.OpenRead();
-        byte[] buffer = new byte[TestSlist.Length];
-        ms.Read(buffer, 0, (int)TestSlist.Length);
+        ms = LocalFile.OpenRead();
+        byte[] buffer = new byte[LocalFile.Length];
+        ms.Read(buffer, 0, (int)LocalFile.Length);
         //设置文件 
         Texture2D mMaskTexture = new Texture2D(width, height);
         mMaskTexture.LoadImage(buffer);//文件写入到图片
@@ -159,16 +159,16 @@ public class HK_U3D_Downloader : MonoBehaviour
     private void SetUpImage(GameObject DisObj ,string FileName)//设置File下载的的物体及图像
     {
         string LocalName = FileName;
-        FileInfo TestSlist = new FileInfo(LocalName);
-        if (!TestSlist.Exists)
+        FileInfo LocalFile = new FileInfo(LocalName);
+        if (!LocalFile.Exists)
         {
             return;
         }
         Stream ms;
         //下载文件到内存
-        ms = TestSlist.OpenRead();
-        byte[] buffer = new byte[TestSlist.Length];
-        ms.Read(buffer, 0, (int)TestSlist.Length);
+        ms = LocalFile.OpenRead();
+        byte[] buffer = new byte[LocalFile.Length];
+        ms.Read(buffer, 0, (int)LocalFile.Length);
         //设置文件 
         UITexture TargetTextuer = DisObj.GetComponent<UITexture>();
         if (TargetTextuer)
@@ -264,16 +264,16 @@ public class HK_U3D_Downloader : MonoBehaviour
     public static void SetUPMaskImage(GameObject HostObect, string filePath)	// This is SynchReceive Use
     {
         string LocalName = filePath;
-        FileInfo TestSlist = new FileInfo(LocalName);
-        if (!TestSlist.Exists)
+        FileInfo LocalFile = new FileInfo(LocalName);
+        if (!LocalFile.Exists)
         {
             return;
         }
         Stream ms;
         //下载文件到内存
-        ms = TestSlist.OpenRead();
-        byte[] buffer = new byte[TestSlist.Length];
-        ms.Read(buffer, 0, (int)TestSlist.Length);
+        ms = LocalFile.OpenRead();
+        byte[] buffer = new byte[LocalFile.Length];
+        ms.Read(buffer, 0, (int)LocalFile.Length);
         //设置文件 
         UITexture TargetTextuer = HostObect.GetComponent<UITexture>();
         if (TargetTextuer)
