@@ -59,7 +59,7 @@ public class InviteFriendView : MonoBehaviour
         DebugView.Log("调用 OnQQInviteClick");
         TSTShare.instance.ShareTextToQQ("贰柒拾，好玩、刺激，乐山人永恒的经典，快来一起玩吧！http://game.example/android/game.apk");
         isDown = false;
-        StartCoroutine(DownloadRes());
+        StartCoroutine(SetIsDown());
     }
 
     void OnWeiXinInviteClick(GameObject go)
@@ -74,10 +74,10 @@ public class InviteFriendView : MonoBehaviour
         DebugView.Log("贰柒拾，好玩、刺激，乐山人永恒的经典，快来一起玩吧！http://game.example/android/game.apk");
        TSTShare.instance.ShareTextToWX("贰柒拾，好玩、刺激，乐山人永恒的经典，快来一起玩吧！http://gm.example/download/index.html", 2);
         isDown = false;
-        StartCoroutine(DownloadRes());
+        StartCoroutine(SetIsDown());
     }
 
-    private IEnumerator DownloadRes()
+    private IEnumerator SetIsDown()
     {
         yield return new WaitForSeconds(2);
         isDown = true;
