@@ -18,8 +18,7 @@ public class ShopVeiw : MonoBehaviour
 
     public static GameObject GetShopVeiw()
     {
-        GameObject Temp = GameObject.Find("Mall");
-        return Temp;
+        return GameObject.Find("Mall");
     }
 
     public static void OpenShop(ItemType Type)
@@ -194,8 +193,7 @@ public class ShopVeiw : MonoBehaviour
 
     private void OnShopButton(int Type)
     {
-        int GetType = Type - 1;
-        CreatBuyUI(mList[GetType]);
+        CreatBuyUI(mList[Type - 1]);
     }
 
     private void CreatBuyUI(ShopUnit Pick)
@@ -265,7 +263,7 @@ public class ShopVeiw : MonoBehaviour
         }
 
         Script.SendFunName = "OnShopButton";
-        Script.interVaule = (int)EnumType + 1;
+        Script.interVaule = EnumType + 1;
 
         setUnitInfo(List, NeoObj);
 
