@@ -125,8 +125,8 @@ public class ShopVeiw : MonoBehaviour
 	}
 	public void AddButtEvent(GameObject Shop,int Enum)
 	{
-		ShopButt Mct = Shop.GetComponent<ShopButt>();
-		Mct.SetButEnum((ItemType)Enum);
+		ShopButt Butt = Shop.GetComponent<ShopButt>();
+		Butt.SetButEnum((ItemType)Enum);
 	}
 	
     public void CleanShop()
@@ -159,13 +159,13 @@ public class ShopVeiw : MonoBehaviour
     public static void BuyPickItem()
     {
 
-        ShopVeiw Gb = GetShopVeiw().GetComponent<ShopVeiw>();
+        ShopVeiw View = GetShopVeiw().GetComponent<ShopVeiw>();
         GameObject MallInScline = GetShopVeiw();
-        ShopUnit Temp = Gb.PickItem;
+        ShopUnit Temp = View.PickItem;
 
         if (Temp.mItemCast_Type == 1)			//如果是现金方式购买
         {
-            POST_RECORD mz = new POST_RECORD(
+            POST_RECORD Record = new POST_RECORD(
                 "" + Message.Client.Instance().SelfInfo.accId,
                 STTTools.GetPriceString(Temp.mItemCast),
                 "" + ((int)Temp.mType),
@@ -173,7 +173,7 @@ public class ShopVeiw : MonoBehaviour
                 "null",
                 "1"
             );
-            Gb.MakeOder(mz);
+            View.MakeOder(Record);
         }
         else
         {
@@ -183,8 +183,8 @@ public class ShopVeiw : MonoBehaviour
 
     public void MakeOder(POST_RECORD MyOder)
     {
-        PosHttpClient_ss xx = GetComponent<PosHttpClient_ss>();
-        StartCoroutine(xx.POST_Rrcord("http://pay.game.example/GamePayInterface/insertGameOrder", MyOder));
+        PosHttpClient_ss HttpClient = GetComponent<PosHttpClient_ss>();
+        StartCoroutine(HttpClient.POST_Rrcord("http://pay.game.example/GamePayInterface/insertGameOrder", MyOder));
     }
     public void OnJumpShopButton(ShopUnit thing)
     {
@@ -250,7 +250,7 @@ public class ShopVeiw : MonoBehaviour
         ShopSystem.Clean();
     }
 
-    public void CreatShopUnit(ShopUnit List, int Number, int EnumType)
+    public void CreatShopUnit(ShopUnit List, int Number, int Index)
     {
         GameObject Show = Sprite_BG.transform.FindChild("Sprite_Obj").gameObject;
         STTTools.SetIsVisible(Show, true);
@@ -263,7 +263,7 @@ public class ShopVeiw : MonoBehaviour
         }
 
         Script.SendFunName = "OnShopButton";
-        Script.interVaule = EnumType + 1;
+        Script.interVaule = Index + 1;
 
         setUnitInfo(List, NeoObj);
 
