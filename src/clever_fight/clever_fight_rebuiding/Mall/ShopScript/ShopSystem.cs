@@ -55,12 +55,12 @@ public class ShopSystem
 		{
 			return;
 		}
-		ShopUnit NNL = ItemList[0];
+		ShopUnit JumpItem = ItemList[0];
 		for(int i = 0;i<ItemList.Length;i++)
 		{
 			if(ItemList[i].mItemID == Instance().mJumpList.m_ItemID)
 			{
-				NNL = ItemList[i];
+				JumpItem = ItemList[i];
 			}	
 		}
 	}
