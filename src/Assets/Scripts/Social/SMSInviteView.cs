@@ -54,7 +54,7 @@ public class SMSInviteView : MonoBehaviour
 
         for (int i = 0; i < mSMSData.Count;i++)
         {
-            GameObject obj = (GameObject)Instantiate(mSMSDataViewPrefabs) as GameObject;
+            GameObject obj = (GameObject)Instantiate(mSMSDataViewPrefabs);
             obj.name = i+"";
             obj.transform.parent = mSMSDataViewPrefabs.transform.parent.gameObject.transform;
             obj.transform.localScale = Vector3.one;

@@ -136,7 +136,7 @@ public class TipsView : MonoBehaviour {
             return cc;
         if (cameraObj == null)
             return null;
-        GameObject res = (GameObject)STTTools.NewResObj("UI/", "TipsView");
+        GameObject res = STTTools.NewResObj("UI/", "TipsView");
         res.name = "TipsView";
         res.transform.parent = cameraObj.transform;
         res.transform.localScale = Vector3.one;

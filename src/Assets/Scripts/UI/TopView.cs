@@ -41,24 +41,24 @@ public class TopView : MonoBehaviour
                 
 
         GameObject TopInfo = transform.FindChild("MyInfo").gameObject;
-        PlayerName = TopInfo.transform.FindChild("Name").gameObject.GetComponent<UILabel>() as UILabel;
+        PlayerName = TopInfo.transform.FindChild("Name").gameObject.GetComponent<UILabel>();
         Playeravatar = TopInfo.transform.FindChild("avatar").gameObject.transform.FindChild("Sprite").gameObject;
-        PlaceLabel = TopInfo.transform.FindChild("Place").gameObject.GetComponent<UILabel>() as UILabel;
-        PlayerMoneySprite = TopInfo.transform.FindChild("MonrySprite").gameObject.GetComponent<UISprite>() as UISprite;
-        PlayerMoneyType = TopInfo.transform.FindChild("MoneyType").gameObject.GetComponent<UILabel>() as UILabel;
-        PlayerMoneyRecharge = TopInfo.transform.FindChild("MoneyRecharge").gameObject.GetComponent<UILabel>() as UILabel;
-        WinLabel = TopInfo.transform.FindChild("win").gameObject.GetComponent<UILabel>() as UILabel;
-        LoseLabel = TopInfo.transform.FindChild("lose").gameObject.GetComponent<UILabel>() as UILabel;
-        TieLabel = TopInfo.transform.FindChild("tie").gameObject.GetComponent<UILabel>() as UILabel;
-        PlayerMoneyLabel = TopInfo.transform.FindChild("money").gameObject.GetComponent<UILabel>() as UILabel;
-        PointLabel = TopInfo.transform.FindChild("Point").gameObject.GetComponent<UILabel>() as UILabel;
+        PlaceLabel = TopInfo.transform.FindChild("Place").gameObject.GetComponent<UILabel>();
+        PlayerMoneySprite = TopInfo.transform.FindChild("MonrySprite").gameObject.GetComponent<UISprite>();
+        PlayerMoneyType = TopInfo.transform.FindChild("MoneyType").gameObject.GetComponent<UILabel>();
+        PlayerMoneyRecharge = TopInfo.transform.FindChild("MoneyRecharge").gameObject.GetComponent<UILabel>();
+        WinLabel = TopInfo.transform.FindChild("win").gameObject.GetComponent<UILabel>();
+        LoseLabel = TopInfo.transform.FindChild("lose").gameObject.GetComponent<UILabel>();
+        TieLabel = TopInfo.transform.FindChild("tie").gameObject.GetComponent<UILabel>();
+        PlayerMoneyLabel = TopInfo.transform.FindChild("money").gameObject.GetComponent<UILabel>();
+        PointLabel = TopInfo.transform.FindChild("Point").gameObject.GetComponent<UILabel>();
         UpTopButton = transform.FindChild("UpTop").gameObject;
         Quit = transform.FindChild("Quit").gameObject;
         LeftButton = transform.FindChild("Left").gameObject;
         RightButton = transform.FindChild("Right").gameObject;
         HelpButton = transform.FindChild("Help").gameObject;
-        ViewName1 = transform.FindChild("beijing").gameObject.transform.FindChild("fenlei1").gameObject.GetComponent<UILabel>() as UILabel; ;
-        ViewName2 = transform.FindChild("beijing").gameObject.transform.FindChild("fenlei2").gameObject.GetComponent<UILabel>() as UILabel; ;
+        ViewName1 = transform.FindChild("beijing").gameObject.transform.FindChild("fenlei1").gameObject.GetComponent<UILabel>();
+        ViewName2 = transform.FindChild("beijing").gameObject.transform.FindChild("fenlei2").gameObject.GetComponent<UILabel>();
         UIEventListener.Get(Quit).onClick = QuitClick;
         UIEventListener.Get(UpTopButton).onClick = OnUpTopClick;
         UIEventListener.Get(LeftButton).onClick = OnLeftClick;
@@ -589,11 +589,11 @@ public class TopView : MonoBehaviour
             isname = true;
         }
 
-        UILabel name = go.transform.FindChild("Name").gameObject.GetComponent<UILabel>() as UILabel;
+        UILabel name = go.transform.FindChild("Name").gameObject.GetComponent<UILabel>();
         GameObject avatar = go.transform.FindChild("avatar").gameObject.transform.FindChild("Sprite").gameObject;
-        UILabel place = go.transform.FindChild("Place").gameObject.GetComponent<UILabel>() as UILabel;
-        UILabel point = go.transform.FindChild("Point").gameObject.GetComponent<UILabel>() as UILabel;
-        UISprite TopPlaceImg = go.transform.FindChild("PlaceSptite").gameObject.GetComponent<UISprite>() as UISprite;
+        UILabel place = go.transform.FindChild("Place").gameObject.GetComponent<UILabel>();
+        UILabel point = go.transform.FindChild("Point").gameObject.GetComponent<UILabel>();
+        UISprite TopPlaceImg = go.transform.FindChild("PlaceSptite").gameObject.GetComponent<UISprite>();
         TopPlaceImg.spriteName = "Ranking_No"+data.Place.ToString();
         if (data.Place < 4)
         {
@@ -618,7 +618,7 @@ public class TopView : MonoBehaviour
         switch ((TopModel.TopType)data.Type)
         {
             case TopModel.TopType.Money:
-                UISprite MoneySpriteName = go.transform.FindChild("MoneySprite").gameObject.GetComponent<UISprite>() as UISprite;
+                UISprite MoneySpriteName = go.transform.FindChild("MoneySprite").gameObject.GetComponent<UISprite>();
                 MoneySpriteName.gameObject.SetActive(true);
                 if (data.moneyType == 3)
                 {
@@ -631,7 +631,7 @@ public class TopView : MonoBehaviour
                 point.text = data.Content;
                 break;
             case TopModel.TopType.Point:
-                UILabel Content = go.transform.FindChild("Content").gameObject.GetComponent<UILabel>() as UILabel;
+                UILabel Content = go.transform.FindChild("Content").gameObject.GetComponent<UILabel>();
                 Content.text = data.Content;
                 float sumGameInfo = data.PointInfo[0] + data.PointInfo[1] + data.PointInfo[2];
                 point.text = (int)(data.PointInfo[0] / (sumGameInfo == 0 ? 1 : sumGameInfo) * 100) + "%";
@@ -645,7 +645,7 @@ public class TopView : MonoBehaviour
                 }
                 break;
             case TopModel.TopType.Recharge:
-                UISprite MoneyName = go.transform.FindChild("MoneySprite").gameObject.GetComponent<UISprite>() as UISprite;
+                UISprite MoneyName = go.transform.FindChild("MoneySprite").gameObject.GetComponent<UISprite>();
                 MoneyName.gameObject.SetActive(false);
                 point.text = data.Content;
                 break;

@@ -173,7 +173,7 @@ public class HK_U3D_Downloader : MonoBehaviour
         UITexture TargetTextuer = DisObj.GetComponent<UITexture>();
         if (TargetTextuer)
         {
-            Texture2D mMaskTexture = new Texture2D((int)TargetTextuer.width, (int)TargetTextuer.height);
+            Texture2D mMaskTexture = new Texture2D(TargetTextuer.width, TargetTextuer.height);
             mMaskTexture.LoadImage(buffer);//文件写入到图片
             mMaskTexture.mipMapBias = -10;
             TargetTextuer.mainTexture = mMaskTexture;
@@ -278,7 +278,7 @@ public class HK_U3D_Downloader : MonoBehaviour
         UITexture TargetTextuer = HostObect.GetComponent<UITexture>();
         if (TargetTextuer)
         {
-            Texture2D mMaskTexture = new Texture2D((int)TargetTextuer.width, (int)TargetTextuer.height);
+            Texture2D mMaskTexture = new Texture2D(TargetTextuer.width, TargetTextuer.height);
             mMaskTexture.LoadImage(buffer);//文件写入到图片
             mMaskTexture.mipMapBias = -10;
             TargetTextuer.mainTexture = mMaskTexture;
