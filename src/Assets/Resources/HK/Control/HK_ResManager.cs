@@ -75,8 +75,7 @@ public class HK_ResManager
     public static Transform LoadRes(string Path, string Name)
     {
         SpawnPool pool = PoolManager.Pools[Path];
-        Transform ss = pool.Spawn(Instance().FindRes(Name));
-        return ss;
+        return pool.Spawn(Instance().FindRes(Name));
     }
 
     //卸载资源

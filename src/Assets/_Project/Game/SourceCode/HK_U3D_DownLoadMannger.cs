@@ -118,8 +118,7 @@ public class HK_U3D_DownLoadMannger
 
     public static WWW CreatWWW(string Url)
     {
-        WWW www = new WWW(Url);
-        return www;
+        return new WWW(Url);
     }
     public  static void ReAddLocalFile(WWW File, string Url)
     {

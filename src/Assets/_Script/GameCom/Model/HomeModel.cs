@@ -176,8 +176,7 @@ public class HomeModel
 				temp2.id = info[i] .id;
 				temp2.downGrade= "";
 				temp2.moneyStr = "满"+ info[i].playerAllSum +"人开赛";							
-				string SumNum2 = info[i].playerAllSum < 10000000 ? "已报名"+ STTTools.GetPlayerString(info[i].playerSum,info[i].playerAllSum) + "人" : "已报名"+info[i].playerSum + "人" ;
-				temp2.playerSum =  SumNum2;
+				temp2.playerSum = info[i].playerAllSum < 10000000 ? "已报名"+ STTTools.GetPlayerString(info[i].playerSum,info[i].playerAllSum) + "人" : "已报名"+info[i].playerSum + "人" ;
 				temp2.playerAllSum = "已参与" + info[i].matchPlayerSum + "人";
 				temp2.astrict = info[i] .astrict;
 				temp2.moneytype=info[i].moneyType ;
@@ -194,8 +193,7 @@ public class HomeModel
 				temp3.id = info[i] .id;
 				temp3.downGrade = STTTools.TimeToString(info[i].time,"HH : mm");
 				temp3.moneyStr = STTTools.ToMinString(info[i].matchTime)+"开赛一场";							
-				string SumNum3 = info[i].playerAllSum < 10000000 ? "已报名"+ STTTools.GetPlayerString(info[i].playerSum,info[i].playerAllSum) + "人" : "已报名"+info[i].playerSum + "人" ;
-				temp3.playerSum =  SumNum3;
+				temp3.playerSum = info[i].playerAllSum < 10000000 ? "已报名"+ STTTools.GetPlayerString(info[i].playerSum,info[i].playerAllSum) + "人" : "已报名"+info[i].playerSum + "人" ;
 				temp3.playerAllSum = "已参与" + info[i].matchPlayerSum + "人";
 				temp3.astrict = info[i] .astrict;
 				temp3.moneytype=info[i].moneyType ;
@@ -212,8 +210,7 @@ public class HomeModel
 				temp4.id = info[i] .id;
 				temp4.downGrade = STTTools.TimeToString(info[i].time,"HH : mm");
 				temp4.moneyStr = STTTools.TimeToString(info[i].time,"MM月dd日 HH:mm")+"开赛";							
-				string SumNum4 = info[i].playerAllSum < 10000000 ? "已报名"+ STTTools.GetPlayerString(info[i].playerSum,info[i].playerAllSum) + "人" : "已报名"+info[i].playerSum + "人" ;
-				temp4.playerSum =  SumNum4;
+				temp4.playerSum = info[i].playerAllSum < 10000000 ? "已报名"+ STTTools.GetPlayerString(info[i].playerSum,info[i].playerAllSum) + "人" : "已报名"+info[i].playerSum + "人" ;
 				temp4.playerAllSum = "已参与" + info[i].matchPlayerSum + "人";
 				temp4.astrict = info[i] .astrict;
 				temp4.moneytype=info[i].moneyType ;
