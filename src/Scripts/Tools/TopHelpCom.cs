@@ -73,7 +73,7 @@ public class TopHelpCom : MonoBehaviour {
                 }
                 HK_U3D_DownLoadMannger.DownloadRes(Behavior_Download.ADDAVATAR_TEXTURE, res, TopModel.Inst.TopHelpData[i].content);
             }
-            if (TopModel.Inst.TopHelpData[i].type == 0)
+            if (TopModel.Inst.TopHelpData[i].type == TopModel.TopHelp.TopHelpType.TEXT)
             {
                 res = Instantiate(text) as GameObject;
                 res.transform.parent = text.transform.parent.gameObject.transform;

@@ -412,7 +412,7 @@ public class FriendView : MonoBehaviour
         int num = Convert.ToByte(obj[1]);//转成int
         switch (temp)
         {
-            case 0:
+            case (byte)FriendDeleteType.Friend:
                 for (int i = num + 1; i < HaveFriend.Count; i++)                                 //下一个向上走
                 {
                     float diff = HaveFriend[num].gameObject.transform.localPosition.y - HaveFriend[num + 1].gameObject.transform.localPosition.y;
@@ -449,7 +449,7 @@ public class FriendView : MonoBehaviour
                 FriendAdd.RemoveAt(num);
                 FriendModel.mInst.FriendAddData.RemoveAt(num);
                 break;
-            case 3:
+            case (byte)FriendDeleteType.Message:
                 for (int i = num + 1; i < FriendMessage.Count; i++)                                 //下一个向上走
                 {
                     float diff = FriendMessage[num].gameObject.transform.localPosition.y - FriendMessage[num + 1].gameObject.transform.localPosition.y;

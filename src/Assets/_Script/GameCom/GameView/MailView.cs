@@ -161,7 +161,7 @@ public class MailView : MonoBehaviour {
 		case FriendModel.MailType.PLAYER:
 			break;
 		case FriendModel.MailType.SYSTEM:
-			if((int)Info.jump.PageEnum!=0){
+			if(Info.jump.PageEnum!=PageEnum.PAGE_NONE){
 				Reply.GetComponentInChildren<UILabel>().text = "立即前往";
 			}
 			else{
