@@ -250,7 +250,7 @@ public class TopView : MonoBehaviour
             }
             else
             {
-                if (TopModel.Inst.TopZoneData[a].Type == 1)
+                if (TopModel.Inst.TopZoneData[a].Type == (byte)TopModel.TopType.Money)
                 {
                     go.transform.FindChild("Label").gameObject.GetComponent<UISprite>().spriteName = "Ranking_Earn";
                 }
@@ -375,15 +375,15 @@ public class TopView : MonoBehaviour
         for (int a = 0; a < TopModel.Inst.TopData.Count; a++)
         {
             GameObject go = null;
-            if (TopModel.Inst.TopData[a].Type == 1)
+            if (TopModel.Inst.TopData[a].Type == (byte)TopModel.TopType.Money)
             {
                 go = Instantiate(dataMoneyObecjt) as GameObject;
             }
-            if (TopModel.Inst.TopData[a].Type == 3)
+            if (TopModel.Inst.TopData[a].Type == (byte)TopModel.TopType.Recharge)
             {
                 go = Instantiate(dataMoneyObecjt) as GameObject;
             }
-            if (TopModel.Inst.TopData[a].Type == 2)
+            if (TopModel.Inst.TopData[a].Type == (byte)TopModel.TopType.Point)
             {
                 go = Instantiate(dataObecjt) as GameObject;
             }

@@ -130,7 +130,7 @@ class TopModel
         temp.mAvatar = avatar;
         temp.Type = type;
         temp.moneyType = moneyType;
-        if (type == 1)
+        if (type == (byte)TopType.Money)
         temp.Content = money.ToString();
         TopData.Add(temp);
     }
@@ -159,11 +159,11 @@ class TopModel
         temp.mAvatar = avatar;
         temp.Type = type;
         temp.moneyType = moneyType;
-        if (type == 1)
+        if (type == (byte)TopType.Money)
         {
             temp.Content = money + STTTools.GetMoneyType(moneyType);
         }
-        if (type == 3)
+        if (type == (byte)TopType.Recharge)
         {
             if (moneyType == 3)
                 temp.Content = "共充值" + STTTools.GetMoneyType(moneyType) + money;
