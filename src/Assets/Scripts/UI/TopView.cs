@@ -173,7 +173,7 @@ public class TopView : MonoBehaviour
         switch ((TopModel.TopType)TopModel.Inst.TopDataType)
         {
             case TopModel.TopType.Money:
-                if (TopModel.Inst.MymoneyType == 3)
+                if (TopModel.Inst.MymoneyType == (int)GoldeType.Gem)
                 {
                     Jump.JumpToPage((new JumpEvent()
                     {
@@ -183,7 +183,7 @@ public class TopView : MonoBehaviour
                     }));
 
                 }
-                if (TopModel.Inst.MymoneyType == 2)
+                if (TopModel.Inst.MymoneyType == (int)GoldeType.Golde)
                 {
                     Jump.JumpToPage((new JumpEvent()
                     {
@@ -204,7 +204,7 @@ public class TopView : MonoBehaviour
                 }
                 break;
             case TopModel.TopType.Recharge:
-                if (TopModel.Inst.MymoneyType == 3)
+                if (TopModel.Inst.MymoneyType == (int)GoldeType.Gem)
                 {
                     Jump.JumpToPage((new JumpEvent()
                     {
@@ -214,7 +214,7 @@ public class TopView : MonoBehaviour
                     }));
 
                 }
-                if (TopModel.Inst.MymoneyType == 2)
+                if (TopModel.Inst.MymoneyType == (int)GoldeType.Golde)
                 {
                     Jump.JumpToPage((new JumpEvent()
                     {
@@ -430,12 +430,12 @@ public class TopView : MonoBehaviour
                 PlayerMoneySprite.gameObject.SetActive(true);
                 PlayerMoneyLabel.gameObject.SetActive(false);
 
-                if (TopModel.Inst.MymoneyType == 3)
+                if (TopModel.Inst.MymoneyType == (int)GoldeType.Gem)
                 {
                     PlayerMoneySprite.spriteName = "Common_Diamond";
                     PlayerMoneyRecharge.text = TopModel.Inst.playerRechargeContent;
                 }
-                if (TopModel.Inst.MymoneyType == 2)
+                if (TopModel.Inst.MymoneyType == (int)GoldeType.Golde)
                 {
                     PlayerMoneySprite.spriteName = "Common_Coin";
                     PlayerMoneyRecharge.text = TopModel.Inst.playerRechargeContent;
@@ -493,12 +493,12 @@ public class TopView : MonoBehaviour
                 PlayerMoneyType.gameObject.SetActive(true);
                 PlayerMoneySprite.gameObject.SetActive(false);
                 PlayerMoneyLabel.gameObject.SetActive(true);
-                if (TopModel.Inst.MymoneyType == 3)
+                if (TopModel.Inst.MymoneyType == (int)GoldeType.Gem)
                 {
                     PlayerMoneyType.text = "共充值钻石";
                     PlayerMoneyLabel.text = TopModel.Inst.playerRechargeContent;
                 }
-                if (TopModel.Inst.MymoneyType == 2)
+                if (TopModel.Inst.MymoneyType == (int)GoldeType.Golde)
                 {
                     PlayerMoneyType.text = "共兑换金币";
                     PlayerMoneyLabel.text = TopModel.Inst.playerRechargeContent;
@@ -553,12 +553,12 @@ public class TopView : MonoBehaviour
     {
         byte type = System.Convert.ToByte(obj[0]);
         int num = System.Convert.ToInt32(obj[1]);
-        if (type == 3)
+        if (type == (byte)GoldeType.Gem)
         {
             PlayerMoneySprite.spriteName = "Common_Diamond";
             PlayerMoneyRecharge.text = num.ToString();
         }
-        if (type == 2)
+        if (type == (byte)GoldeType.Golde)
         {
             PlayerMoneySprite.spriteName = "Common_Coin";
             PlayerMoneyRecharge.text = num.ToString();
@@ -620,11 +620,11 @@ public class TopView : MonoBehaviour
             case TopModel.TopType.Money:
                 UISprite MoneySpriteName = go.transform.FindChild("MoneySprite").gameObject.GetComponent<UISprite>();
                 MoneySpriteName.gameObject.SetActive(true);
-                if (data.moneyType == 3)
+                if (data.moneyType == (int)GoldeType.Gem)
                 {
                     MoneySpriteName.spriteName = "Common_Diamond";
                 }
-                if (data.moneyType == 2)
+                if (data.moneyType == (int)GoldeType.Golde)
                 {
                     MoneySpriteName.spriteName = "Common_Coin";
                 }

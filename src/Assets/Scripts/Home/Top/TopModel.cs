@@ -84,24 +84,24 @@ class TopModel
                     TopZone moneyGold = new TopZone();
                     moneyGold.type = TopZoneData[i].Type;
                     moneyGold.name = "金币";
-                    moneyGold.id = 2;
+                    moneyGold.id = (int)GoldeType.Golde;
                     TopZoneData[i].Data.Add(moneyGold);
                     TopZone moneyDiamond = new TopZone();
                     moneyDiamond.type = TopZoneData[i].Type;
                     moneyDiamond.name = "钻石";
-                    moneyDiamond.id = 3;
+                    moneyDiamond.id = (int)GoldeType.Gem;
                     TopZoneData[i].Data.Add(moneyDiamond);
                     break;
                 case TopType.Recharge:
                     TopZone rechargeGold = new TopZone();
                     rechargeGold.type = TopZoneData[i].Type;
                     rechargeGold.name = "金币";
-                    rechargeGold.id = 2;
+                    rechargeGold.id = (int)GoldeType.Golde;
                     TopZoneData[i].Data.Add(rechargeGold);
                     TopZone rechargeDiamond = new TopZone();
                     rechargeDiamond.type = TopZoneData[i].Type;
                     rechargeDiamond.name = "钻石";
-                    rechargeDiamond.id = 3;
+                    rechargeDiamond.id = (int)GoldeType.Gem;
                     TopZoneData[i].Data.Add(rechargeDiamond);
                     break;
             }
@@ -165,9 +165,9 @@ class TopModel
         }
         if (type == (byte)TopType.Recharge)
         {
-            if (moneyType == 3)
+            if (moneyType == (byte)GoldeType.Gem)
                 temp.Content = "共充值" + STTTools.GetMoneyType(moneyType) + money;
-            if(moneyType == 2)
+            if(moneyType == (byte)GoldeType.Golde)
                 temp.Content = "共兑换 " + STTTools.GetMoneyType(moneyType) + money;
         }
 

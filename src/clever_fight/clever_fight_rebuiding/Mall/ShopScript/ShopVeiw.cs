@@ -163,7 +163,7 @@ public class ShopVeiw : MonoBehaviour
         GameObject MallInScline = GetShopVeiw();
         ShopUnit Temp = View.PickItem;
 
-        if (Temp.mItemCast_Type == 1)			//如果是现金方式购买
+        if (Temp.mItemCast_Type == (int)GoldeType.Rmb)			//如果是现金方式购买
         {
             POST_RECORD Record = new POST_RECORD(
                 "" + Message.Client.Instance().SelfInfo.accId,
@@ -306,12 +306,12 @@ public class ShopVeiw : MonoBehaviour
         }
 
         TitleComp.text = GetStringByType(List.mEffect_Type, List.mEffect_Vaule);
-        if (List.mEffect_Type == 3)
+        if (List.mEffect_Type == (int)GoldeType.Gem)
         {
             TitleComp.color = new Color(1, 1, 1);
             CastComp.color = new Color(1, 202.0f / 255, 92.0f / 255);
         }
-        if (List.mEffect_Type == 2)
+        if (List.mEffect_Type == (int)GoldeType.Golde)
         {
             TitleComp.color = new Color(1, 202.0f / 255, 92.0f / 255);
             CastComp.color = new Color(1, 1, 1); ;
