@@ -179,7 +179,7 @@ public class TopView : MonoBehaviour
                     {
                         PageEnum = PageEnum.PAGE_SHOP,
                         ItemID = 10000,
-                        ItemType = 1
+                        ItemType = (int)ItemType.gem
                     }));
 
                 }
@@ -189,7 +189,7 @@ public class TopView : MonoBehaviour
                     {
                         PageEnum = PageEnum.PAGE_SHOP,
                         ItemID = 10000,
-                        ItemType = 0
+                        ItemType = (int)ItemType.gold
                     }));
                 }
                 break;
@@ -210,7 +210,7 @@ public class TopView : MonoBehaviour
                     {
                         PageEnum = PageEnum.PAGE_SHOP,
                         ItemID = 10000,
-                        ItemType = 1
+                        ItemType = (int)ItemType.gem
                     }));
 
                 }
@@ -220,7 +220,7 @@ public class TopView : MonoBehaviour
                     {
                         PageEnum = PageEnum.PAGE_SHOP,
                         ItemID = 10000,
-                        ItemType = 0
+                        ItemType = (int)ItemType.gold
                     }));
                 }
                 break;

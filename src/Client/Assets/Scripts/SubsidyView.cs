@@ -63,7 +63,7 @@ public class SubsidyView : MonoBehaviour
         JumpEvent e = new JumpEvent();
         e.PageEnum =PageEnum.PAGE_SHOP;
         e.ItemID = 10000;
-        e.ItemType = 0;
+        e.ItemType = (int)ItemType.gold;
         Jump.JumpToPage(e);
         DestroyImmediate(this.gameObject);
     }
