@@ -159,13 +159,13 @@ public class ShopVeiw : MonoBehaviour
     public static void BuyPickItem()
     {
 
-        ShopVeiw View = GetShopVeiw().GetComponent<ShopVeiw>();
+        ShopVeiw Gb = GetShopVeiw().GetComponent<ShopVeiw>();
         GameObject MallInScline = GetShopVeiw();
-        ShopUnit Temp = View.PickItem;
+        ShopUnit Temp = Gb.PickItem;
 
-        if (Temp.mItemCast_Type == (int)GoldeType.Rmb)			//如果是现金方式购买
+        if (Temp.mItemCast_Type == 1)			//如果是现金方式购买
         {
-            POST_RECORD Record = new POST_RECORD(
+            POST_RECORD mz = new POST_RECORD(
                 "" + Message.Client.Instance().SelfInfo.accId,
                 STTTools.GetPriceString(Temp.mItemCast),
                 "" + ((int)Temp.mType),
@@ -173,7 +173,7 @@ public class ShopVeiw : MonoBehaviour
                 "null",
                 "1"
             );
-            View.MakeOder(Record);
+            Gb.MakeOder(mz);
         }
         else
         {
@@ -183,8 +183,8 @@ public class ShopVeiw : MonoBehaviour
 
     public void MakeOder(POST_RECORD MyOder)
     {
-        PosHttpClient_ss HttpClient = GetComponent<PosHttpClient_ss>();
-        StartCoroutine(HttpClient.POST_Rrcord("http://pay.game.example/GamePayInterface/insertGameOrder", MyOder));
+        PosHttpClient_ss xx = GetComponent<PosHttpClient_ss>();
+        StartCoroutine(xx.POST_Rrcord("http://pay.game.example/GamePayInterface/insertGameOrder", MyOder));
     }
     public void OnJumpShopButton(ShopUnit thing)
     {
