@@ -45,7 +45,7 @@ public class ShopVeiw : MonoBehaviour
 		handle.transform.localPosition=Vector3.zero;
         ShopVeiw Script = handle.GetComponent<ShopVeiw>();
 		Script.Init(Type);	
-		Message.SeverSend.AskMaillInfo_New(1,(int)Type);
+		Message.SeverSend.AskMaillInfo_New(Message.Client.HK_Game_GID_TST,(int)Type);
 	
     }
 
@@ -120,7 +120,7 @@ public class ShopVeiw : MonoBehaviour
 			ShopData.Instance().WhenTimeSelct = Type;
 			CleanShop();
 
-			Message.SeverSend.AskMaillInfo_New(1, (int) Type);
+			Message.SeverSend.AskMaillInfo_New(Message.Client.HK_Game_GID_TST, (int) Type);
 		}
 	}
 	public void AddButtEvent(GameObject Shop,int Enum)
