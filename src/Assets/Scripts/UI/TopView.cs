@@ -89,8 +89,8 @@ public class TopView : MonoBehaviour
         dataObecjt.gameObject.SetActive(false);
         dataMoneyObecjt.gameObject.SetActive(false);
         TopModel.Inst.NowType = 0;
-        int a = TopModel.Inst.TopZoneData[zoneIdel].Type + TopModel.Inst.SeasonData[TopModel.Inst.NowType].Type*10;
-            Message.SeverSend.Send_CP_RANKING_LIST((byte)a, TopModel.Inst.TopZoneData[zoneIdel].Data[TopModel.Inst.TopZoneData[zoneIdel].Data.Count - 1].id);
+        int SeverType = TopModel.Inst.TopZoneData[zoneIdel].Type + TopModel.Inst.SeasonData[TopModel.Inst.NowType].Type*10;
+            Message.SeverSend.Send_CP_RANKING_LIST((byte)SeverType, TopModel.Inst.TopZoneData[zoneIdel].Data[TopModel.Inst.TopZoneData[zoneIdel].Data.Count - 1].id);
         PlayerMoneySprite.gameObject.SetActive(false);
         PlayerMoneyType.gameObject.SetActive(false);
         PlayerMoneyRecharge.gameObject.SetActive(false);
@@ -115,8 +115,8 @@ public class TopView : MonoBehaviour
         InstView();
         SetTypeData(0);
         zoneIdel = 0;
-        int a = TopModel.Inst.TopZoneData[zoneIdel].Type + TopModel.Inst.SeasonData[TopModel.Inst.NowType].Type * 10;
-        Message.SeverSend.Send_CP_RANKING_LIST((byte)a, TopModel.Inst.TopZoneData[zoneIdel].Data[TopModel.Inst.TopZoneData[zoneIdel].Data.Count - 1].id);
+        int SeverType = TopModel.Inst.TopZoneData[zoneIdel].Type + TopModel.Inst.SeasonData[TopModel.Inst.NowType].Type * 10;
+        Message.SeverSend.Send_CP_RANKING_LIST((byte)SeverType, TopModel.Inst.TopZoneData[zoneIdel].Data[TopModel.Inst.TopZoneData[zoneIdel].Data.Count - 1].id);
         ViewName1.text = TopModel.Inst.SeasonData[TopModel.Inst.NowType].Name;
         ViewName2.text = TopModel.Inst.SeasonData[TopModel.Inst.NowType].Name;
         for (int i = 0; i < TopDataList.Count; i++)
@@ -137,8 +137,8 @@ public class TopView : MonoBehaviour
         InstView();
         SetTypeData(0);
         zoneIdel = 0;
-        int a = TopModel.Inst.TopZoneData[zoneIdel].Type + TopModel.Inst.SeasonData[TopModel.Inst.NowType].Type * 10;
-        Message.SeverSend.Send_CP_RANKING_LIST((byte)a, TopModel.Inst.TopZoneData[zoneIdel].Data[TopModel.Inst.TopZoneData[zoneIdel].Data.Count - 1].id);
+        int SeverType = TopModel.Inst.TopZoneData[zoneIdel].Type + TopModel.Inst.SeasonData[TopModel.Inst.NowType].Type * 10;
+        Message.SeverSend.Send_CP_RANKING_LIST((byte)SeverType, TopModel.Inst.TopZoneData[zoneIdel].Data[TopModel.Inst.TopZoneData[zoneIdel].Data.Count - 1].id);
         ViewName1.text = TopModel.Inst.SeasonData[TopModel.Inst.NowType].Name;
         ViewName2.text = TopModel.Inst.SeasonData[TopModel.Inst.NowType].Name;
         for (int i = 0; i < TopDataList.Count; i++)
@@ -356,8 +356,8 @@ public class TopView : MonoBehaviour
                 SetButtonSprite(TopType[i], true);
             }
         }
-        int a = TopModel.Inst.TopZoneData[zoneIdel].Type + TopModel.Inst.SeasonData[TopModel.Inst.NowType].Type * 10;
-        Message.SeverSend.Send_CP_RANKING_LIST((byte)a, TopModel.Inst.TopZoneData[zoneIdel].Data[idel].id);
+        int SeverType = TopModel.Inst.TopZoneData[zoneIdel].Type + TopModel.Inst.SeasonData[TopModel.Inst.NowType].Type * 10;
+        Message.SeverSend.Send_CP_RANKING_LIST((byte)SeverType, TopModel.Inst.TopZoneData[zoneIdel].Data[idel].id);
     }
     void OnTopUpdate(params object[] obj)
     {
