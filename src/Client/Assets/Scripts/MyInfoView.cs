@@ -90,10 +90,10 @@ public class MyInfoView : MonoBehaviour
        {
            labelArray[i][0].text = HomeModel.Inst.GetZoonStr(Message.Client.Instance().SelfInfo.GameWinZoonID[i])+"胜率";
            labelArray[i][1].text = Message.Client.Instance().SelfInfo.winSum[i] + "胜/" + Message.Client.Instance().SelfInfo.loseSum[i] + "败/" + Message.Client.Instance().SelfInfo.tieSum[i] + "黄";
-           float fff=((float)Message.Client.Instance().SelfInfo.winSum[i] / (Message.Client.Instance().SelfInfo.gameSum[i]!=0?Message.Client.Instance().SelfInfo.gameSum[i]:1));
+           float WinRate=((float)Message.Client.Instance().SelfInfo.winSum[i] / (Message.Client.Instance().SelfInfo.gameSum[i]!=0?Message.Client.Instance().SelfInfo.gameSum[i]:1));
 
 
-           labelArray[i][2].text = (int)(fff * 100)+"%";
+           labelArray[i][2].text = (int)(WinRate * 100)+"%";
        }
 
     }
