@@ -41,24 +41,24 @@ public class TopView : MonoBehaviour
                 
 
         GameObject TopInfo = transform.FindChild("MyInfo").gameObject;
-        PlayerName = TopInfo.transform.FindChild("Name").gameObject.GetComponent<UILabel>() as UILabel;
+        PlayerName = TopInfo.transform.FindChild("Name").gameObject.GetComponent<UILabel>();
         Playeravatar = TopInfo.transform.FindChild("avatar").gameObject.transform.FindChild("Sprite").gameObject;
-        PlaceLabel = TopInfo.transform.FindChild("Place").gameObject.GetComponent<UILabel>() as UILabel;
-        PlayerMoneySprite = TopInfo.transform.FindChild("MonrySprite").gameObject.GetComponent<UISprite>() as UISprite;
-        PlayerMoneyType = TopInfo.transform.FindChild("MoneyType").gameObject.GetComponent<UILabel>() as UILabel;
-        PlayerMoneyRecharge = TopInfo.transform.FindChild("MoneyRecharge").gameObject.GetComponent<UILabel>() as UILabel;
-        WinLabel = TopInfo.transform.FindChild("win").gameObject.GetComponent<UILabel>() as UILabel;
-        LoseLabel = TopInfo.transform.FindChild("lose").gameObject.GetComponent<UILabel>() as UILabel;
-        TieLabel = TopInfo.transform.FindChild("tie").gameObject.GetComponent<UILabel>() as UILabel;
-        PlayerMoneyLabel = TopInfo.transform.FindChild("money").gameObject.GetComponent<UILabel>() as UILabel;
-        PointLabel = TopInfo.transform.FindChild("Point").gameObject.GetComponent<UILabel>() as UILabel;
+        PlaceLabel = TopInfo.transform.FindChild("Place").gameObject.GetComponent<UILabel>();
+        PlayerMoneySprite = TopInfo.transform.FindChild("MonrySprite").gameObject.GetComponent<UISprite>();
+        PlayerMoneyType = TopInfo.transform.FindChild("MoneyType").gameObject.GetComponent<UILabel>();
+        PlayerMoneyRecharge = TopInfo.transform.FindChild("MoneyRecharge").gameObject.GetComponent<UILabel>();
+        WinLabel = TopInfo.transform.FindChild("win").gameObject.GetComponent<UILabel>();
+        LoseLabel = TopInfo.transform.FindChild("lose").gameObject.GetComponent<UILabel>();
+        TieLabel = TopInfo.transform.FindChild("tie").gameObject.GetComponent<UILabel>();
+        PlayerMoneyLabel = TopInfo.transform.FindChild("money").gameObject.GetComponent<UILabel>();
+        PointLabel = TopInfo.transform.FindChild("Point").gameObject.GetComponent<UILabel>();
         UpTopButton = transform.FindChild("UpTop").gameObject;
         Quit = transform.FindChild("Quit").gameObject;
         LeftButton = transform.FindChild("Left").gameObject;
         RightButton = transform.FindChild("Right").gameObject;
         HelpButton = transform.FindChild("Help").gameObject;
-        ViewName1 = transform.FindChild("beijing").gameObject.transform.FindChild("fenlei1").gameObject.GetComponent<UILabel>() as UILabel; ;
-        ViewName2 = transform.FindChild("beijing").gameObject.transform.FindChild("fenlei2").gameObject.GetComponent<UILabel>() as UILabel; ;
+        ViewName1 = transform.FindChild("beijing").gameObject.transform.FindChild("fenlei1").gameObject.GetComponent<UILabel>();
+        ViewName2 = transform.FindChild("beijing").gameObject.transform.FindChild("fenlei2").gameObject.GetComponent<UILabel>();
         UIEventListener.Get(Quit).onClick = QuitClick;
         UIEventListener.Get(UpTopButton).onClick = OnUpTopClick;
         UIEventListener.Get(LeftButton).onClick = OnLeftClick;
@@ -89,8 +89,8 @@ public class TopView : MonoBehaviour
         dataObecjt.gameObject.SetActive(false);
         dataMoneyObecjt.gameObject.SetActive(false);
         TopModel.Inst.NowType = 0;
-        int a = TopModel.Inst.TopZoneData[zoneIdel].Type + TopModel.Inst.SeasonData[TopModel.Inst.NowType].Type*10;
-            Message.SeverSend.Send_CP_RANKING_LIST((byte)a, TopModel.Inst.TopZoneData[zoneIdel].Data[TopModel.Inst.TopZoneData[zoneIdel].Data.Count - 1].id);
+        int SeverType = TopModel.Inst.TopZoneData[zoneIdel].Type + TopModel.Inst.SeasonData[TopModel.Inst.NowType].Type*10;
+            Message.SeverSend.Send_CP_RANKING_LIST((byte)SeverType, TopModel.Inst.TopZoneData[zoneIdel].Data[TopModel.Inst.TopZoneData[zoneIdel].Data.Count - 1].id);
         PlayerMoneySprite.gameObject.SetActive(false);
         PlayerMoneyType.gameObject.SetActive(false);
         PlayerMoneyRecharge.gameObject.SetActive(false);
@@ -115,8 +115,8 @@ public class TopView : MonoBehaviour
         InstView();
         SetTypeData(0);
         zoneIdel = 0;
-        int a = TopModel.Inst.TopZoneData[zoneIdel].Type + TopModel.Inst.SeasonData[TopModel.Inst.NowType].Type * 10;
-        Message.SeverSend.Send_CP_RANKING_LIST((byte)a, TopModel.Inst.TopZoneData[zoneIdel].Data[TopModel.Inst.TopZoneData[zoneIdel].Data.Count - 1].id);
+        int SeverType = TopModel.Inst.TopZoneData[zoneIdel].Type + TopModel.Inst.SeasonData[TopModel.Inst.NowType].Type * 10;
+        Message.SeverSend.Send_CP_RANKING_LIST((byte)SeverType, TopModel.Inst.TopZoneData[zoneIdel].Data[TopModel.Inst.TopZoneData[zoneIdel].Data.Count - 1].id);
         ViewName1.text = TopModel.Inst.SeasonData[TopModel.Inst.NowType].Name;
         ViewName2.text = TopModel.Inst.SeasonData[TopModel.Inst.NowType].Name;
         for (int i = 0; i < TopDataList.Count; i++)
@@ -137,8 +137,8 @@ public class TopView : MonoBehaviour
         InstView();
         SetTypeData(0);
         zoneIdel = 0;
-        int a = TopModel.Inst.TopZoneData[zoneIdel].Type + TopModel.Inst.SeasonData[TopModel.Inst.NowType].Type * 10;
-        Message.SeverSend.Send_CP_RANKING_LIST((byte)a, TopModel.Inst.TopZoneData[zoneIdel].Data[TopModel.Inst.TopZoneData[zoneIdel].Data.Count - 1].id);
+        int SeverType = TopModel.Inst.TopZoneData[zoneIdel].Type + TopModel.Inst.SeasonData[TopModel.Inst.NowType].Type * 10;
+        Message.SeverSend.Send_CP_RANKING_LIST((byte)SeverType, TopModel.Inst.TopZoneData[zoneIdel].Data[TopModel.Inst.TopZoneData[zoneIdel].Data.Count - 1].id);
         ViewName1.text = TopModel.Inst.SeasonData[TopModel.Inst.NowType].Name;
         ViewName2.text = TopModel.Inst.SeasonData[TopModel.Inst.NowType].Name;
         for (int i = 0; i < TopDataList.Count; i++)
@@ -173,23 +173,23 @@ public class TopView : MonoBehaviour
         switch ((TopModel.TopType)TopModel.Inst.TopDataType)
         {
             case TopModel.TopType.Money:
-                if (TopModel.Inst.MymoneyType == 3)
+                if (TopModel.Inst.MymoneyType == (int)GoldeType.Gem)
                 {
                     Jump.JumpToPage((new JumpEvent()
                     {
                         PageEnum = PageEnum.PAGE_SHOP,
                         ItemID = 10000,
-                        ItemType = 1
+                        ItemType = (int)ItemType.gem
                     }));
 
                 }
-                if (TopModel.Inst.MymoneyType == 2)
+                if (TopModel.Inst.MymoneyType == (int)GoldeType.Golde)
                 {
                     Jump.JumpToPage((new JumpEvent()
                     {
                         PageEnum = PageEnum.PAGE_SHOP,
                         ItemID = 10000,
-                        ItemType = 0
+                        ItemType = (int)ItemType.gold
                     }));
                 }
                 break;
@@ -204,23 +204,23 @@ public class TopView : MonoBehaviour
                 }
                 break;
             case TopModel.TopType.Recharge:
-                if (TopModel.Inst.MymoneyType == 3)
+                if (TopModel.Inst.MymoneyType == (int)GoldeType.Gem)
                 {
                     Jump.JumpToPage((new JumpEvent()
                     {
                         PageEnum = PageEnum.PAGE_SHOP,
                         ItemID = 10000,
-                        ItemType = 1
+                        ItemType = (int)ItemType.gem
                     }));
 
                 }
-                if (TopModel.Inst.MymoneyType == 2)
+                if (TopModel.Inst.MymoneyType == (int)GoldeType.Golde)
                 {
                     Jump.JumpToPage((new JumpEvent()
                     {
                         PageEnum = PageEnum.PAGE_SHOP,
                         ItemID = 10000,
-                        ItemType = 0
+                        ItemType = (int)ItemType.gold
                     }));
                 }
                 break;
@@ -250,7 +250,7 @@ public class TopView : MonoBehaviour
             }
             else
             {
-                if (TopModel.Inst.TopZoneData[a].Type == 1)
+                if (TopModel.Inst.TopZoneData[a].Type == (byte)TopModel.TopType.Money)
                 {
                     go.transform.FindChild("Label").gameObject.GetComponent<UISprite>().spriteName = "Ranking_Earn";
                 }
@@ -356,8 +356,8 @@ public class TopView : MonoBehaviour
                 SetButtonSprite(TopType[i], true);
             }
         }
-        int a = TopModel.Inst.TopZoneData[zoneIdel].Type + TopModel.Inst.SeasonData[TopModel.Inst.NowType].Type * 10;
-        Message.SeverSend.Send_CP_RANKING_LIST((byte)a, TopModel.Inst.TopZoneData[zoneIdel].Data[idel].id);
+        int SeverType = TopModel.Inst.TopZoneData[zoneIdel].Type + TopModel.Inst.SeasonData[TopModel.Inst.NowType].Type * 10;
+        Message.SeverSend.Send_CP_RANKING_LIST((byte)SeverType, TopModel.Inst.TopZoneData[zoneIdel].Data[idel].id);
     }
     void OnTopUpdate(params object[] obj)
     {
@@ -375,15 +375,15 @@ public class TopView : MonoBehaviour
         for (int a = 0; a < TopModel.Inst.TopData.Count; a++)
         {
             GameObject go = null;
-            if (TopModel.Inst.TopData[a].Type == 1)
+            if (TopModel.Inst.TopData[a].Type == (byte)TopModel.TopType.Money)
             {
                 go = Instantiate(dataMoneyObecjt) as GameObject;
             }
-            if (TopModel.Inst.TopData[a].Type == 3)
+            if (TopModel.Inst.TopData[a].Type == (byte)TopModel.TopType.Recharge)
             {
                 go = Instantiate(dataMoneyObecjt) as GameObject;
             }
-            if (TopModel.Inst.TopData[a].Type == 2)
+            if (TopModel.Inst.TopData[a].Type == (byte)TopModel.TopType.Point)
             {
                 go = Instantiate(dataObecjt) as GameObject;
             }
@@ -430,12 +430,12 @@ public class TopView : MonoBehaviour
                 PlayerMoneySprite.gameObject.SetActive(true);
                 PlayerMoneyLabel.gameObject.SetActive(false);
 
-                if (TopModel.Inst.MymoneyType == 3)
+                if (TopModel.Inst.MymoneyType == (int)GoldeType.Gem)
                 {
                     PlayerMoneySprite.spriteName = "Common_Diamond";
                     PlayerMoneyRecharge.text = TopModel.Inst.playerRechargeContent;
                 }
-                if (TopModel.Inst.MymoneyType == 2)
+                if (TopModel.Inst.MymoneyType == (int)GoldeType.Golde)
                 {
                     PlayerMoneySprite.spriteName = "Common_Coin";
                     PlayerMoneyRecharge.text = TopModel.Inst.playerRechargeContent;
@@ -493,12 +493,12 @@ public class TopView : MonoBehaviour
                 PlayerMoneyType.gameObject.SetActive(true);
                 PlayerMoneySprite.gameObject.SetActive(false);
                 PlayerMoneyLabel.gameObject.SetActive(true);
-                if (TopModel.Inst.MymoneyType == 3)
+                if (TopModel.Inst.MymoneyType == (int)GoldeType.Gem)
                 {
                     PlayerMoneyType.text = "共充值钻石";
                     PlayerMoneyLabel.text = TopModel.Inst.playerRechargeContent;
                 }
-                if (TopModel.Inst.MymoneyType == 2)
+                if (TopModel.Inst.MymoneyType == (int)GoldeType.Golde)
                 {
                     PlayerMoneyType.text = "共兑换金币";
                     PlayerMoneyLabel.text = TopModel.Inst.playerRechargeContent;
@@ -553,12 +553,12 @@ public class TopView : MonoBehaviour
     {
         byte type = System.Convert.ToByte(obj[0]);
         int num = System.Convert.ToInt32(obj[1]);
-        if (type == 3)
+        if (type == (byte)GoldeType.Gem)
         {
             PlayerMoneySprite.spriteName = "Common_Diamond";
             PlayerMoneyRecharge.text = num.ToString();
         }
-        if (type == 2)
+        if (type == (byte)GoldeType.Golde)
         {
             PlayerMoneySprite.spriteName = "Common_Coin";
             PlayerMoneyRecharge.text = num.ToString();
@@ -589,11 +589,11 @@ public class TopView : MonoBehaviour
             isname = true;
         }
 
-        UILabel name = go.transform.FindChild("Name").gameObject.GetComponent<UILabel>() as UILabel;
+        UILabel name = go.transform.FindChild("Name").gameObject.GetComponent<UILabel>();
         GameObject avatar = go.transform.FindChild("avatar").gameObject.transform.FindChild("Sprite").gameObject;
-        UILabel place = go.transform.FindChild("Place").gameObject.GetComponent<UILabel>() as UILabel;
-        UILabel point = go.transform.FindChild("Point").gameObject.GetComponent<UILabel>() as UILabel;
-        UISprite TopPlaceImg = go.transform.FindChild("PlaceSptite").gameObject.GetComponent<UISprite>() as UISprite;
+        UILabel place = go.transform.FindChild("Place").gameObject.GetComponent<UILabel>();
+        UILabel point = go.transform.FindChild("Point").gameObject.GetComponent<UILabel>();
+        UISprite TopPlaceImg = go.transform.FindChild("PlaceSptite").gameObject.GetComponent<UISprite>();
         TopPlaceImg.spriteName = "Ranking_No"+data.Place.ToString();
         if (data.Place < 4)
         {
@@ -618,20 +618,20 @@ public class TopView : MonoBehaviour
         switch ((TopModel.TopType)data.Type)
         {
             case TopModel.TopType.Money:
-                UISprite MoneySpriteName = go.transform.FindChild("MoneySprite").gameObject.GetComponent<UISprite>() as UISprite;
+                UISprite MoneySpriteName = go.transform.FindChild("MoneySprite").gameObject.GetComponent<UISprite>();
                 MoneySpriteName.gameObject.SetActive(true);
-                if (data.moneyType == 3)
+                if (data.moneyType == (int)GoldeType.Gem)
                 {
                     MoneySpriteName.spriteName = "Common_Diamond";
                 }
-                if (data.moneyType == 2)
+                if (data.moneyType == (int)GoldeType.Golde)
                 {
                     MoneySpriteName.spriteName = "Common_Coin";
                 }
                 point.text = data.Content;
                 break;
             case TopModel.TopType.Point:
-                UILabel Content = go.transform.FindChild("Content").gameObject.GetComponent<UILabel>() as UILabel;
+                UILabel Content = go.transform.FindChild("Content").gameObject.GetComponent<UILabel>();
                 Content.text = data.Content;
                 float sumGameInfo = data.PointInfo[0] + data.PointInfo[1] + data.PointInfo[2];
                 point.text = (int)(data.PointInfo[0] / (sumGameInfo == 0 ? 1 : sumGameInfo) * 100) + "%";
@@ -645,7 +645,7 @@ public class TopView : MonoBehaviour
                 }
                 break;
             case TopModel.TopType.Recharge:
-                UISprite MoneyName = go.transform.FindChild("MoneySprite").gameObject.GetComponent<UISprite>() as UISprite;
+                UISprite MoneyName = go.transform.FindChild("MoneySprite").gameObject.GetComponent<UISprite>();
                 MoneyName.gameObject.SetActive(false);
                 point.text = data.Content;
                 break;

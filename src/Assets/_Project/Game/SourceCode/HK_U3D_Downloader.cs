@@ -49,7 +49,7 @@ public class HK_U3D_Downloader : MonoBehaviour
         WWW File = new WWW(URL);
         HK_GameData NewData = new HK_GameData();
         NewData.mDataUrl = URL;
-        if(Behavior == Behavior_Download.NOACT || Behavior == Behavior_Download.ADDAVTER_TUXER)
+        if(Behavior == Behavior_Download.NOACT || Behavior == Behavior_Download.ADDAVATAR_TEXTURE)
         {
             NewData.mType = HK_GameDataType.DATA_PIC;
         }
@@ -94,17 +94,17 @@ public class HK_U3D_Downloader : MonoBehaviour
     public Texture2D GetLocalPicFile(string FileName, int width, int height)
     {
         string LocalName =FileName;
-        FileInfo TestSlist = new FileInfo(LocalName);
-        if(!TestSlist.Exists)
+        FileInfo LocalFile = new FileInfo(LocalName);
+        if(!LocalFile.Exists)
         {
             return null;
             
         }
         Stream ms;
         //下载文件到内存
-        ms = TestSlist.OpenRead();
-        byte[] buffer = new byte[TestSlist.Length];
-        ms.Read(buffer, 0, (int)TestSlist.Length);
+        ms = LocalFile.OpenRead();
+        byte[] buffer = new byte[LocalFile.Length];
+        ms.Read(buffer, 0, (int)LocalFile.Length);
         //设置文件 
         Texture2D mMaskTexture = new Texture2D(width, height);
         mMaskTexture.LoadImage(buffer);//文件写入到图片
@@ -146,7 +146,7 @@ public class HK_U3D_Downloader : MonoBehaviour
         {
             SetUpImage(DisObj,FileName);
         }
-        else if(Behavior==Behavior_Download.ADDAVTER_TUXER)
+        else if(Behavior==Behavior_Download.ADDAVATAR_TEXTURE)
         {
             SetUPMaskImage(DisObj, FileName);
         }
@@ -159,21 +159,21 @@ public class HK_U3D_Downloader : MonoBehaviour
     private void SetUpImage(GameObject DisObj ,string FileName)//设置File下载的的物体及图像
     {
         string LocalName = FileName;
-        FileInfo TestSlist = new FileInfo(LocalName);
-        if (!TestSlist.Exists)
+        FileInfo LocalFile = new FileInfo(LocalName);
+        if (!LocalFile.Exists)
         {
             return;
         }
         Stream ms;
         //下载文件到内存
-        ms = TestSlist.OpenRead();
-        byte[] buffer = new byte[TestSlist.Length];
-        ms.Read(buffer, 0, (int)TestSlist.Length);
+        ms = LocalFile.OpenRead();
+        byte[] buffer = new byte[LocalFile.Length];
+        ms.Read(buffer, 0, (int)LocalFile.Length);
         //设置文件 
         UITexture TargetTextuer = DisObj.GetComponent<UITexture>();
         if (TargetTextuer)
         {
-            Texture2D mMaskTexture = new Texture2D((int)TargetTextuer.width, (int)TargetTextuer.height);
+            Texture2D mMaskTexture = new Texture2D(TargetTextuer.width, TargetTextuer.height);
             mMaskTexture.LoadImage(buffer);//文件写入到图片
             mMaskTexture.mipMapBias = -10;
             TargetTextuer.mainTexture = mMaskTexture;
@@ -264,21 +264,21 @@ public class HK_U3D_Downloader : MonoBehaviour
     public static void SetUPMaskImage(GameObject HostObect, string filePath)	// This is SynchReceive Use
     {
         string LocalName = filePath;
-        FileInfo TestSlist = new FileInfo(LocalName);
-        if (!TestSlist.Exists)
+        FileInfo LocalFile = new FileInfo(LocalName);
+        if (!LocalFile.Exists)
         {
             return;
         }
         Stream ms;
         //下载文件到内存
-        ms = TestSlist.OpenRead();
-        byte[] buffer = new byte[TestSlist.Length];
-        ms.Read(buffer, 0, (int)TestSlist.Length);
+        ms = LocalFile.OpenRead();
+        byte[] buffer = new byte[LocalFile.Length];
+        ms.Read(buffer, 0, (int)LocalFile.Length);
         //设置文件 
         UITexture TargetTextuer = HostObect.GetComponent<UITexture>();
         if (TargetTextuer)
         {
-            Texture2D mMaskTexture = new Texture2D((int)TargetTextuer.width, (int)TargetTextuer.height);
+            Texture2D mMaskTexture = new Texture2D(TargetTextuer.width, TargetTextuer.height);
             mMaskTexture.LoadImage(buffer);//文件写入到图片
             mMaskTexture.mipMapBias = -10;
             TargetTextuer.mainTexture = mMaskTexture;
@@ -329,7 +329,7 @@ public class HK_U3D_Downloader : MonoBehaviour
                     TargetFlag1.text = Res.text;
                 }
                 break;
-            case Behavior_Download.ADDAVTER_TUXER:
+            case Behavior_Download.ADDAVATAR_TEXTURE:
                 SetUPMaskImage(HostObject,Res.texture);
                 break;
         }

@@ -18,8 +18,7 @@ public class ShopVeiw : MonoBehaviour
 
     public static GameObject GetShopVeiw()
     {
-        GameObject Temp = GameObject.Find("Mall");
-        return Temp;
+        return GameObject.Find("Mall");
     }
 
     public static void OpenShop(ItemType Type)
@@ -46,7 +45,7 @@ public class ShopVeiw : MonoBehaviour
 		handle.transform.localPosition=Vector3.zero;
         ShopVeiw Script = handle.GetComponent<ShopVeiw>();
 		Script.Init(Type);	
-		Message.SeverSend.AskMaillInfo_New(1,(int)Type);
+		Message.SeverSend.AskMaillInfo_New(Message.Client.HK_Game_GID_TST,(int)Type);
 	
     }
 
@@ -121,13 +120,13 @@ public class ShopVeiw : MonoBehaviour
 			ShopData.Instance().WhenTimeSelct = Type;
 			CleanShop();
 
-			Message.SeverSend.AskMaillInfo_New(1, (int) Type);
+			Message.SeverSend.AskMaillInfo_New(Message.Client.HK_Game_GID_TST, (int) Type);
 		}
 	}
 	public void AddButtEvent(GameObject Shop,int Enum)
 	{
-		ShopButt Mct = Shop.GetComponent<ShopButt>();
-		Mct.SetButEnum((ItemType)Enum);
+		ShopButt Butt = Shop.GetComponent<ShopButt>();
+		Butt.SetButEnum((ItemType)Enum);
 	}
 	
     public void CleanShop()
@@ -168,7 +167,7 @@ public class ShopVeiw : MonoBehaviour
         {
             POST_RECORD mz = new POST_RECORD(
                 "" + Message.Client.Instance().SelfInfo.accId,
-                STTTools.GetRalvirexString(Temp.mItemCast),
+                STTTools.GetPriceString(Temp.mItemCast),
                 "" + ((int)Temp.mType),
                 "" + Temp.mItemID,
                 "null",
@@ -194,8 +193,7 @@ public class ShopVeiw : MonoBehaviour
 
     private void OnShopButton(int Type)
     {
-        int GetType = Type - 1;
-        CreatBuyUI(mList[GetType]);
+        CreatBuyUI(mList[Type - 1]);
     }
 
     private void CreatBuyUI(ShopUnit Pick)
@@ -252,7 +250,7 @@ public class ShopVeiw : MonoBehaviour
         ShopSystem.Clean();
     }
 
-    public void CreatShopUnit(ShopUnit List, int Number, int EnumType)
+    public void CreatShopUnit(ShopUnit List, int Number, int Index)
     {
         GameObject Show = Sprite_BG.transform.FindChild("Sprite_Obj").gameObject;
         STTTools.SetIsVisible(Show, true);
@@ -265,7 +263,7 @@ public class ShopVeiw : MonoBehaviour
         }
 
         Script.SendFunName = "OnShopButton";
-        Script.interVaule = (int)EnumType + 1;
+        Script.interVaule = Index + 1;
 
         setUnitInfo(List, NeoObj);
 
@@ -308,12 +306,12 @@ public class ShopVeiw : MonoBehaviour
         }
 
         TitleComp.text = GetStringByType(List.mEffect_Type, List.mEffect_Vaule);
-        if (List.mEffect_Type == 3)
+        if (List.mEffect_Type == (int)GoldeType.Gem)
         {
             TitleComp.color = new Color(1, 1, 1);
             CastComp.color = new Color(1, 202.0f / 255, 92.0f / 255);
         }
-        if (List.mEffect_Type == 2)
+        if (List.mEffect_Type == (int)GoldeType.Golde)
         {
             TitleComp.color = new Color(1, 202.0f / 255, 92.0f / 255);
             CastComp.color = new Color(1, 1, 1); ;
@@ -343,7 +341,7 @@ public class ShopVeiw : MonoBehaviour
         {
             return "" + (int)Number + "个好友卡";
         }
-        return STTTools.GetRalvirexString(Number) + " " + ShopData.Ch_LableText[Type - 1];
+        return STTTools.GetPriceString(Number) + " " + ShopData.Ch_LableText[Type - 1];
     }
 
 
